@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+    /// <summary>
+    /// Wrapper around giving lookat points for a transform.
+    /// </summary>
+    public class TransformLookAtPathWrapperBehaviour : Cameras.AbstractLookAtPathBehaviour {
+        [SerializeField]
+        private Transform _transform;
+
+        public override Quaternion GetRotation(float sampleValue, Vector3 position)
+        {
+            // Looks toward this component's own transform.
+            Quaternion rotation = Quaternion.LookRotation(transform.position - position, Vector3.up);
+            return rotation;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Effects;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using UnityEngine;
+
+namespace BehaviorTreeTasks
+{
+	[Category("Sytavan Tasks")]
+	public class LightAnimatorControlTask : ActionTask
+	{
+		[SerializeField]
+		public LightAnimationBehaviour _light;
+		[SerializeField]
+		public bool _start;
+
+		/// <summary>
+		/// This never calls EndAction, so the task keeps running until something stops it.
+		/// </summary>
+		protected override void OnExecute()
+		{
+			if (_start) {
+					_light.Animate ();
+			} else {
+					_light.Stop ();
+			}
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using Gestures;
+using UnityEngine;
+
+namespace Behaviours
+{
+
+    /// <summary>
+    /// Passes every band button press on as a gesture report.
+    /// </summary>
+    public class ForceBandButtonPushedReporter : Scripts.Gestures.Behaviours.AbstractGestureReporterBehaviour
+    {
+       
+        private Scripts.Connection.Behaviours.ForceBandButtonAdapterBehaviour _forceBandButton;
+
+        private Scripts.Connection.Behaviours.ForceBandButtonAdapterBehaviour ForceBandButton
+        {
+            get
+            {
+                if(_forceBandButton == null)
+                {
+                    _forceBandButton = Scripts.Connection.Behaviours.ForceBandButtonAdapterBehaviour.Instance;
+                }
+
+                return _forceBandButton;
+            }
+        }
+
+      
+
+        private void Awake()
+        {
+           
+            // Subscribes in Awake, and no OnDestroy detaches it, so the singleton keeps a
+            // reference to this object after it is destroyed.
+            this.ForceBandButton.ForceBandButtonPressed += ForceBandButton_ForceBandButtonPressed;
+        }
+
+        private void ForceBandButton_ForceBandButtonPressed(object sender, System.EventArgs e)
+        {
+            this.SendReported();
+        }
+
+       
+    }
+}

@@ -1,0 +1,9 @@
+using ModulePresentationV2;
+
+namespace Connection.Behaviours 
+{
+	public class ConnectionSuccessfulModuleBehaviour : AbstractModuleBehaviour
+	{
+		
+	}
+}

@@ -1,0 +1,16 @@
+using Sytavan.ForceBandToy;
+using UnityEngine;
+
+namespace Connection.Behaviours {
+    public class RequestUnlockedPlayModesOnStartBehaviour : MonoBehaviour {
+        private IPlayModeChangeAdapter PlayModeChangeAdapter {
+            get {
+                return ForceBandPlayModeChangeAdapterBehaviour.Instance;
+            }
+        }
+
+        private void Start() {
+            PlayModeChangeAdapter.RequestCurrentUnlockedPlayModes();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Attributes;
+using System;
+using UnityEngine;
+
+#pragma warning disable 649
+namespace Connection.Behaviours {
+    /// <summary>
+    /// Stops system mode change listening each time the monitor reports.
+    /// </summary>
+    public class StopListeningForSystemModeChangeOnMonitorReportedBehaviour : MonoBehaviour {
+        [SerializeField, Require]
+        private ModulePresentationV2.AbstractMonitorBehaviour _monitor;
+
+        private ISystemModeChangeAdapter _modeChangeAdapter;
+
+        private ISystemModeChangeAdapter ModeChangeAdapter {
+            get {
+                if (_modeChangeAdapter == null) {
+                    _modeChangeAdapter = SingletonBehaviour<ForceBandSystemModeChangeAdapterBehaviour>.Instance;
+                }
+                return _modeChangeAdapter;
+            }
+        }
+
+        private void Awake() {
+            // Subscribes in Awake so reports raised during Start are handled.
+            _monitor.Reported += _monitor_Reported;
+        }
+
+        private void _monitor_Reported(object sender, EventArgs eventArgs) {
+            // Does nothing if the adapter singleton is missing.
+            if (ModeChangeAdapter != null) {
+                ModeChangeAdapter.StopSystemModeChangeListening();
+            }
+        }
+
+        private void OnDestroy() {
+            if (_monitor != null) {
+                _monitor.Reported -= _monitor_Reported;
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace Connection.Behaviours
+{
+    /// <summary>
+    /// Unlocks play modes at Start, looking up the adapter lazily.
+    /// </summary>
+    public class UnlockPlayModesOnStartBehaviour : MonoBehaviour {
+        private IPlayModeChangeAdapter _playModeChangeAdapter;
+
+        private IPlayModeChangeAdapter PlayModeChangeAdapter {
+            get {
+                if (_playModeChangeAdapter == null) {
+                    _playModeChangeAdapter = SingletonBehaviour<ForceBandPlayModeChangeAdapterBehaviour>.Instance;
+                }
+                return _playModeChangeAdapter;
+            }
+        }
+
+        private void Start() {
+            PlayModeChangeAdapter.UnlockPlayModes();
+        }
+    }
+}

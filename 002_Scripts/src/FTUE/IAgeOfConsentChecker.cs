@@ -1,0 +1,12 @@
+namespace FTUE
+{
+    public interface IAgeOfConsentChecker
+    {
+        AgeOfConsentCheckStatus AgeOfConsentCheckStatus { get; }
+
+        /// <summary>
+        /// The age is an int, read alongside the check status.
+        /// </summary>
+        int AgeOfConsent { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Runnables
+{
+    public abstract class AbstractRunnableBehaviour : MonoBehaviour, IRunnable
+    {
+        public abstract void Run();
+    }
+}

@@ -1,0 +1,23 @@
+using ConditionsV2;
+using Sytavan.ForceBandToy;
+using UnityEngine;
+
+namespace Scripts.AppFlow.Conditions
+{
+    /// <summary>
+    /// Inspector front end for the band-mode active condition.
+    /// </summary>
+    public class ForceBandModeActiveConditionBehaviour : AbstractActiveConditionBehaviour<ForceBandModeActiveConditionBehaviour>
+    {
+        [SerializeField]
+        private SystemMode _expectedMode;
+
+        [SerializeField]
+        private bool _doesEvaluateForAnyModeChange;
+
+        protected override IActiveCondition GetCondition()
+        {
+            return new ForceBandModeActiveCondition(_expectedMode, _doesEvaluateForAnyModeChange);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Scripts.BehaviorTreeTasks
+{
+	public class IsRobotDetectedConditionTask
+	{
+		public IsRobotDetectedConditionTask ()
+		{
+		}
+	}
+}

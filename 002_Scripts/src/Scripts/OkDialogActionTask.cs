@@ -1,0 +1,52 @@
+using System;
+using ModulePresentationV2;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using Scripts.AppFlow.Behaviours.Dialogs;
+using UnityEngine;
+
+namespace Scripts
+{
+	[Category("Sytavan Tasks")]
+	public class OkDialogActionTask : ActionTask
+	{
+		[RequiredField]
+		public BBParameter<PortraitDialogModuleFactoryBehaviour> _okDialogFactory;
+		[RequiredField]
+		public string _message;
+		[RequiredField]
+		public bool _shouldPause = true;
+
+		protected override void OnExecute ()
+		{
+			_okDialogFactory.value.SetMessage (_message);
+			_okDialogFactory.value.Ended += OkDialogFactory_value_Ended;
+			_okDialogFactory.value.Show ();
+
+			// Time scale is set to zero whatever _shouldPause holds, and the Ended handler
+			// restores it to one.
+			Time.timeScale = 0.0f;
+
+			base.OnExecute ();
+		}
+
+		void OkDialogFactory_value_Ended (object sender, EventArgs e)
+		{
+			Time.timeScale = 1;
+			EndAction (true);
+		}
+
+		/// <summary>
+		/// If the task stops before the dialog ends, the time scale stays at zero.
+		/// </summary>
+		protected override void OnStop ()
+		{
+			if (!_okDialogFactory.isNull) 
+			{
+				_okDialogFactory.value.Ended -= OkDialogFactory_value_Ended;
+			}
+
+			base.OnStop ();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using Settings;
+using UnityEngine;
+
+namespace Scripts.Settings
+{
+    /// <summary>
+    /// Bool setting whose key and default are set in the inspector.
+    /// </summary>
+    public class HasSeenForceAwarenessStorageBehaviour : AbstractSettingsStorageBehaviour
+    {
+    }
+}

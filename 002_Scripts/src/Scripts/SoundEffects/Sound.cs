@@ -1,0 +1,15 @@
+namespace Scripts.SoundEffects
+{
+    /// <summary>
+    /// None comes first, so the default value means no sound.
+    /// </summary>
+    public enum Sound
+    {
+        None,
+        ButtonClick,
+        BackButton,
+        TypingButton,
+        Transition,
+        MenuButtonClicked
+    }
+}

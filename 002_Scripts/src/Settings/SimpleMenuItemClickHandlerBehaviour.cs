@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+using UI;
+using Labs;
+using Scripts.SoundEffects;
+
+namespace Settings {
+    /// <summary>
+    /// Plays the click sound and activates the item at once, with no panning or busy check.
+    /// </summary>
+    public class SimpleMenuItemClickHandlerBehaviour : AbstractMenuItemClickHandler
+    {
+        public override void MenuItemClicked(IMenuItem itemClicked)
+        {
+            UISounds.Instance.PlaySound(Sound.ButtonClick);
+            itemClicked.Activate();
+        }
+    }
+
+}

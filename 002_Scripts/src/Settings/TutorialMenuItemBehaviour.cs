@@ -1,0 +1,28 @@
+using UnityEngine;
+using UI;
+using Labs;
+using Tracking;
+
+namespace Settings
+{
+    /// <summary>
+    /// Tutorial menu item whose state lives in the tutorial progress mask.
+    /// </summary>
+    public class TutorialMenuItemBehaviour : GenericMenuItemBehaviour<TutorialProgressMask> {
+
+        #region Adapter
+
+        private IMenuStatusStorage<TutorialProgressMask> _adapter;
+
+        protected override IMenuStatusStorage<TutorialProgressMask> MenuStatusAdapter {
+            get {
+                if (_adapter == null) {
+                    _adapter = new TutorialMenuStatusStorageAdapter();
+                }
+                return _adapter;
+            }
+        }
+
+        #endregion Adapter
+    }
+}
