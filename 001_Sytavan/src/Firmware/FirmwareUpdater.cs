@@ -9,6 +9,30 @@ namespace Firmware
 	#region Interfaces
 
 	/// <summary>
+	/// Sends a firmware file to a toy and reports progress, then completion or failure.
+	/// </summary>
+	public interface IFirmwareUpdater
+	{
+		string CachedFirmwareFilepath { get; set; }
+
+		void StartFirmwareUpdate();
+
+		event EventHandler<EventArgs> FirmwareUpdateComplete;
+		event EventHandler<EventArgs> FirmwareUpdateFailed;
+		event EventHandler<FirmwareUpdateProgressChangedEventArgs> FirmwareUpdateProgressChanged;
+	}
+
+	/// <summary>
+	/// Reads the firmware version of a toy.
+	/// </summary>
+	public interface IToyFirmwareVersionProvider
+	{
+		event EventHandler<ToyFirmwareVersionReceivedEventArgs> ToyFirmwareReceived;
+
+		void RequestToyFirmware(IToy toy);
+	}
+
+	/// <summary>
 	/// Sends a firmware update and, after a failure, retries once the wireless state reports "on".
 	/// </summary>
 	public class FirmwareUpdater : IFirmwareUpdater

@@ -173,7 +173,7 @@ namespace Sytavan
 		/// </summary>
 		/// <param name="startingSector">The sector of the file in which playback begins.</param>
 		/// <param name="playbackMode">How the LMQ should play the file relative to any current playback.</param>
-		public void PlayAudioFile(ushort startingSector, AudioPlaybackMode playbackMode)
+		public void PlayAudioFile(ushort startingSector, ForceBandToy.AudioPlaybackMode playbackMode)
 		{
 			var paramList = new Dictionary<string, string>
 			{

@@ -193,12 +193,12 @@ namespace Sytavan
         }
 
         /// <summary>
-        /// Only Data async messages are handled. The parsing work is skipped entirely when no one
+        /// Only Sensor async messages are handled. The parsing work is skipped entirely when no one
         /// is subscribed.
         /// </summary>
         private void Toy_ReceivedAsyncMessage(object sender, ToyReceivedAsyncMessageEventArgs e)
         {
-            if (e.AsyncMessage.Type != AsyncMessage.AsyncMessageType.Data)
+            if (e.AsyncMessage.Type != AsyncMessage.AsyncMessageType.Sensor)
             {
                 return;
             }

@@ -89,6 +89,11 @@ namespace Sytavan.Bridge
 		/// The event queue.
 		/// </summary>
 		private static UnityEventQueue _eventQueue;
+
+		/// <summary>
+		/// The callback handed to the native library, kept alive while it is registered.
+		/// </summary>
+		private static readonly SistrReceivedHandler SistrReceivedCallback = SistrReceived;
 		
 		#endregion
 		
@@ -118,7 +123,7 @@ namespace Sytavan.Bridge
 			_eventQueue = UnityEventQueue.Instance;
 			_eventQueue.AppExiting += EventQueue_AppExiting;
 			
-			SCB_registerReceivedSistrCallback(SistrReceived);
+			SCB_registerReceivedSistrCallback(SistrReceivedCallback);
 
 		#if UNITY_ANDROID
 			using (var cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -335,7 +340,7 @@ namespace Sytavan.Bridge
 		
 		private static void EventQueue_AppExiting(object sender, EventArgs e)
 		{
-			SCB_unregisterReceivedSistrCallback(SistrReceived);
+			SCB_unregisterReceivedSistrCallback(SistrReceivedCallback);
 			_eventQueue.AppExiting -= EventQueue_AppExiting;
 			
 			SCB_SDKFinal();
