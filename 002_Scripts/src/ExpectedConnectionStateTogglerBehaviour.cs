@@ -10,7 +10,7 @@ public class ExpectedConnectionStateTogglerBehaviour : MonoBehaviour {
   private IExpectedConnectionStateTracker _expectedConnectionStateTracker;
   [SerializeField] private Text _expectedConnectionStateLabel;
 
-  private ExpectedConnectionState _expectedConnectionState;
+  private ExpectedConnectionState _expectedConnectionState = ExpectedConnectionState.Initial;
 
   /// <summary>
   /// The tracker is looked up lazily on first use rather than in Awake.

@@ -1,7 +1,6 @@
 using System.Collections;
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;
-using SharedCore;
 using Sytavan;
 using Sytavan.Bridge;
 using UnityEngine;

@@ -29,8 +29,16 @@ public class ScrollingLogTextBehaviour : MonoBehaviour
 		}
 	}
 
-	public void AppendEntry(string newEntry, bool addTimeStamp = false, bool isError = false)
+	/// <summary>
+	/// With resetHistory the earlier entries are cleared before this one is added.
+	/// </summary>
+	public void AppendEntry(string newEntry, bool prependTimestamp = false, bool isError = false, bool resetHistory = false)
 	{
+		if (resetHistory)
+		{
+			_entries.Clear();
+			_text.text = string.Empty;
+		}
 
 		string colorStart = isError ? "<color=red>" : string.Empty ;
 		string colorEnd = isError ? "</color>" : string.Empty ;
@@ -38,7 +46,7 @@ public class ScrollingLogTextBehaviour : MonoBehaviour
 		string newLine = newEntry.EndsWith("\n") ? string.Empty: "\n";
 
 
-		if (addTimeStamp)
+		if (prependTimestamp)
 		{
 			newEntry = string.Format("{0}[{1}] {2}{3}{4}", colorStart, GetTimeStamp(), newEntry, colorEnd, newLine);
 		}

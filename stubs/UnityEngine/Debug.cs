@@ -14,6 +14,17 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>True in the editor and in development builds; the host may set it.</summary>
+        public static bool isDebugBuild
+        {
+            get { return EngineHost.DebugBuild; }
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Log(string.Format(format, args));
+        }
+
         public static void Log(object message)
         {
             EngineHost.AddLog(LogType.Log, Convert.ToString(message));

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public static class EngineHost
+    public static partial class EngineHost
     {
         /// <summary>Seconds of simulated time per frame (also the fixed time step).</summary>
         public const float FrameStep = 0.02f;
@@ -48,6 +48,10 @@ namespace UnityEngine
 
             GameObjects.Clear();
             PendingDestroys.Clear();
+            ClearCoroutines();
+            ResetScenes();
+            ResetApplication();
+            ComponentsHost.Reset();
             Time.ResetClocks();
             lock (LogEntries)
             {
@@ -56,16 +60,29 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: clocks, Start for new behaviours, FixedUpdate, Update, LateUpdate, then the
-        /// destroys that fell due.
+        /// One frame in the engine's order: clocks, pending scene loads, Start for new behaviours,
+        /// FixedUpdate and the physics step, Update, Invoke calls, coroutines, animators, LateUpdate,
+        /// OnGUI, end-of-frame coroutines, then the destroys that fell due.
         /// </summary>
         public static void RunFrame()
         {
             Time.Advance(FrameStep);
+            ProcessSceneLoads();
             CallStarts();
             CallOnEach("FixedUpdate");
+            if (Time.timeScale > 0f)
+            {
+                ComponentsHost.FixedStep(Time.fixedDeltaTime);
+            }
+
+            ResumeCoroutines(Phase.FixedUpdate);
             CallOnEach("Update");
+            RunInvokes();
+            ResumeCoroutines(Phase.Update);
+            ComponentsHost.AnimationStep(Time.deltaTime);
             CallOnEach("LateUpdate");
+            CallOnEach("OnGUI");
+            ResumeCoroutines(Phase.EndOfFrame);
             ProcessDestroys();
         }
 
@@ -119,6 +136,7 @@ namespace UnityEngine
         internal static void Register(GameObject gameObject)
         {
             GameObjects.Add(gameObject);
+            gameObject.Scene = LoadingScene ?? ActiveSceneData;
         }
 
         internal static void ScheduleDestroy(Object obj, float delay)
@@ -130,6 +148,11 @@ namespace UnityEngine
         /// <summary>Awake (once), then OnEnable when the component is an enabled behaviour.</summary>
         internal static void Activate(Component component)
         {
+            if (DeferActivation(component))
+            {
+                return;
+            }
+
             if (!component.Awoken)
             {
                 component.Awoken = true;
@@ -146,6 +169,12 @@ namespace UnityEngine
 
         internal static void Deactivate(Component component)
         {
+            var behaviour = component as MonoBehaviour;
+            if (behaviour != null && !behaviour.gameObject.activeInHierarchy)
+            {
+                StopCoroutinesOf(behaviour);
+            }
+
             if (component.EnableCalled)
             {
                 component.EnableCalled = false;
@@ -212,6 +241,11 @@ namespace UnityEngine
                 component.IsDestroyed = true;
             }
 
+            foreach (var behaviour in gameObject.Components.OfType<MonoBehaviour>())
+            {
+                StopCoroutinesOf(behaviour);
+            }
+
             gameObject.transform.DetachFromParent();
             gameObject.IsDestroyed = true;
             GameObjects.Remove(gameObject);
@@ -227,6 +261,10 @@ namespace UnityEngine
 
             component.gameObject.Components.Remove(component);
             component.IsDestroyed = true;
+            if (component is MonoBehaviour)
+            {
+                StopCoroutinesOf((MonoBehaviour)component);
+            }
         }
 
         /// <summary>

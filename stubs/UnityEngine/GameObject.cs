@@ -5,11 +5,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> Components = new List<Component>();
+        internal EngineHost.SceneData Scene;
+        internal bool IsAsset;
 
         private bool _activeSelf = true;
+        private string _tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -40,11 +49,17 @@ namespace UnityEngine
             get { return (Transform)Components[0]; }
         }
 
+        public SceneManagement.Scene scene
+        {
+            get { return new SceneManagement.Scene(Scene); }
+        }
+
         public bool activeSelf
         {
             get { return _activeSelf; }
         }
 
+        /// <summary>False for a prefab asset and everything under it: assets never run.</summary>
         public bool activeInHierarchy
         {
             get
@@ -55,8 +70,21 @@ namespace UnityEngine
                 }
 
                 var parent = transform.parent;
-                return parent == null || parent.gameObject.activeInHierarchy;
+                return parent == null ? !IsAsset : parent.gameObject.activeInHierarchy;
             }
+        }
+
+        public string tag
+        {
+            get { return _tag; }
+            set { _tag = value; }
+        }
+
+        public int layer { get; set; }
+
+        public bool CompareTag(string tag)
+        {
+            return _tag == tag;
         }
 
         public void SetActive(bool value)
@@ -79,10 +107,34 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        /// <summary>
+        /// Adds the components the type requires first. A RectTransform takes the place of the
+        /// plain Transform.
+        /// </summary>
         public Component AddComponent(Type componentType)
         {
+            foreach (RequireComponent required in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (var type in new[] { required.m_Type0, required.m_Type1, required.m_Type2 })
+                {
+                    if (type != null && !type.IsAbstract && GetComponent(type) == null)
+                    {
+                        AddComponent(type);
+                    }
+                }
+            }
+
             var component = (Component)Activator.CreateInstance(componentType, true);
             component.Attach(this);
+            if (component is Transform && Components.Count > 0)
+            {
+                var old = (Transform)Components[0];
+                ((Transform)component).TakeOver(old);
+                Components[0] = component;
+                old.IsDestroyed = true;
+                return component;
+            }
+
             Components.Add(component);
             if (activeInHierarchy)
             {
@@ -131,6 +183,43 @@ namespace UnityEngine
             }
 
             return default(T);
+        }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            var received = false;
+            foreach (var component in Components.ToArray())
+            {
+                received |= EngineHost.SendMessage(component, methodName, value == null ? new object[0] : new[] { value });
+            }
+
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (var component in GetComponentsInChildren<Component>())
+            {
+                EngineHost.SendMessage(component, methodName, value == null ? new object[0] : new[] { value });
+            }
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectsWithTag(tag).FirstOrDefault();
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return FindWithTag(tag);
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return EngineHost.GameObjects.Where(g => g.activeInHierarchy && g._tag == tag).ToArray();
         }
 
         /// <summary>

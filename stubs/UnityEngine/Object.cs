@@ -6,16 +6,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         private static int _nextInstanceId = 1;
 
-        private readonly int _instanceId = _nextInstanceId++;
+        private int _instanceId = _nextInstanceId++;
         private string _name = string.Empty;
 
         internal bool IsDestroyed;
         internal bool IsMarkedForDestroy;
-        internal bool KeptAcrossLoads;
 
         /// <summary>A component's name is its game object's.</summary>
         public string name
@@ -123,11 +122,7 @@ namespace UnityEngine
             var gameObject = component != null ? component.gameObject : target as GameObject;
             if (gameObject != null)
             {
-                gameObject.transform.root.gameObject.KeptAcrossLoads = true;
-            }
-            else
-            {
-                target.KeptAcrossLoads = true;
+                EngineHost.MoveToDontDestroyOnLoad(gameObject.transform.root.gameObject);
             }
         }
 

@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         private static double _time;
         private static double _unscaledTime;
+        private static double _levelLoadTime;
 
         static Time()
         {
@@ -39,15 +40,26 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
+        /// <summary>Seconds since the last scene load began.</summary>
+        public static float timeSinceLevelLoad
+        {
+            get { return (float)(_time - _levelLoadTime); }
+        }
+
         public static float timeScale { get; set; }
 
         internal static void ResetClocks()
         {
-            _time = _unscaledTime = 0d;
+            _time = _unscaledTime = _levelLoadTime = 0d;
             deltaTime = unscaledDeltaTime = 0f;
             fixedDeltaTime = EngineHost.FrameStep;
             frameCount = 0;
             timeScale = 1f;
+        }
+
+        internal static void MarkLevelLoad()
+        {
+            _levelLoadTime = _time;
         }
 
         internal static void Advance(float step)

@@ -45,7 +45,11 @@ namespace Sytavan
 			RaysStaff,
 			Xwing,
 			TieFighter,
-			Falcon
+			Falcon,
+			/// <summary>
+			/// No weapon is chosen.
+			/// </summary>
+			None
 		};
 
 		/// <summary>
@@ -98,7 +102,19 @@ namespace Sytavan
 			CombatTraining,
 			ForceAwareness,
 			UnlockModes,
-			Sleep
+			Sleep,
+			/// <summary>
+			/// The ranks that combat training unlocks.
+			/// </summary>
+			Novice,
+			Gunner,
+			Marksman,
+			General,
+			MastersTraining,
+			/// <summary>
+			/// No play mode has been reported yet.
+			/// </summary>
+			NotYetInitialized = 255
 		};
 
 		/// <summary>

@@ -7,6 +7,10 @@ namespace AppFlow
         /// <summary>
         /// NoPreference places no demand on whether the band is connected.
         /// </summary>
-        NoPreference
+        NoPreference,
+        /// <summary>
+        /// Initial is the state before anything has been expected.
+        /// </summary>
+        Initial
     }
 }

@@ -1,8 +1,6 @@
 using Connection.Behaviours;
 using ForceAwareness;
 using ForceAwareness.Gestures;
-using ForceAwareness.Gestures.Behaviours;
-using ForceAwarenessDisplay;
 using ModulePresentationV2;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;

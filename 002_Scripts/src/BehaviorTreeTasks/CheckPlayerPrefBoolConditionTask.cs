@@ -30,7 +30,7 @@ namespace BehaviorTreeTasks
         {
             // The key is read from the blackboard on every check, so changing it takes effect on
             // the next evaluation.
-            return PlayerPrefsAdapter.GetBool(_playerPrefKey.value);
+            return PlayerPrefsAdapter.GetBool(_playerPrefKey.value, false);
         }
     }
 }

@@ -17,13 +17,13 @@ namespace BehaviorTreeTasks
         protected override void OnExecute()
         {
             // English is used when no audio info is bound.
-            AudioLanguage updateLang = AudioLanguage.English;
+            AudioLanguage updateLang = AudioLanguage.ENGLISH;
 
             if (!_audioInfo.isNull)
             {
                 // Parsing falls back to English when the name does not map to a language; the true
                 // argument is passed to the parse.
-                updateLang = _audioInfo.value.Language.ToEnum<AudioLanguage>(AudioLanguage.English, true);
+                updateLang = _audioInfo.value.Language.ToEnum<AudioLanguage>(AudioLanguage.ENGLISH, true);
             }
 
             _languageProvider.value.AudioLanguage = updateLang;

@@ -1,6 +1,6 @@
 using Scripts.Connection;
 using Sytavan;
-using Sytavan.AsyncMessage;
+using static Sytavan.AsyncMessage;
 using Sytavan.Bridge;
 using System;
 using System.Collections.Generic;
@@ -34,17 +34,17 @@ namespace Connection
         {
             // Adds only the acceleration flag, leaving any other streaming flags set on the shared
             // adapter in place.
-            _streamingAdapter.AddFlag(Sytavan.SensorControl.SensorDataType.Acceleration);
+            _streamingAdapter.AddFlag(Sytavan.SensorControl.SensorDataType.GestureAccel);
         }
 
         protected override void OnStopListening()
         {
-            _streamingAdapter.RemoveFlag(Sytavan.SensorControl.SensorDataType.Acceleration);
+            _streamingAdapter.RemoveFlag(Sytavan.SensorControl.SensorDataType.GestureAccel);
         }
 
         protected override void OnAsyncMessageReceived(object sender, ToyReceivedAsyncMessageEventArgs e)
         {
-            if(e.AsyncMessage.Type == AsyncMessageType.SensorDataStreaming)
+            if(e.AsyncMessage.Type == AsyncMessageType.Sensor)
             {
                 IDictionary<string, string> dataDictionary = e.AsyncMessage.Data;
                 if(dataDictionary.ContainsKey("gestAccel"))

@@ -1,6 +1,6 @@
 using Scripts.Connection;
 using Sytavan;
-using Sytavan.Response;
+using static Sytavan.Response;
 using Utilities;
 using System;
 using UnityEngine;
@@ -100,7 +100,7 @@ namespace Connection
 
         private void ForceBand_ReceivedResponse(object sender, ToyReceivedResponseEventArgs e)
         {
-            if(e.Response.Type == ResponseType.BandReadAudioVolume)
+            if(e.Response.Type == ResponseType.GetAudioVolume)
             {
                 if(_forceBand != null)
                 {

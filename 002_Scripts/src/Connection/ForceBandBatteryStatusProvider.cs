@@ -1,7 +1,7 @@
 using Scripts.Connection;
 using Sytavan;
-using Sytavan.AsyncMessage;
-using Sytavan.Response;
+using static Sytavan.AsyncMessage;
+using static Sytavan.Response;
 using System;
 
 #pragma warning disable 0067
@@ -60,7 +60,7 @@ namespace Connection
 
         private void ForceBand_ReceivedResponse(object sender, ToyReceivedResponseEventArgs e)
         {
-            if(e.Response.Type == ResponseType.BandReadBatteryState)
+            if(e.Response.Type == ResponseType.GetBatteryState)
             {
                 if(e.Response.Data.ContainsKey("state"))
                 {
@@ -69,7 +69,7 @@ namespace Connection
                     SendBatteryStateReportedEvent(GetBatteryStateFromString(e.Response.Data["state"]));
                 }
             }
-            else if(e.Response.Type == ResponseType.BandReadUSBState)
+            else if(e.Response.Type == ResponseType.GetUSBState)
             {
                 if(e.Response.Data.ContainsKey("state"))
                 {
@@ -80,7 +80,7 @@ namespace Connection
 
         private void ForceBand_ReceivedAsyncMessage(object sender, ToyReceivedAsyncMessageEventArgs e)
         {
-            if(e.AsyncMessage.Type == AsyncMessageType.BandBatteryStateChange)
+            if(e.AsyncMessage.Type == AsyncMessageType.BatteryStateChanged)
             {
                 if(e.AsyncMessage.Data.ContainsKey("state"))
                 {

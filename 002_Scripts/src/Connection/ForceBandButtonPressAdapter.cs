@@ -1,7 +1,6 @@
-using Extensions;
 using Scripts.Connection;
 using Sytavan;
-using Sytavan.AsyncMessage;
+using static Sytavan.AsyncMessage;
 using System;
 
 using ButtonEventType = Sytavan.ForceBandToy.ButtonEventType;
@@ -33,7 +32,7 @@ namespace Connection
 
         protected override void OnAsyncMessageReceived(object sender, ToyReceivedAsyncMessageEventArgs e)
         {
-            if(e.AsyncMessage.Type == AsyncMessageType.BandButtonEvent)
+            if(e.AsyncMessage.Type == AsyncMessageType.Button)
             {
                 // Button messages without a "type" key are dropped.
                 if(e.AsyncMessage.Data.ContainsKey("type"))
@@ -47,7 +46,7 @@ namespace Connection
         private ButtonEventType GetButtonEventTypeFromString(string buttonEventString)
         {
             // Parsed case-insensitively, with None as the fallback value.
-            return buttonEventString.ToEnum<ButtonEventType>(ButtonEventType.None, true);
+            return buttonEventString.ToEnum<ButtonEventType>(ButtonEventType.Cleared, true);
         }
 
         private void SendButtonPressReceivedEvent(ButtonEventType buttonEventType)

@@ -85,15 +85,15 @@ namespace Connection
                 case "bowcaster":
                     return ForceBandToy.Weapon.Bowcaster;
                 case "saber":
-                    return ForceBandToy.Weapon.Lightsaber;
+                    return ForceBandToy.Weapon.Saber;
                 case "rensaber":
-                    return ForceBandToy.Weapon.DoubleSidedLightsaber;
+                    return ForceBandToy.Weapon.Rensaber;
                 case "baton":
-                    return ForceBandToy.Weapon.Magpulse;
+                    return ForceBandToy.Weapon.Baton;
                 case "raysstaff":
-                    return ForceBandToy.Weapon.RayStaff;
+                    return ForceBandToy.Weapon.RaysStaff;
                 case "xwing":
-                    return ForceBandToy.Weapon.XWing;
+                    return ForceBandToy.Weapon.Xwing;
                 case "tiefighter":
                     return ForceBandToy.Weapon.TieFighter;
                 case "falcon":

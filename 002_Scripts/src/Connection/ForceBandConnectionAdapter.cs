@@ -366,7 +366,7 @@ namespace Connection
 
         private bool ShouldReconnect(ToyState newState)
         {
-            return (newState == ToyState.Closed) && _shouldConnect;
+            return (newState == ToyState.Disconnecting) && _shouldConnect;
         }
 
         private void SendAccidentalDisconnectEvent()
@@ -426,7 +426,7 @@ namespace Connection
             _toyBox.StopLookingForToys();
             _connectionState = ConnectionState.Disconnected;
             //If a toy is connected put the toy away
-            if (_connectedToy != null && _connectedToy.State == ToyState.Ready)
+            if (_connectedToy != null && _connectedToy.State == ToyState.Connected)
             {
                 _toyBox.PutAway(_connectedToy);
                 UnregisterForToyEvents();

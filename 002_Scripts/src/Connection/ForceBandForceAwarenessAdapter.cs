@@ -36,7 +36,7 @@ namespace Connection
 
         private bool _registeredForResponse = false;
 
-        private ForceBandToy.SystemMode _previousSystemMode = Sytavan.ForceBandToy.SystemMode.NoValue;
+        private ForceBandToy.SystemMode _previousSystemMode = Sytavan.ForceBandToy.SystemMode.Unknown;
 
         private bool _checkHolocronCountOnInitialize;
 
@@ -91,7 +91,7 @@ namespace Connection
         {
             if (ForceBand != null)
             {
-                ForceBand.DecrementHolocronCount(rarity);
+                ForceBand.DecrementHolocronCount((ForceBandToy.HolocronType)rarity);
             }
         }
 
@@ -99,7 +99,7 @@ namespace Connection
         {
             if(ForceBand != null)
             {
-                ForceBand.ClearHolocronCount(rarity);
+                ForceBand.ClearHolocronCount((ForceBandToy.HolocronType)rarity);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Connection
         {
             if(ForceBand != null)
             {
-                ForceBand.FindHolocronNow(0, 0, 0, rarity);
+                ForceBand.FindHolocronNow(0, 0, 0, (ForceBandToy.HolocronType)rarity);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Connection
 
         private void ForceBand_ReceivedAsyncMessage(object sender, ToyReceivedAsyncMessageEventArgs e)
         {
-            if(e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.Event)
+            if(e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.ForceAwarenessEvent)
             {
                 if(e.AsyncMessage.Data.ContainsKey("event"))
 				{
@@ -228,7 +228,7 @@ namespace Connection
                     HolocronRarityCleared(this, EventArgs.Empty);
                 }
             }
-            else if (e.Response.Type == Response.ResponseType.ReadAngleToHolocron)
+            else if (e.Response.Type == Response.ResponseType.GetAngleToHolocron)
             {
                 var angleInDegrees = GetAngleToHolocron(e.Response.Data);
                 SendAngleToHolocronReceivedEvent(angleInDegrees);

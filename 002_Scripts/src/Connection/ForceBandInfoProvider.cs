@@ -27,7 +27,7 @@ namespace Connection {
         private void ForceBand_ReceivedResponse(object sender, ToyReceivedResponseEventArgs e) {
             // Other response types pass through untouched; the handler stays attached until the
             // version response comes back.
-            if (e.Response.Type == Response.ResponseType.GetMainAppVersion) {                
+            if (e.Response.Type == Response.ResponseType.FirmwareGetVersion) {                
                 SendFirmwareVersionReceivedEvent(e.Response.Data["vers"]);
                 ForceBand.ReceivedResponse -= ForceBand_ReceivedResponse;
             }

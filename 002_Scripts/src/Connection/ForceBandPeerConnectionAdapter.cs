@@ -16,7 +16,7 @@ namespace Connection {
         }
         
         protected override void OnAsyncMessageReceived (object sender, ToyReceivedAsyncMessageEventArgs e) {
-            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.PeerConnectionStateChange) {
+            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.PeerConnectionEvent) {
                 // Both states come from the same message, so the event always carries the band's
                 // own view of the transition.
                 PeerConnectionState previousState = GetPeerConnectionStateFromString(e.AsyncMessage.Data["previous"]);

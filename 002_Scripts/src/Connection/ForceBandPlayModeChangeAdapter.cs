@@ -103,7 +103,7 @@ namespace Connection {
         }
         
         private void ForceBandToy_ReceivedAsyncMessage(object sender, ToyReceivedAsyncMessageEventArgs e) {
-            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.PlayModeChanged) {
+            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.MenuItemChanged) {
                 // The previous mode is captured before overwriting so the event can report the
                 // transition.
                 ForceBandToy.PlayMode previousActivity = _currentPlayMode;
@@ -120,13 +120,13 @@ namespace Connection {
             
             switch (playMode){
                 case "combattraining": 
-                        curModeToReturn = ForceBandToy.PlayMode.Battle;
+                        curModeToReturn = ForceBandToy.PlayMode.CombatTraining;
                         break;
                 case "droidcontrol":
-                        curModeToReturn = ForceBandToy.PlayMode.Mind;
+                        curModeToReturn = ForceBandToy.PlayMode.DroidControl;
                         break;
                 case "forceawareness":
-                        curModeToReturn = ForceBandToy.PlayMode.Spirit;
+                        curModeToReturn = ForceBandToy.PlayMode.ForceAwareness;
                         break;
                 case "sleep":
                         curModeToReturn = ForceBandToy.PlayMode.Sleep;
@@ -141,7 +141,7 @@ namespace Connection {
         }
         
         private void ForceBandToy_ReceivedResponse(object sender, ToyReceivedResponseEventArgs e) {
-            if (e.Response.Type == Response.ResponseType.GttUnlockedModes) {
+            if (e.Response.Type == Response.ResponseType.GetPlayUnlockModes) {
                 if (e.Response.Data.ContainsKey("mask")) {
                     var data = e.Response.Data;
                     ForceBandToy.PlayMode[] unlockedPlayModes = GetUnlockedPlayModesFromString(data["mask"]);

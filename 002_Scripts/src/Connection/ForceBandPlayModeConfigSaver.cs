@@ -6,7 +6,7 @@ namespace Connection {
     /// Saves the band's firmware configuration each time play modes are unlocked, so the unlock is
     /// kept on the band.
     /// </summary>
-    public class ForceBandPlayModeConfigSaver {
+    public class ForceBandPlayModeConfigSaver : Utilities.ICleanable {
         private IConnectionAdapter _connectionAdapter;
         private IPlayModeChangeAdapter _playModeChangeAdapter;
         private ForceBandToy _forceBand;

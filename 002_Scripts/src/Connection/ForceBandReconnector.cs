@@ -7,7 +7,7 @@ namespace Connection {
     /// Asks for a new connection whenever the link leaves Connected while the app still expects to
     /// be connected.
     /// </summary>
-    public class ForceBandReconnector {
+    public class ForceBandReconnector : Utilities.ICleanable {
         private IConnectionAdapter _connectionAdapter;
         private IExpectedConnectionStateTracker _expectedConnectionStateTracker;
         public ForceBandReconnector(IConnectionAdapter connectionAdapter, IExpectedConnectionStateTracker expectedConnectionStateTracker) {

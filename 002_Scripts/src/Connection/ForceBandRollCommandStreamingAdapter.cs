@@ -28,23 +28,23 @@ namespace Connection {
             Debug.Log ("ForceBandRollCommandStreamingAdapter + Initialization happened");
 			// Adds both roll channels to the shared streaming set; they start streaming when that
 			// adapter starts listening.
-			_streamingAdapter.AddFlag(SensorControl.SensorDataType.BaseRollYaw);
-            _streamingAdapter.AddFlag(SensorControl.SensorDataType.BaseRollRate);
-            ForceBand.Mode = ForceBandToy.SystemMode.YawFollowingRoll;
+			_streamingAdapter.AddFlag(SensorControl.SensorDataType.PalmDriveYaw);
+            _streamingAdapter.AddFlag(SensorControl.SensorDataType.PalmDriveSpeed);
+            ForceBand.Mode = ForceBandToy.SystemMode.YawFollowing;
             ForceBand.GestureEventsEnabled = true;
         }
     
         protected override void OnStartListening() {
             // Sets the mode again on start, since the band may have changed mode since
             // initialization.
-            ForceBand.Mode = ForceBandToy.SystemMode.YawFollowingRoll;
+            ForceBand.Mode = ForceBandToy.SystemMode.YawFollowing;
             if (BeganListening != null) {
                 BeganListening(this, EventArgs.Empty);
             }
         }
 
 		protected override void OnAsyncMessageReceived(object sender, ToyReceivedAsyncMessageEventArgs e) {
-		    if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.StreamingData) {
+		    if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.Sensor) {
                 var eventData = e.AsyncMessage.Data;
                 // Messages without both values are skipped; double.Parse follows the current
                 // culture and throws on bad text.

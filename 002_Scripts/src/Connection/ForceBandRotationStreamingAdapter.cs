@@ -25,15 +25,15 @@ namespace Connection {
         protected override void OnStartListening () {	
             // Location streaming carries the orientation quaternion; the flag is added to the
             // shared streaming set.
-            _streamingAdapter.AddFlag(SensorControl.SensorDataType.Location);
+            _streamingAdapter.AddFlag(SensorControl.SensorDataType.Quaternion);
         }
         
         protected override void OnStopListening() {
-            _streamingAdapter.RemoveFlag(SensorControl.SensorDataType.Location);
+            _streamingAdapter.RemoveFlag(SensorControl.SensorDataType.Quaternion);
         }
         
         protected override void OnAsyncMessageReceived (object sender, ToyReceivedAsyncMessageEventArgs e) {
-            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.StreamingData) {
+            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.Sensor) {
                 var eventData = e.AsyncMessage.Data;
                 if (eventData.ContainsKey("orientQuat")) {
                     string rawQuatData = eventData["orientQuat"];

@@ -9,7 +9,7 @@ namespace Connection {
     /// connect.
     /// </summary>
     public class ForceBandSystemModeChangeAdapter : ISystemModeChangeAdapter {
-        private ForceBandToy.SystemMode _currentSystemMode = ForceBandToy.SystemMode.NotYetInitialized;
+        private ForceBandToy.SystemMode _currentSystemMode = ForceBandToy.SystemMode.Unknown;
         private IConnectionAdapter _connectionAdapter;
         private ForceBandToy _forceBandToy;
         
@@ -76,7 +76,7 @@ namespace Connection {
         }
         
         private void ForceBandToy_ReceivedAsyncMessage(object sender, ToyReceivedAsyncMessageEventArgs e) {
-            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.SystemModeChanged) {
+            if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.SystemModeUpdate) {
                 // Both values come from the message, so the previous mode is the band's report,
                 // not the value stored here.
                 _currentSystemMode = GetSystemModeFromString(e.AsyncMessage.Data["new"]);
@@ -90,7 +90,7 @@ namespace Connection {
         /// YawFollowingRoll.
         /// </summary>
         private ForceBandToy.SystemMode GetSystemModeFromString(string modeString) {
-            ForceBandToy.SystemMode mode = ForceBandToy.SystemMode.NotYetInitialized;
+            ForceBandToy.SystemMode mode = ForceBandToy.SystemMode.Unknown;
             switch (modeString) {
                 case "initializing":
     				mode = ForceBandToy.SystemMode.Initializing;
@@ -108,7 +108,7 @@ namespace Connection {
     				mode = ForceBandToy.SystemMode.Puppeteering;
     				break;
     			case "yawfollowing":
-    				mode = ForceBandToy.SystemMode.YawFollowingRoll;
+    				mode = ForceBandToy.SystemMode.YawFollowing;
     				break;
     			case "factorytest":
     				mode = ForceBandToy.SystemMode.FactoryTest;

@@ -61,7 +61,7 @@ namespace Connection
         private void ForceBandOnReceivedResponse(object sender, ToyReceivedResponseEventArgs toyReceivedResponseEventArgs)
         {
             //the mask response is of type GetWeaponMask
-            if (toyReceivedResponseEventArgs.Response.Type == Response.ResponseType.GetWeaponMask)
+            if (toyReceivedResponseEventArgs.Response.Type == Response.ResponseType.GetEnabledWeaponMask)
             {
                 //Unregister for this event
                 UnregisterForResponses();

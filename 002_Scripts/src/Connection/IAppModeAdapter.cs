@@ -1,6 +1,6 @@
 using System;
 using Sytavan;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 using Utilities;
 

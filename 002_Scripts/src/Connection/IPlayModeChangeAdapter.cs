@@ -1,6 +1,6 @@
 using System;
 using Connection;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using Utilities;
 
 namespace Connection

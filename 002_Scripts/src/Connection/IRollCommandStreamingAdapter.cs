@@ -1,5 +1,5 @@
 using System;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 using Utilities;
 

@@ -1,5 +1,5 @@
 using Sytavan;
-using Sytavan.SensorControl;
+using static Sytavan.SensorControl;
 using Utilities;
 
 namespace Connection

@@ -1,4 +1,3 @@
-using Loot;
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;
 using Sytavan;

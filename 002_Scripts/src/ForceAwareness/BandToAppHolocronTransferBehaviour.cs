@@ -3,7 +3,6 @@ using Connection;
 using System.Collections.Generic;
 using WebServices;
 using Connection.Behaviours;
-using Scripts.Managers;
 using System;
 
 namespace ForceAwareness

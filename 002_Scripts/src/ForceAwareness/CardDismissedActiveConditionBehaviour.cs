@@ -1,4 +1,3 @@
-using Conditions;
 using UnityEngine;
 using ConditionsV2;
 

@@ -1,4 +1,3 @@
-using AppStateMachine.Events;
 using ConditionsV2;
 using Connection.Behaviours;
 using NodeCanvas.Framework;

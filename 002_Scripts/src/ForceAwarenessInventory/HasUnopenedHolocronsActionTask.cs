@@ -1,4 +1,3 @@
-using AppStateMachine.Events;
 using Connection;
 using Connection.Behaviours;
 using ForceAwareness;

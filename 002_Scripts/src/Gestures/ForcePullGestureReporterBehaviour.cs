@@ -2,7 +2,6 @@ namespace Gestures
 {
     using Connection;
     using Connection.Behaviours;
-    using Helpers;
     using Scripts.Connection;
     using Scripts.Drive;
     using Scripts.Gestures.Behaviours;

@@ -3,7 +3,6 @@ namespace Gestures
 	using Connection;
 	using Scripts.Connection;
     using Connection.Behaviours;
-    using Helpers;
     using Scripts.Drive;
     using Scripts.Gestures.Behaviours;
 	using UnityEngine;

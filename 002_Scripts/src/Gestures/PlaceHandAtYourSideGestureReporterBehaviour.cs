@@ -1,6 +1,5 @@
 using Connection;
 using Connection.Behaviours;
-using Helpers;
 using Scripts.Connection;
 using Scripts.Gestures.Behaviours;
 

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UI;
-using Labs;
-using Tracking;
 using Scripts.SoundEffects;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,6 @@
 using Connection.Behaviours;
 using ModulePresentationV2;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using Connection.Behaviours;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 namespace Settings {
     public class SetBuildBranchLabelBehaviour : MonoBehaviour {

@@ -1,5 +1,4 @@
 using Attributes;
-using ModulePresentationV2.Graphical;
 using UnityEngine;
 using UnityEngine.UI;
 

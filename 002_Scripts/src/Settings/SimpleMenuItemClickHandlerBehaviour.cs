@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UI;
-using Labs;
 using Scripts.SoundEffects;
 
 namespace Settings {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UI;
-using Labs;
-using Tracking;
 
 namespace Settings
 {

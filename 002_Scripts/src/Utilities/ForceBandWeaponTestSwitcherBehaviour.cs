@@ -1,7 +1,7 @@
 using Attributes;
 using Connection;
 using Connection.Behaviours;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 
 namespace Utilities

@@ -1,6 +1,6 @@
 using System.IO;
 using Signalphire;
-using Signalphire.AndroidBuddyPermissions;
+using static Signalphire.AndroidBuddyPermissions;
 using UnityEngine;
 namespace Utilities
 {

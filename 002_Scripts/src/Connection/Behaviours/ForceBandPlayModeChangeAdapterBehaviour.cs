@@ -3,7 +3,7 @@ using Connection.Behaviours;
 using Scripts.Connection.Behaviours;
 using System;
 using UnityEngine;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using System.Linq;
 using Attributes;
 using PlayMode = Sytavan.ForceBandToy.PlayMode;

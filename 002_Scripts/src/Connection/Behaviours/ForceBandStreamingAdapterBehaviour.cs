@@ -2,7 +2,7 @@ using UnityEngine;
 using Connection;
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;
-using Sytavan.SensorControl;
+using static Sytavan.SensorControl;
 using Utilities;
 
 namespace Connection.Behaviours {

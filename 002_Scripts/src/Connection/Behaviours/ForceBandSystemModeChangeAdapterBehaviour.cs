@@ -1,7 +1,7 @@
 using UnityEngine;
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using System;
 using Utilities;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using Connection.Behaviours;
 using Scripts.Connection;
 using Scripts.Connection.Behaviours;

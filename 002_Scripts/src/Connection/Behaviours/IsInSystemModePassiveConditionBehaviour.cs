@@ -1,6 +1,6 @@
 using ConditionsV2;
 using ModulePresentationV2;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 
 namespace Connection.Behaviours {

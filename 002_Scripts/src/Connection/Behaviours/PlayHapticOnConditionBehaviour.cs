@@ -1,5 +1,5 @@
 using ConditionsV2;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 
 namespace Connection.Behaviours {

@@ -1,4 +1,4 @@
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 
 namespace Connection.Behaviours {

@@ -1,6 +1,6 @@
 using Attributes;
 using ConditionsV2;
-using Sytavan.ForceBandToy;
+using static Sytavan.ForceBandToy;
 using UnityEngine;
 
 #pragma warning disable 649

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Sytavan;
-using Sytavan.Communication.TypeExtensions;
 using Sytavan.Statistics;
-using Sytavan.Utilities;
 using UnityEngine;
 
 namespace Scripts.Analytics

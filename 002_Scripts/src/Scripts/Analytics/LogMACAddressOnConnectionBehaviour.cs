@@ -68,7 +68,7 @@ namespace Scripts.Analytics
 		{
 			// Other responses are ignored, and the handler stays subscribed until a query response
 			// that holds "addr" arrives.
-			if(e.Response.Type == Response.ResponseType.QueryResponse)
+			if(e.Response.Type == Response.ResponseType.GetMACAddress)
 			{
 				if(e.Response.Data.ContainsKey("addr"))
 				{

@@ -21,7 +21,7 @@ namespace Scripts.BehaviorTreeTasks
         float GetScale()
         {
             // Any option other than Pause resumes at normal speed 1.
-            return _action == PauseOption.Pause ? 0f : 1f;
+            return _action == PauseOption.Pauses ? 0f : 1f;
         }
     }
 }

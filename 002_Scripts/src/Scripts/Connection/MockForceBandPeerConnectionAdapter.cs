@@ -15,7 +15,7 @@ namespace Scripts.Connection
 
         public event EventHandler<PeerConnectionStateChangedEventArgs> PeerConnectionStateChanged;
         
-        [SerializeField] private ForceBandToy.SystemMode _currentMode = ForceBandToy.SystemMode.Uninitialized;
+        [SerializeField] private ForceBandToy.SystemMode _currentMode = ForceBandToy.SystemMode.Unknown;
         private PeerConnectionState _currentState;
         private PeerConnectionState _previousState;
 

@@ -14,7 +14,7 @@ namespace Scripts.Drive
     /// Replaces the force-band adapter with touch input. The first touch, measured against the
     /// pathing camera, becomes a speed and heading, which are sent as a roll command every frame.
     /// </summary>
-    public class TouchInputMockRollCommandStreamingAdapterBehaviour : MonoBehaviour, IForceBandAdapter
+    public class TouchInputMockRollCommandStreamingAdapterBehaviour : MonoBehaviour, IRollCommandStreamingAdapter
     {
         IRollCommandStreamingAdapter _rollCommandAdapter;
         IExpectedConnectionStateTracker _expectedStateTracker;
@@ -40,7 +40,7 @@ namespace Scripts.Drive
             {
                 if (_rollCommandAdapter == null)
                 {
-                    _rollCommandAdapter = SingletonBehaviour<Connection.ForceBandRollCommandStreamingAdapterBehaviour>.Instance;
+                    _rollCommandAdapter = SingletonBehaviour<global::Connection.ForceBandRollCommandStreamingAdapterBehaviour>.Instance;
                 }
 
                 return _rollCommandAdapter;

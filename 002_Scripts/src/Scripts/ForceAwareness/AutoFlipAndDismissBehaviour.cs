@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using ForceAwareness;
-using Scripts.Tutorial;
 using Scripts.ForceAwarenessInventory;
 
 namespace Scripts.ForceAwareness

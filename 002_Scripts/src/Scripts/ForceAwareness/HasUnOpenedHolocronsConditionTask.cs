@@ -1,5 +1,3 @@
-using AppStateMachine.Events;
-using AppStateMachine.Queries;
 using Connection;
 using Connection.Behaviours;
 using ForceAwareness;

@@ -136,7 +136,7 @@ namespace Scripts.RateMeDialog
         {
             if (!_detailsProvider.HasDeclined 
                 && !_detailsProvider.HasRated 
-                && !SingletonBehaviour<AppFlow.RateTheAppPromptShownThisLaunchSingletonBehaviour>.Instance.PromptShownThisAppLaunch)
+                && !SingletonBehaviour<global::AppFlow.RateTheAppPromptShownThisLaunchSingletonBehaviour>.Instance.PromptShownThisAppLaunch)
             {
                 DialogShower.Evaluate();
             }

@@ -293,7 +293,7 @@ namespace Scripts.SoundEffects
 
             // _loopDelay is a (min, max) range in seconds. For example, (2, 5) waits somewhere
             // between 2 and 5 seconds, and (0, 0) replays on the next frame.
-            float delay = Random.Range(_loopDelay.x, _loopDelay.y);
+            float delay = UnityEngine.Random.Range(_loopDelay.x, _loopDelay.y);
 
             if (delay > 0.0f)
             {

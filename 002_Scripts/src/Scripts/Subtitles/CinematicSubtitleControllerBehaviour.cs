@@ -8,6 +8,7 @@ using Sytavan;
 using UnityEngine;
 using UnityEngine.UI;
 using Video.Player;
+using Video;
 
 namespace Scripts.Subtitles
 {

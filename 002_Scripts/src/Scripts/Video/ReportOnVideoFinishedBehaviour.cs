@@ -3,6 +3,7 @@ using UnityEngine;
 
 using ModulePresentationV2;
 using Video.Player;
+using Video;
 
 namespace Scripts.Video
 {

@@ -1,7 +1,6 @@
 using ConditionsV2;
 using UnityEngine;
 using Connection;
-using Scripts.Firmware;
 using Connection.Behaviours;
 
 namespace Scripts.AppFlow.Behaviours
@@ -10,7 +9,7 @@ namespace Scripts.AppFlow.Behaviours
     /// Pairs the inspector's firmware check behaviour with the updater singleton, which must exist
     /// when the condition is built.
     /// </summary>
-    public class ForceBandFirmwareUpToDateConditionBehaviour : AbstractActiveConditionBehaviour<ForceBandFirmwareUpToDateConditionBehaviour>
+    public class ForceBandFirmwareUpToDateConditionBehaviour : AbstractActiveConditionBehaviour<Conditions.ForceBandFirmwareUpToDateCondition>
     {
         [SerializeField]
         private CheckForceBandFirmwareBehaviour _checkFirmwareBehaviour;

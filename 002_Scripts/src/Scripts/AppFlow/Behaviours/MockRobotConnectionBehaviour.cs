@@ -1,13 +1,7 @@
 using UnityEngine;
 using Scripts.Connection;
 using Connection;
-using ConnectionProtocol.Messages;
-using Scripts.Firmware;
-using Scripts.Firmware.Behaviours;
-using Scripts.Firmware.Hardware;
 using Scripts.DataStructures;
-using Scripts.Connection.Upgrader;
-using Scripts.OTAUpgrade;
 using ConditionsV2;
 using System.Security.Permissions;
 

@@ -3,6 +3,7 @@ using Scripts.DataStructures;
 using ModulePresentationV2;
 using UnityEngine;
 using AppFlow.Behaviours;
+using AppFlow;
 
 namespace Scripts.AppFlow.Behaviours
 {

@@ -1,5 +1,5 @@
 using System;
-using Scripts.Firmware;
+using Firmware;
 using ConditionsV2;
 
 namespace Scripts.AppFlow.Conditions

@@ -1,5 +1,4 @@
 using ConditionsV2;
-using Scripts.Magic;
 using UnityEngine;
 
 namespace Scripts.Effects.ForceEffects

@@ -1,6 +1,5 @@
 namespace Scripts.Gestures.Behaviours
 {
-	using Helpers;
 	using Drive;
 	using UnityEngine;
 
