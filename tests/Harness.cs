@@ -139,6 +139,30 @@ namespace Tests
             return (T)ready;
         }
 
+        /// <summary>
+        /// Adds a component and sets its serialized fields (by field name, as a scene would hold
+        /// them) before its Awake runs. Pass pairs: "_field", value, "_other", value …
+        /// </summary>
+        public static T Add<T>(GameObject gameObject, params object[] fields) where T : Component
+        {
+            T component = null;
+            EngineHost.BuildObjects(() =>
+            {
+                component = gameObject.AddComponent<T>();
+                for (var i = 0; i < fields.Length; i += 2)
+                {
+                    SetField(component, (string)fields[i], fields[i + 1]);
+                }
+            });
+            return component;
+        }
+
+        /// <summary>A new game object holding one component with the given serialized fields.</summary>
+        public static T Make<T>(params object[] fields) where T : Component
+        {
+            return Add<T>(new GameObject(typeof(T).Name), fields);
+        }
+
         public static ForceBandToy ConnectBand(string name = "FB-TEST")
         {
             return Connect<ForceBandToy>(2, name);
