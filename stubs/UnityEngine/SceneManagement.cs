@@ -233,6 +233,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<string, Action>> SceneBuilders = new List<KeyValuePair<string, Action>>();
         private static readonly List<PendingLoad> PendingLoads = new List<PendingLoad>();
         private static readonly List<Component> DeferredActivations = new List<Component>();
+        private static readonly SceneData AssetScene = new SceneData { Name = "Assets", BuildIndex = -1, Handle = -2, IsLoaded = true };
         private static readonly SceneData DontDestroyOnLoadScene = new SceneData { Name = "DontDestroyOnLoad", BuildIndex = -1, Handle = -1, IsLoaded = true };
         private static int _nextSceneHandle = 1;
         private static int _deferDepth;
@@ -248,6 +249,18 @@ namespace UnityEngine
         {
             SceneBuilders.RemoveAll(b => b.Key == name);
             SceneBuilders.Add(new KeyValuePair<string, Action>(name, builder));
+        }
+
+        /// <summary>
+        /// A prefab: a game object that is an asset, in no scene and never active itself, for
+        /// Instantiate to copy. Its children are made by parenting objects to it.
+        /// </summary>
+        public static GameObject CreatePrefab(string name)
+        {
+            var prefab = new GameObject(name);
+            prefab.IsAsset = true;
+            prefab.Scene = AssetScene;
+            return prefab;
         }
 
         /// <summary>
