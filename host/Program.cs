@@ -41,17 +41,7 @@ namespace Host
             var frames = args.Length > 0 ? int.Parse(args[0]) : 600;
             using (var ageServer = new Servers.AgeOfConsentServer { AgeOfConsent = 16 })
             {
-                EngineHost.Reset();
-                EngineHost.SetPlatform(RuntimePlatform.IPhonePlayer);
-                EngineHost.MapUrl("https://age-check.example/", ageServer.Url);
-                SIM_addToy(2, BandName, -45);
-
-                _coreAppPrefab = BuildCoreAppPrefab();
-                EngineHost.RegisterScene("Boot", BuildBoot);
-                EngineHost.RegisterScene("NewEntryPoint", BuildEntryPoint);
-                EngineHost.RegisterScene("MainMenu", BuildMainMenu);
-                SceneManager.LoadScene("Boot");
-
+                Start(ageServer.Url);
                 for (var i = 0; i < frames; i++)
                 {
                     EngineHost.RunFrame();
@@ -64,6 +54,24 @@ namespace Host
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Sets the engine up as the device would be (platform, scenes, the band on the table, the
+        /// age service at the given address) and loads the first scene; frames do the rest.
+        /// </summary>
+        public static void Start(string ageServerUrl)
+        {
+            EngineHost.Reset();
+            EngineHost.SetPlatform(RuntimePlatform.IPhonePlayer);
+            EngineHost.MapUrl("https://age-check.example/", ageServerUrl);
+            SIM_addToy(2, BandName, -45);
+
+            _coreAppPrefab = BuildCoreAppPrefab();
+            EngineHost.RegisterScene("Boot", BuildBoot);
+            EngineHost.RegisterScene("NewEntryPoint", BuildEntryPoint);
+            EngineHost.RegisterScene("MainMenu", BuildMainMenu);
+            SceneManager.LoadScene("Boot");
         }
 
         /// <summary>The first scene: the boot behaviour picks the entry scene for the platform.</summary>

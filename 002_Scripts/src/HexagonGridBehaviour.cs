@@ -93,11 +93,10 @@ public class HexagonGridBehaviour : MonoBehaviour
 
 		foreach (HexagonPosition hexagonPosition in _hexagons.Keys)
 		{
-			// The bounds are half-open: radius 2 covers offsets -2 to 1, so the square is lopsided
-			// toward negative columns and rows. Radius 0 adds nothing.
-			for (int x = -_emptyHexagonRadius; x < _emptyHexagonRadius; x++)
+			// Radius 2 covers offsets -2 to 2 on both axes. Radius 0 adds nothing.
+			for (int x = -_emptyHexagonRadius; x <= _emptyHexagonRadius; x++)
 			{
-				for (int y = -_emptyHexagonRadius; y < _emptyHexagonRadius; y++)
+				for (int y = -_emptyHexagonRadius; y <= _emptyHexagonRadius; y++)
 				{
 					HexagonPosition newHexPos = new HexagonPosition(hexagonPosition.Column + x, hexagonPosition.Row + y);
 

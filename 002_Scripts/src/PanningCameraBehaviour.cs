@@ -91,11 +91,6 @@ public class PanningCameraBehaviour : MonoBehaviour
 
     public void MoveToPosition(Vector3 localPosition)
     {
-        // Calling while idle fires FinishedMove for the current position before the new move
-        // starts.
-        if (!IsMoving && FinishedMove != null) {
-            FinishedMove.Invoke(this, new FinishedMoveArgs(Position));
-        }
         localPosition = ScalePosition(localPosition);
 
         var currentPosition = Position;

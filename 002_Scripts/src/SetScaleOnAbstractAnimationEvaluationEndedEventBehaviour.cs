@@ -53,8 +53,6 @@ public class SetScaleOnAbstractAnimationEvaluationEndedEventBehaviour : MonoBeha
   IEnumerator AnimateCoroutine()
   {
     float _timeElapsed = 0;
-    // The loop stops once the elapsed time reaches _lerpTime, so the last frame can land short of
-    // the target scale.
     while (_timeElapsed < _lerpTime)
     {
       yield return null;
@@ -62,5 +60,6 @@ public class SetScaleOnAbstractAnimationEvaluationEndedEventBehaviour : MonoBeha
       _transfromToScale.localScale = Vector3.Lerp(_startScale, _SetScale, percentComplete);
       _timeElapsed += Time.deltaTime;
     }
+    _transfromToScale.localScale = _SetScale;
   }
 }

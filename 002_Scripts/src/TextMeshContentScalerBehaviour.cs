@@ -32,6 +32,7 @@ public class TextMeshContentScalerBehaviour : MonoBehaviour
     [ContextMenu("FixText")]
     public void FitContent()
     {
+        ContentFittingBegan.Raise();
         _textMesh = GetComponent<TextMesh>();
         _renderer = GetComponent<MeshRenderer>();
         _unwrappedText = _textMesh.text;
@@ -44,7 +45,6 @@ public class TextMeshContentScalerBehaviour : MonoBehaviour
         // Records the final bounds so a later CheckContent can tell whether anything changed.
         GetBounds();
 
-        // ContentFittingBegan is never raised here; only the finished event fires.
         ContentFittingFinished.Raise();
     }
 

@@ -3,11 +3,11 @@ using UnityEngine;
 public static class VectorExtensions
 {
   /// <summary>
-  /// Compares magnitudes only, so opposite vectors of equal length count as equal.
+  /// True when the two points are no further apart than float.Epsilon.
   /// </summary>
   public static bool NearlyEqual(this Vector3 v1, Vector3 v2)
   {
-    float dist = Mathf.Abs(v1.magnitude - v2.magnitude);
+    float dist = (v1 - v2).magnitude;
     return dist <= float.Epsilon;
   }
 }

@@ -66,9 +66,16 @@ namespace Servers
                 }
 
                 string body;
-                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                try
                 {
-                    body = reader.ReadToEnd();
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                }
+                catch (Exception)
+                {
+                    continue;
                 }
 
                 var request = new Request
@@ -94,10 +101,17 @@ namespace Servers
                     response = new Response(500, exception.Message);
                 }
 
-                context.Response.StatusCode = response.Status;
-                context.Response.ContentType = response.ContentType;
-                context.Response.OutputStream.Write(response.Body, 0, response.Body.Length);
-                context.Response.Close();
+                try
+                {
+                    context.Response.StatusCode = response.Status;
+                    context.Response.ContentType = response.ContentType;
+                    context.Response.OutputStream.Write(response.Body, 0, response.Body.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The client went away, or the server is being disposed.
+                }
             }
         }
 

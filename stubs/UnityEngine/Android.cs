@@ -1,9 +1,12 @@
 // Stand-in for the engine's Android Java bridge. It is reached only with the platform set to Android
 // and answers as a device that grants nothing would: calls do nothing, answers are empty (false, 0,
 // null), and a returned Java object is an empty object, so call chains go on. Every call is recorded
-// for the tests (EngineHost.AndroidCalls).
+// for the tests (EngineHost.AndroidCalls, and with its arguments in EngineHost.AndroidCallDetails).
+// The one path a device gives without asking, Environment.getExternalStorageDirectory().getPath(),
+// is a folder "external" under the persistent data path.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -20,23 +23,28 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            Record(methodName);
+            Record(methodName, args);
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
-            Record(methodName);
+            Record(methodName, args);
+            if (typeof(T) == typeof(string) && ClassName == "getExternalStorageDirectory" && methodName == "getPath")
+            {
+                return (T)(object)Directory.CreateDirectory(Path.Combine(EngineHost.PersistentDataPath, "external")).FullName;
+            }
+
             return Answer<T>(methodName);
         }
 
         public void CallStatic(string methodName, params object[] args)
         {
-            Record(methodName);
+            Record(methodName, args);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            Record(methodName);
+            Record(methodName, args);
             return Answer<T>(methodName);
         }
 
@@ -66,9 +74,11 @@ namespace UnityEngine
         {
         }
 
-        private void Record(string member)
+        private void Record(string member, params object[] args)
         {
             EngineHost.AndroidCallList.Add(ClassName + "." + member);
+            var shown = (args ?? new object[] { null }).Select(a => a is AndroidJavaObject ? ((AndroidJavaObject)a).ClassName : a == null ? "null" : Convert.ToString(a));
+            EngineHost.AndroidCallDetailList.Add(ClassName + "." + member + "(" + string.Join(", ", shown) + ")");
         }
 
         private static T Answer<T>(string member)
@@ -92,11 +102,18 @@ namespace UnityEngine
     public static partial class EngineHost
     {
         internal static readonly List<string> AndroidCallList = new List<string>();
+        internal static readonly List<string> AndroidCallDetailList = new List<string>();
 
         /// <summary>The Java classes made and members reached, as "Class.member".</summary>
         public static IList<string> AndroidCalls
         {
             get { return AndroidCallList.ToList(); }
+        }
+
+        /// <summary>The same calls with their arguments, as "Class.member(arg, arg)"; a Java object shows as its class.</summary>
+        public static IList<string> AndroidCallDetails
+        {
+            get { return AndroidCallDetailList.ToList(); }
         }
     }
 }

@@ -70,9 +70,14 @@ namespace UnityEngine
             get { return Path.Combine(EngineHost.DataPath, "StreamingAssets"); }
         }
 
+        /// <summary>The folder exists, as on a device.</summary>
         public static string persistentDataPath
         {
-            get { return EngineHost.PersistentDataPath; }
+            get
+            {
+                Directory.CreateDirectory(EngineHost.PersistentDataPath);
+                return EngineHost.PersistentDataPath;
+            }
         }
 
         public static string temporaryCachePath
@@ -258,6 +263,7 @@ namespace UnityEngine
             Input.ResetInput();
             Resources.Clear();
             AndroidCallList.Clear();
+            AndroidCallDetailList.Clear();
             ClearUrlMap();
         }
 

@@ -329,6 +329,12 @@ namespace UnityEngine
                     return;
                 }
 
+                // The step may have stopped its own coroutine (StopCoroutine on itself).
+                if (coroutine.Done)
+                {
+                    return;
+                }
+
                 if (!more)
                 {
                     coroutine.Stack.Pop();

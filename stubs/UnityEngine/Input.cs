@@ -214,9 +214,10 @@ namespace UnityEngine
             return Time.frameCount <= _inputFrame + 1;
         }
 
+        /// <summary>Down and up states set before a frame that has since run are over.</summary>
         private static void Expire()
         {
-            if (!Fresh())
+            if (Time.frameCount > _inputFrame)
             {
                 Down.Clear();
                 Up.Clear();

@@ -172,6 +172,58 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// What scene data gives a script: its serialized arrays and lists are empty rather than
+        /// null, its strings empty, and its serializable class fields hold an instance, filled the
+        /// same way (to the engine's depth limit of 7).
+        /// </summary>
+        internal static void FillSerializedDefaults(Component component)
+        {
+            FillSerializedDefaults(component, component.GetType(), 0);
+        }
+
+        private static void FillSerializedDefaults(object target, Type targetType, int depth)
+        {
+            for (var type = targetType; type != null && type.Assembly != typeof(Object).Assembly && type != typeof(object); type = type.BaseType)
+            {
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.IsInitOnly || field.IsNotSerialized || (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)))
+                    {
+                        continue;
+                    }
+
+                    var fieldType = field.FieldType;
+                    var value = field.GetValue(target);
+                    var serializableClass = fieldType.IsClass && !fieldType.IsAbstract && fieldType.IsSerializable && fieldType != typeof(string)
+                        && !fieldType.IsArray && !fieldType.IsGenericType && !typeof(Object).IsAssignableFrom(fieldType)
+                        && !typeof(Delegate).IsAssignableFrom(fieldType) && fieldType.GetConstructor(Type.EmptyTypes) != null;
+                    if (value == null)
+                    {
+                        if (fieldType == typeof(string))
+                        {
+                            value = string.Empty;
+                        }
+                        else if (fieldType.IsArray)
+                        {
+                            value = Array.CreateInstance(fieldType.GetElementType(), 0);
+                        }
+                        else if ((fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>)) || (serializableClass && depth < 7))
+                        {
+                            value = Activator.CreateInstance(fieldType);
+                        }
+
+                        field.SetValue(target, value);
+                    }
+
+                    if (value != null && serializableClass && depth < 7)
+                    {
+                        FillSerializedDefaults(value, fieldType, depth + 1);
+                    }
+                }
+            }
+        }
+
         private static object CopyValue(object value, Dictionary<Object, Object> map)
         {
             var unityObject = value as Object;

@@ -53,7 +53,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             var otherObject = other as Object;
-            if (other != null && otherObject == null)
+            if (other != null && ReferenceEquals(otherObject, null))
             {
                 return false;
             }

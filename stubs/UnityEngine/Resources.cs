@@ -1,6 +1,7 @@
 // Stand-in for the engine's Resources and TextAsset: assets are the files under Assets/Resources of
 // the checkout (EngineHost.SetPaths can point elsewhere), found by path without extension. A text
-// file loads as a TextAsset; another type is made blank, named after its file.
+// file loads as a TextAsset, a PNG image as a Texture2D, a WAV file as an AudioClip of its length;
+// another type is made blank, named after its file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,8 +113,48 @@ namespace UnityEngine
                 .FirstOrDefault();
         }
 
+        /// <summary>
+        /// A WAV file as a clip: its length comes from the header's format and data size. Null for a
+        /// file without sound data (a blank placeholder).
+        /// </summary>
+        private static AudioClip WavClip(string file)
+        {
+            var data = File.ReadAllBytes(file);
+            int channels = 1, rate = 0, bits = 16, samples = 0;
+            for (var at = 12; at + 8 <= data.Length;)
+            {
+                var id = System.Text.Encoding.ASCII.GetString(data, at, 4);
+                var size = BitConverter.ToInt32(data, at + 4);
+                if (size < 0)
+                {
+                    break;
+                }
+
+                if (id == "fmt " && size >= 16 && at + 24 <= data.Length)
+                {
+                    channels = BitConverter.ToInt16(data, at + 10);
+                    rate = BitConverter.ToInt32(data, at + 12);
+                    bits = BitConverter.ToInt16(data, at + 22);
+                }
+                else if (id == "data")
+                {
+                    samples = size / Math.Max(1, channels * bits / 8);
+                }
+
+                at += 8 + size + (size & 1);
+            }
+
+            return samples > 0 && channels > 0 && rate > 0 ? AudioClip.Create(Path.GetFileNameWithoutExtension(file), samples, channels, rate, false) : null;
+        }
+
         private static Object LoadFile(string file, Type type)
         {
+            // An untyped load gives an image file as the texture it is.
+            if (type == typeof(Object) && (file.EndsWith(".png") || file.EndsWith(".jpg")))
+            {
+                type = typeof(Texture2D);
+            }
+
             var key = file + "|" + type.FullName;
             Object asset;
             if (Loaded.TryGetValue(key, out asset) && asset != null)
@@ -124,6 +165,16 @@ namespace UnityEngine
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
                 asset = new TextAsset(File.ReadAllBytes(file));
+            }
+            else if (type == typeof(Texture2D))
+            {
+                var texture = new Texture2D(1, 1);
+                texture.LoadImage(File.ReadAllBytes(file));
+                asset = texture;
+            }
+            else if (type == typeof(AudioClip) && file.EndsWith(".wav", StringComparison.OrdinalIgnoreCase))
+            {
+                asset = WavClip(file) ?? (Object)Activator.CreateInstance(type, true);
             }
             else if (type.IsAbstract)
             {

@@ -226,6 +226,7 @@ namespace UnityEngine
             public string Name;
             public LoadSceneMode Mode;
             public AsyncOperation Operation;
+            public SceneData Scene;
         }
 
         internal static readonly List<SceneData> LoadedScenes = new List<SceneData>();
@@ -265,7 +266,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Creates objects as a scene load does: Awake and OnEnable run once the build returns, so
-        /// the fields it sets are in place when they run.
+        /// the fields it sets are in place when they run, and serialized fields left null get what
+        /// scene data would give them.
         /// </summary>
         public static void BuildObjects(Action build)
         {
@@ -283,6 +285,11 @@ namespace UnityEngine
             {
                 var deferred = DeferredActivations.ToList();
                 DeferredActivations.Clear();
+                foreach (var component in deferred)
+                {
+                    Object.FillSerializedDefaults(component);
+                }
+
                 foreach (var component in deferred)
                 {
                     if (!component.IsDestroyed && component.gameObject.activeInHierarchy)
@@ -351,7 +358,10 @@ namespace UnityEngine
                 return false;
             }
 
-            PendingLoads.Add(new PendingLoad { Name = name, Mode = mode, Operation = operation });
+            // As in the engine, the scene is in the scene list (not loaded yet) from the call on.
+            var scene = new SceneData { Name = name, BuildIndex = SceneBuilders.FindIndex(b => b.Key == name), Handle = _nextSceneHandle++ };
+            LoadedScenes.Add(scene);
+            PendingLoads.Add(new PendingLoad { Name = name, Mode = mode, Operation = operation, Scene = scene });
             return true;
         }
 
@@ -365,9 +375,9 @@ namespace UnityEngine
             scene.IsLoaded = false;
             LoadedScenes.Remove(scene);
             SceneManager.RaiseUnloaded(new Scene(scene));
-            if (ActiveSceneData == scene && LoadedScenes.Count > 0)
+            if (ActiveSceneData == scene && LoadedScenes.Any(s => s.IsLoaded))
             {
-                SetActive(LoadedScenes[0]);
+                SetActive(LoadedScenes.First(s => s.IsLoaded));
             }
         }
 
@@ -416,15 +426,15 @@ namespace UnityEngine
         {
             if (load.Mode == LoadSceneMode.Single)
             {
-                foreach (var scene in LoadedScenes.ToList())
+                foreach (var scene in LoadedScenes.Where(s => s.IsLoaded).ToList())
                 {
                     Unload(scene);
                 }
             }
 
             Time.MarkLevelLoad();
-            var loaded = new SceneData { Name = load.Name, BuildIndex = SceneBuilders.FindIndex(b => b.Key == load.Name), Handle = _nextSceneHandle++, IsLoaded = true };
-            LoadedScenes.Add(loaded);
+            var loaded = load.Scene;
+            loaded.IsLoaded = true;
             var builder = SceneBuilders.First(b => b.Key == load.Name).Value;
             var previousLoading = LoadingScene;
             LoadingScene = loaded;

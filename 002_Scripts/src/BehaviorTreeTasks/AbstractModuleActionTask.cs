@@ -15,13 +15,8 @@ namespace BehaviorTreeTasks
         [RequiredField]
         public BBParameter<AbstractModuleFactoryBehaviour> _moduleFactory;
 
-        /// <summary>
-        /// Subscribes once at init, so the factory must be bound before the tree initialises this
-        /// task.
-        /// </summary>
         protected override string OnInit()
         {
-            _moduleFactory.value.Ended += ModuleFactory_Ended;
             return base.OnInit();
         }
 
@@ -36,6 +31,7 @@ namespace BehaviorTreeTasks
         /// </summary>
         protected override void OnExecute()
         {
+            _moduleFactory.value.Ended += ModuleFactory_Ended;
             _moduleFactory.value.Show();
         }
 

@@ -13,14 +13,9 @@ namespace BehaviorTreeTasks
         [RequiredField]
         public BBParameter<AbstractActiveConditionBehaviour> _activeCondition;
 
-        /// <summary>
-        /// Subscribed once at init; a Met raised while the task is not running still calls
-        /// EndAction.
-        /// </summary>
-        protected override string OnInit()
+        protected override void OnExecute()
         {
             _activeCondition.value.Met += ActiveCondition_Met;
-            return base.OnInit();
         }
 
         private void ActiveCondition_Met(object sender, ConditionMetEventArgs e)

@@ -12,9 +12,6 @@ namespace BehaviorTreeTasks
 
         protected override string OnInit()
         {
-            // Subscribed at init but removed in OnStop, so running the task again after a stop
-            // gets no Ended event.
-            _moduleFactory.value.Ended += ModuleFactory_Ended;
             return base.OnInit();
         }
 
@@ -27,6 +24,7 @@ namespace BehaviorTreeTasks
         protected override void OnExecute()
         {
             // No EndAction here, because the task stays running until the Ended event arrives.
+            _moduleFactory.value.Ended += ModuleFactory_Ended;
             _moduleFactory.value.Hide();
         }
 

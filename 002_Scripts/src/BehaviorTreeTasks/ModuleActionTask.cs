@@ -11,14 +11,8 @@ namespace BehaviorTreeTasks
 		[RequiredField]
 		public BBParameter<AbstractModuleFactoryBehaviour> _moduleFactory;
 
-		/// <summary>
-		/// Subscribes once at init, but OnStop unsubscribes, so any run after the first never
-		/// receives Ended.
-		/// </summary>
 		protected override string OnInit ()
 		{
-			_moduleFactory.value.Ended += ModuleFactory_Ended;
-
 			return base.OnInit ();
 		}
 
@@ -30,6 +24,7 @@ namespace BehaviorTreeTasks
 
 		protected override void OnExecute ()
 		{
+			_moduleFactory.value.Ended += ModuleFactory_Ended;
 			_moduleFactory.value.Show ();
 		}
 

@@ -28,11 +28,8 @@ namespace BehaviorTreeTasks {
             }
         }
 
-        protected override string OnInit() {
-            // Subscribed at init, not on execute, so discoveries while idle also call EndAction.
+        protected override void OnExecute() {
             ConnectionAdapter.ToyDiscovered += ConnectionAdapter_ToyDiscovered;
-
-            return base.OnInit();
         }
 
         void ConnectionAdapter_ToyDiscovered(object sender, EventArgs e) {
@@ -41,8 +38,6 @@ namespace BehaviorTreeTasks {
 
         protected override void OnStop()
         {
-            // Removing the handler on stop means a later run gets no discovery events unless init
-            // runs again.
             if (_connectionAdapter != null)
             {
                 _connectionAdapter.ToyDiscovered -= ConnectionAdapter_ToyDiscovered;

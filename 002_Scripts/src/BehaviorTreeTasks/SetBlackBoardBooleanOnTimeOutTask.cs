@@ -25,10 +25,11 @@ namespace BehaviorTreeTasks
 
         protected override void OnExecute()
         {
+            _timer = 0f;
             _startCountDown = true;
         }
 
-        private void Update()
+        protected override void OnUpdate()
         {
             if (_startCountDown)
             {

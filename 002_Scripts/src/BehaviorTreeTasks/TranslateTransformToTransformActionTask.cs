@@ -42,6 +42,7 @@ namespace BehaviorTreeTasks
             {
                 // With a rate of 0.5 the blend factor reaches 1 after two seconds of running.
                 Vector3 lerpVector = Vector3.Lerp(_originalPosition, TargetTransform.value.transform.position, _timer * TranslationRate);
+                MovingTransform.value.transform.position = lerpVector;
             }
             else
             {

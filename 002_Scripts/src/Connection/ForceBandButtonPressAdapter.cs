@@ -16,6 +16,7 @@ namespace Connection
     {
         public ForceBandButtonPressAdapter(IConnectionAdapter connectionAdapter) : base(connectionAdapter)
         {
+            Initialize();
         }
 
         public event EventHandler<ButtonPressReceivedEventArgs> ButtonPressReceived;

@@ -82,6 +82,8 @@ namespace Connection
         {
             switch(weaponName)
             {
+                case "blaster":
+                    return ForceBandToy.Weapon.Blaster;
                 case "bowcaster":
                     return ForceBandToy.Weapon.Bowcaster;
                 case "saber":

@@ -102,6 +102,12 @@ namespace Connection
 
         private void ResetToyFilter()
         {
+            if (_scannerFilterProvider != null)
+            {
+                _currentScannerFilter = _scannerFilterProvider.GetScannerFilter();
+                _toyBox.SetFilter(_currentScannerFilter);
+                return;
+            }
             string[] prefixes;
             if (_namePrefManager.HasName)
             {
@@ -429,8 +435,16 @@ namespace Connection
             if (_connectedToy != null && _connectedToy.State == ToyState.Connected)
             {
                 _toyBox.PutAway(_connectedToy);
-                UnregisterForToyEvents();
             }
+        }
+
+        /// <summary>
+        /// From now on the scanner filter comes from the provider, for this and every later scan.
+        /// </summary>
+        public void UpdateScannerFilter(IScannerFilterProvider scannerFilterProvider)
+        {
+            _scannerFilterProvider = scannerFilterProvider;
+            ResetToyFilter();
         }
 
         public void StopScanning()

@@ -226,6 +226,14 @@ namespace Connection
         }
 
         /// <summary>
+        /// Hands the scene's scanner filter provider to the adapter
+        /// </summary>
+        public override void UpdateScannerFilter()
+        {
+            ((ForceBandConnectionAdapter)ConnectionAdapter).UpdateScannerFilter(ForceBandScannerFilterProviderBehaviour.Instance);
+        }
+
+        /// <summary>
         /// Cleanup this instance.
         /// </summary>
         public override void Cleanup()

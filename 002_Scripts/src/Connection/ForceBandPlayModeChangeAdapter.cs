@@ -113,7 +113,8 @@ namespace Connection {
         }
         
         /// <summary>
-        /// Names not listed map to NotYetInitialized; for example "combattraining" gives Battle.
+        /// Other names are read as the lower-case mode names the unlock mask is written with;
+        /// unknown ones map to NotYetInitialized.
         /// </summary>
         private ForceBandToy.PlayMode GetPlayModeFromString(string playMode) {
             ForceBandToy.PlayMode curModeToReturn;
@@ -133,7 +134,7 @@ namespace Connection {
                         break;
                     
                 default: 
-                        curModeToReturn = ForceBandToy.PlayMode.NotYetInitialized;
+                        curModeToReturn = playMode.ToEnum(ForceBandToy.PlayMode.NotYetInitialized, true);
                         break;
             }
             

@@ -78,10 +78,13 @@ namespace Connection
 		}
 
 		/// <summary>
-		/// Has an empty body; the argument is ignored.
+		/// Makes the given adapter (the editor's keyboard or touch stand-in) the source of the relayed
+		/// roll commands.
 		/// </summary>
 		public void SetRollCommandStreamingAdapter (IRollCommandStreamingAdapter rollCommandStreamingAdapter)
 		{
+			_rollCommandStreamingAdapter = rollCommandStreamingAdapter;
+			_rollCommandStreamingAdapter.RollCommandReceived += StreamingAdapter_RollCommandReceived;
 		}
 
 		/// <summary>

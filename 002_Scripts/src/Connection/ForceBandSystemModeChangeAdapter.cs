@@ -86,8 +86,8 @@ namespace Connection {
         }
         
         /// <summary>
-        /// Strings not listed map to NotYetInitialized; for example "yawfollowing" gives
-        /// YawFollowingRoll.
+        /// Other strings are read as the lower-case mode names that setplaymode writes; unknown
+        /// ones map to Unknown.
         /// </summary>
         private ForceBandToy.SystemMode GetSystemModeFromString(string modeString) {
             ForceBandToy.SystemMode mode = ForceBandToy.SystemMode.Unknown;
@@ -136,6 +136,9 @@ namespace Connection {
     				break;
     			case "connecting":
     				mode = ForceBandToy.SystemMode.Connecting;
+    				break;
+    			default:
+    				mode = modeString.ToEnum(ForceBandToy.SystemMode.Unknown, true);
     				break;
             }
             return mode;

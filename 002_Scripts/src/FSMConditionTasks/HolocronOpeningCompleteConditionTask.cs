@@ -18,14 +18,14 @@ namespace FSMConditionTasks
 
         bool _holocronOpened = false;
 
-        private void OnInit()
+        protected override void OnEnable()
         {
             _holocronOpeningEnded.value.Reported += Value_Reported;
         }
 
         private void Value_Reported(object sender, EventArgs e)
         {
-            _holocronOpened = false;
+            _holocronOpened = true;
         }
 
         protected override bool OnCheck()
@@ -34,7 +34,7 @@ namespace FSMConditionTasks
             return _holocronOpened;
         }
 
-        private void OnFinish()
+        protected override void OnDisable()
         {
             _holocronOpeningEnded.value.Reported -= Value_Reported;
         }

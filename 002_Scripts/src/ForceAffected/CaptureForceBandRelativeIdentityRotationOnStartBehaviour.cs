@@ -5,7 +5,7 @@ using Connection.Behaviours;
 namespace ForceAffected
 {
     /// <summary>
-    /// Captures the band's first streamed rotation and republishes it once as
+    /// Captures the band's first streamed rotation and republishes its inverse once as
     /// RelativeRotationUpdated, then stops listening.
     /// </summary>
     public class CaptureForceBandRelativeIdentityRotationOnStartBehaviour : MonoBehaviour
@@ -25,9 +25,9 @@ namespace ForceAffected
 
         private void RotationStreamingAdapter_RotationDataUpdated(object sender, Connection.RotationDataUpdatedEventArgs e)
         {
-            // Inverse of identity is identity, so the published value equals the first streamed
-            // rotation unchanged.
-            _relativeRotation = Quaternion.Inverse(Quaternion.identity) * e.Rotation;
+            // The inverse of the first streamed rotation, which turns that start pose back to
+            // identity.
+            _relativeRotation = Quaternion.Inverse(e.Rotation);
             if (RelativeRotationUpdated != null)
             {
                 RelativeRotationUpdated(this, new Connection.RotationDataUpdatedEventArgs(_relativeRotation));

@@ -3,17 +3,22 @@ using UnityEngine;
 namespace Settings
 {
     /// <summary>
-    /// Age-gate state. Completion is saved as a bit in the first-run progress mask, while the age
-    /// itself is kept only in memory.
+    /// Age-gate state. Completion is saved as a bit in the first-run progress mask, and the age
+    /// under its own prefs key.
     /// </summary>
     public class AgeGateSettingsStorageBehaviour : MonoBehaviour, IAgeSettings
     {
         private FTUEProgressStorage _ftueProgressStorage = new FTUEProgressStorage();
+        private PlayerPrefsAdapter _playerPrefsAdapter = new PlayerPrefsAdapter();
 
         [SerializeField]
         private int _minimumAge = 13;
         
-        public int PlayerAge { get; set; }
+        public int PlayerAge
+        {
+            get { return _playerPrefsAdapter.GetInt("PlayerAge", 0); }
+            set { _playerPrefsAdapter.SetInt("PlayerAge", value); }
+        }
 
         public bool HasCompletedAgeGate
         {

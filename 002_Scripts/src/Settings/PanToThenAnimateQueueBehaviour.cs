@@ -37,8 +37,6 @@ namespace Settings {
 			if (_itemQueue.Count > 0 && _currentItem == null) {
 				Debug.Log("PanToThenAnimateQueueBehaviour: MOVE TO POO ");
 				_currentItem = _itemQueue[0];
-				// MoveToPosition raises FinishedMove at once when the camera is idle. This handler
-				// would then unsubscribe and start the animation early.
 				_camera.FinishedMove += FinishedMove;
 				_camera.MoveToPosition(_currentItem.LocalPosition);
 			}

@@ -19,7 +19,7 @@ namespace Settings
         {
             get
             {
-				return false;
+				return _playerPrefsAdapter.GetBool(_playerPrefsKey, false);
             }
             set
             {

@@ -94,6 +94,7 @@ namespace UI
 			// the field is empty.
 			if(e.Numeral >= 0)
 			{
+				DeleteExtraCharacters();
 				_input.text += e.Numeral.ToString();
 			}
 			else if(_input.text.Length > 0)
@@ -103,7 +104,7 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Not called from anywhere shown, so _maxCharacters currently limits nothing.
+		/// Drops the oldest digit of a full field, so the newest _maxCharacters digits are kept.
 		/// </summary>
 		private void DeleteExtraCharacters()
 		{

@@ -18,8 +18,8 @@ namespace Utilities
             Right    = 1 << 1,      
             Forward  = 1 << 2,   
             Backward = 1 << 3,
-            Up       = 22,   
-            Down     = 50
+            Up       = 1 << 4,   
+            Down     = 1 << 5
         }
 
         [SerializeField]

@@ -142,7 +142,7 @@ namespace WebServices
             if (string.IsNullOrEmpty(www.error))
             {
                 Dictionary<int, ForceAwarenessCardDefinition> cardDefs =
-                    JsonConverter.JsonToForceAwarenessCardDefs(www.text);
+                    JsonConverter.JsonToForceAwarenessCardDefs(JSON.Parse(www.text));
 
                 // The definitions are handed to the validator, and this class keeps no copy.
                 VersionValidator.ValidateCardDefsFromServer(cardDefs);

@@ -6,7 +6,7 @@ namespace AppFlow.Behaviours
 	/// Resumes streaming when the app is foregrounded, but only if a connection is expected and
 	/// this instance is configured for streaming.
 	/// </summary>
-	internal class ConnectForceBandOnAppUnBackgroundedBehaviour : MonoBehaviour
+	internal class ConnectForceBandOnAppUnbackgroundedBehaviour : MonoBehaviour
 	{
 		[SerializeField]
 		bool _isStreaming;

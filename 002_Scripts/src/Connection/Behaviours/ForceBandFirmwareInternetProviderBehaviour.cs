@@ -119,6 +119,7 @@ namespace Connection.Behaviours
             _timeoutCoroutine = StartCoroutine(RequestTimeout());
 			WWW www = new WWW(url);
 			yield return www;
+            StopCoroutine(_timeoutCoroutine);
 			if (www.error == null)
 			{
 				if (!String.IsNullOrEmpty(www.text) && www.text.Contains("Error"))
@@ -137,7 +138,6 @@ namespace Connection.Behaviours
 						var fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 						fileStream.Write(www.bytes, 0, www.bytesDownloaded);
 						fileStream.Close();
-                        StopCoroutine(_timeoutCoroutine);
 						if (LatestFirmwareFilepathReceived != null)
 							LatestFirmwareFilepathReceived(this, new LatestFirmwareFilepathReceivedEventArgs(filepath));
 					}

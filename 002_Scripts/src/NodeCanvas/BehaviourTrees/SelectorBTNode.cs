@@ -21,7 +21,8 @@ namespace NodeCanvas.BehaviourTrees
         }
 
 		/// <summary>
-		/// The inner selector is created lazily, and its Evaluated event is hooked exactly once.
+		/// The inner selector is created lazily with the graph's child nodes, and its Evaluated
+		/// event is hooked exactly once.
 		/// </summary>
 		private BehaviorTree.INode SelectorNode
 		{
@@ -30,6 +31,7 @@ namespace NodeCanvas.BehaviourTrees
 				if (_selectorNode == null)
 				{
 					_selectorNode = new BehaviorTree.SelectorNode();
+					foreach (var connection in outConnections) { ((BehaviorTree.SelectorNode)_selectorNode).Add((BehaviorTree.INode)connection.targetNode); }
 					_selectorNode.Evaluated += SelectorNode_Evaluated;
 				}
 				return _selectorNode;

@@ -27,6 +27,7 @@ namespace NodeCanvas.BehaviourTrees
 				if (_sequenceNode == null)
 				{
 					_sequenceNode = new BehaviorTree.SequenceNode();
+					foreach (var connection in outConnections) { ((BehaviorTree.SequenceNode)_sequenceNode).Add((BehaviorTree.INode)connection.targetNode); }
 					_sequenceNode.Evaluated += SequenceNode_Evaluated;
 				}
 				return _sequenceNode;
@@ -37,17 +38,15 @@ namespace NodeCanvas.BehaviourTrees
 		{
 		}
 
-		/// <summary>
-		/// Unlike the selector, the status is not updated from the result; the event is only
-		/// forwarded.
-		/// </summary>
 		private void SequenceNode_Evaluated(object sender, BehaviorTree.EvaluatedEventArgs e)
 		{
+			status = (e.Evaluation) ? Status.Success : Status.Failure;
 			if (Evaluated != null) { Evaluated(this, e); }
 		}
 
 		public void Activate()
 		{
+			status = Status.Running;
 			SequenceNode.Activate();
 		}
 

@@ -20,8 +20,8 @@ namespace Scripts.BehaviorTreeTasks
 
             // Both languages are converted to AudioLanguage, and each falls back to English if it
             // does not parse.
-            AudioLanguage systemLanguageAudioLanguage = Application.systemLanguage.ToString().ToEnum (AudioLanguage.ENGLISH);
-            AudioLanguage bandLanguageAudioLanguage = _audioInfo.value.Language.ToEnum (AudioLanguage.ENGLISH);
+            AudioLanguage systemLanguageAudioLanguage = Application.systemLanguage.ToString().ToEnum (AudioLanguage.ENGLISH, true);
+            AudioLanguage bandLanguageAudioLanguage = _audioInfo.value.Language.ToEnum (AudioLanguage.ENGLISH, true);
 
             // A locked band never matches, even when the languages agree.
             return systemLanguageAudioLanguage == bandLanguageAudioLanguage && !_audioInfo.value.Locked;

@@ -9,7 +9,7 @@ namespace Scripts.Drive
 	/// Chooses between waypoint driving and the composite input each update, and remembers the
 	/// chosen velocity for reads.
 	/// </summary>
-	public class DriveModeSwitcherVelocityProvider : global::Drive.IAutoDriver, IVelocityProvider, ICleanable
+	public class DriveModeSwitcherVelocityProvider : global::Drive.IAutoDriver, IDriveModeSwitcher, IVelocityProvider, ICleanable
 	{
 		private global::Drive.IAutoDriver _autoDriver;
 		private IVelocityProvider _compositeVelocityProvider;
@@ -67,6 +67,14 @@ namespace Scripts.Drive
 			// Set before SetWayPoint so the BeganAutoDrive handlers see the auto mode active.
 			_isAutoDriving = true;
 			_autoDriver.SetWayPoint(waypoint, acceleration, maxSpeed);
+		}
+
+		/// <summary>
+		/// Same as SetWayPoint: auto driving lasts until the waypoint is reached.
+		/// </summary>
+		public void StartAutoDriving(Vector3 waypoint, float acceleration, float maxSpeed)
+		{
+			SetWayPoint(waypoint, acceleration, maxSpeed);
 		}
 
 		public void UpdateAutoDrive(Vector3 drivablePosition)

@@ -201,6 +201,10 @@ namespace Scripts.Drive
 
                     Drive();
                 }
+                else
+                {
+                    HandleDriveVectorChanged(Vector3.zero);
+                }
             }
 
             // Drag is refreshed every step, even when not driving.

@@ -18,6 +18,7 @@ namespace Scripts.ForceAwareness {
         [SerializeField] HolocronCubeBehaviour _holocronCube;
         [SerializeField] ForceBandControlledHolocronSpinner _holocronSpinner;
         [SerializeField] DecalPerspectiveAlignedMonitorReportedBehaviour _puzzleSolvedReporter;
+        [SerializeField] SplatDecal _splatDecal;
 
         #endregion FIELDS
 
@@ -33,6 +34,7 @@ namespace Scripts.ForceAwareness {
             _holocronCube.SetCardDef(cardDef);
             _holocronCube.CardGetter = cardGetter;
             RarityDefinition rarity = StaticDataProvider.Instance.GetRarityDefinition(cardDef.RarityId);
+            _splatDecal.InitializeDecal(rarity.Color);
             _holocronSpinner.Initialize(rotationStreamingAdapter, accelerationStreamingAdapter, rotatingSound);
             _puzzleSolvedReporter.SetAudio(openingSound);
             // Started last, once audio and the spinner are ready.

@@ -76,9 +76,10 @@ namespace Scripts.ForceAwarenessInventory
             if (_dotProduct > COSINE_OF_20ish_DEGREES)
             {
                 solveTime -= Time.deltaTime;
-                // After the timer runs out, this reports again every frame while alignment holds.
+                // Reports once when the timer runs out; reporting then stops.
                 if (solveTime <= 0)
                 {
+                    _startReporting = false;
                     if (_bankedAudio)
                     {
                         _bankedAudio.Play();

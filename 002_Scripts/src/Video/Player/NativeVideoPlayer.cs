@@ -148,14 +148,12 @@ namespace Video.Player {
         }
 
         /// <summary>
-        /// The static delegate field registers the state callback. The texture callback is passed
-        /// as a fresh delegate converted from the method group, which is not the same object as the
-        /// stored field.
+        /// Both callbacks are registered through the static delegate fields, which keep them alive.
         /// </summary>
         public void Make (string filename) {
             _pVideoPlayer = VideoPlayer_Make(filename);
             VideoPlayer_AddPlayingStateChangedCallback(_pVideoPlayer, _playingStateChangedCallback, _thisPtr);
-            VideoPlayer_AddTextureUpdatedCallback(_pVideoPlayer, HandleTextureUpdated, _thisPtr);
+            VideoPlayer_AddTextureUpdatedCallback(_pVideoPlayer, _textureUpdatedCallback, _thisPtr);
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
-// Stand-in for the visual-scripting plug-in's graphs and nodes (NodeCanvas.Framework.Graph, Node).
+// Stand-in for the visual-scripting plug-in's graphs and nodes (NodeCanvas.Framework.Graph, Node,
+// Connection).
 // The app's graphs exist only as scene data, so Graph is an empty type that the app's
-// IGraphAssignable names. A node keeps a status that its OnExecute sets; the stand-in's host-facing
-// Execute and Reset (marked below) drive it the way a graph would.
+// IGraphAssignable names. A node keeps a status that its OnExecute sets, and its connections to its
+// children; the stand-in's host-facing Execute, Reset and AddChild (marked below) drive and build
+// it the way a graph would.
 using ParadoxNotion.Design;
 using UnityEngine;
 
@@ -11,9 +13,31 @@ namespace NodeCanvas.Framework
     {
     }
 
+    /// <summary>A link from a node to one of the nodes it leads to.</summary>
+    public class Connection
+    {
+        public Node targetNode { get; internal set; }
+    }
+
     public abstract class Node
     {
+        private readonly System.Collections.Generic.List<Connection> _outConnections = new System.Collections.Generic.List<Connection>();
         private Status _status = Status.Resting;
+
+        /// <summary>The connections to the node's children, in their order.</summary>
+        public System.Collections.Generic.List<Connection> outConnections
+        {
+            get { return _outConnections; }
+        }
+
+        /// <summary>
+        /// Not part of the real plug-in: the stand-in's host-facing way to connect a child node
+        /// after the others, as the graph editor would.
+        /// </summary>
+        public void AddChild(Node child)
+        {
+            _outConnections.Add(new Connection { targetNode = child });
+        }
 
         /// <summary>The node's last result; Resting before the first execution and after a reset.</summary>
         public Status status

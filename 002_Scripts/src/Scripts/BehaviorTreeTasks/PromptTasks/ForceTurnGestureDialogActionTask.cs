@@ -23,10 +23,6 @@ namespace Scripts.BehaviorTreeTasks.PromptTasks
 
         protected override string OnInit()
         {
-            // Subscribed at init, so an end of this factory while the task is idle also calls
-            // EndAction.
-            _gestureDialogFactory.value.Ended += gestureDialogFactory_Ended;
-
             return base.OnInit();
         }
 
@@ -37,6 +33,7 @@ namespace Scripts.BehaviorTreeTasks.PromptTasks
 
         protected override void OnExecute()
         {
+            _gestureDialogFactory.value.Ended += gestureDialogFactory_Ended;
             // Settings are written before Show so the dialog opens with them.
             _gestureDialogFactory.value.Message = _message;
             _gestureDialogFactory.value.Handedness = _handedness;
@@ -46,8 +43,6 @@ namespace Scripts.BehaviorTreeTasks.PromptTasks
 
         protected override void OnStop()
         {
-            // Removing the handler on stop means later runs get no end event unless init runs
-            // again.
             if (_gestureDialogFactory.value != null)
             {
                 _gestureDialogFactory.value.Ended -= gestureDialogFactory_Ended;

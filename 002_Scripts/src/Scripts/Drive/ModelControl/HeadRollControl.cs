@@ -16,10 +16,11 @@ namespace Scripts.Drive.ModelControl
 
         private void Update()
         {
+            TrackVelocityHistory();
             var roll = CalculateRoll();
 
-            // This reads the quaternion's z component, not an angle in degrees.
-            var lastRoll = transform.localRotation.z;
+            var lastRoll = transform.localEulerAngles.z;
+            lastRoll = lastRoll > 180f ? lastRoll - 360f : lastRoll;
             var roll2 = Mathf.Lerp(lastRoll, roll, Time.deltaTime);
 
             transform.localRotation = Quaternion.Euler(new Vector3(0,0,roll2));

@@ -7,13 +7,20 @@ namespace SubtreePlugins.Presentation.Presentation
     using ModulePresentationV2;
 
     /// <summary>
-    /// Raises Backgrounded on both pause and resume, because pauseStatus is ignored.
+    /// Raises Backgrounded when the app pauses and UnBackgrounded when it resumes.
     /// </summary>
     public class BackgroundedMonitorBehaviour : AbstractBackgroundedMonitorBehaviour
     {
         void OnApplicationPause(bool pauseStatus)
         {
-            OnBackgrounded(System.EventArgs.Empty);
+            if (pauseStatus)
+            {
+                OnBackgrounded(System.EventArgs.Empty);
+            }
+            else
+            {
+                OnUnBackgrounded(System.EventArgs.Empty);
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Scripts.AppFlow.Behaviours.Dialogs
 			_messageTextField.text = message;
 		}
 
-		void Awake()
+		void OnEnable()
 		{
 			Dismissed += PortraitDialogModuleBehaviour_Dismissed;
 
