@@ -163,6 +163,26 @@ namespace Tests
             return Add<T>(new GameObject(typeof(T).Name), fields);
         }
 
+        /// <summary>
+        /// The band objects the entry scene's CoreApp holds (saved band name, proximity ramp,
+        /// Bluetooth state and the connection adapter wired to them), added to the given object.
+        /// </summary>
+        public static global::Connection.ForceBandConnectionAdapterBehaviour AddBandCore(GameObject core)
+        {
+            var names = Add<Settings.MyForceBandNamePrefManagerBehaviour>(core);
+            var proximity = Add<global::Connection.Behaviours.ProximityProviderBehaviour>(core);
+            Add<global::Connection.Behaviours.BluetoothStateDetectionAdapterBehaviour>(core);
+            return Add<global::Connection.ForceBandConnectionAdapterBehaviour>(core, "_namePrefManager", names, "_proximityProvider", proximity);
+        }
+
+        /// <summary>Asks the app's adapter to connect and waits until the band is connected.</summary>
+        public static T ConnectCore<T>(T adapter) where T : global::Connection.ForceBandConnectionAdapterBehaviour
+        {
+            adapter.Connect();
+            RunUntil(() => adapter.ConnectionState == Scripts.Connection.ConnectionState.Connected, "the band to connect");
+            return adapter;
+        }
+
         public static ForceBandToy ConnectBand(string name = "FB-TEST")
         {
             return Connect<ForceBandToy>(2, name);

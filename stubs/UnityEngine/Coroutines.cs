@@ -115,8 +115,6 @@ namespace UnityEngine
     {
         private bool _allowSceneActivation = true;
 
-        internal Action OnActivate;
-
         public event Action<AsyncOperation> completed;
 
         public bool isDone { get; internal set; }

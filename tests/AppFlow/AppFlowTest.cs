@@ -51,10 +51,7 @@ namespace Tests.AppFlow
             ForceBandConnectionAdapterBehaviour adapter = null;
             EngineHost.BuildObjects(() =>
             {
-                var names = Add<MyForceBandNamePrefManagerBehaviour>(coreApp);
-                var proximity = Add<ProximityProviderBehaviour>(coreApp);
-                Add<BluetoothStateDetectionAdapterBehaviour>(coreApp);
-                adapter = Add<ForceBandConnectionAdapterBehaviour>(coreApp, "_namePrefManager", names, "_proximityProvider", proximity);
+                adapter = AddBandCore(coreApp);
                 Add<ForceBandAppModeAdapterBehaviour>(coreApp);
             });
             Object.DontDestroyOnLoad(coreApp);
@@ -65,9 +62,7 @@ namespace Tests.AppFlow
         protected static ForceBandToy ConnectThroughApp(ForceBandConnectionAdapterBehaviour adapter, string name = "FB-TEST")
         {
             Sim.SIM_addToy(2, name, -40);
-            adapter.Connect();
-            RunUntil(() => adapter.ConnectionState == ConnectionState.Connected, "the app's connection");
-            return adapter.ForceBandToy;
+            return ConnectCore(adapter).ForceBandToy;
         }
     }
 }

@@ -22,19 +22,13 @@ namespace Tests.BandFeatures
         /// <summary>The core's connection objects, with a band in reach but not yet connected.</summary>
         protected static ForceBandConnectionAdapterBehaviour Core()
         {
-            var core = new GameObject("CoreApp");
-            var names = Add<MyForceBandNamePrefManagerBehaviour>(core);
-            var proximity = Add<ProximityProviderBehaviour>(core);
-            Add<BluetoothStateDetectionAdapterBehaviour>(core);
             Sim.SIM_addToy(2, "FB-TEST", -40);
-            return Add<ForceBandConnectionAdapterBehaviour>(core, "_namePrefManager", names, "_proximityProvider", proximity);
+            return AddBandCore(new GameObject("CoreApp"));
         }
 
         protected static ForceBandConnectionAdapterBehaviour Connected(ForceBandConnectionAdapterBehaviour core)
         {
-            core.Connect();
-            RunUntil(() => core.ConnectionState == ConnectionState.Connected, "the band to connect");
-            return core;
+            return ConnectCore(core);
         }
 
         protected static ForceBandConnectionAdapterBehaviour ConnectedCore()

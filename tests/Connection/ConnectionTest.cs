@@ -29,10 +29,10 @@ namespace Tests.Connection
             }
 
             Core = new GameObject("CoreApp");
-            Names = Add<MyForceBandNamePrefManagerBehaviour>(Core);
-            Proximity = Add<ProximityProviderBehaviour>(Core);
-            Bluetooth = Add<BluetoothStateDetectionAdapterBehaviour>(Core);
-            Adapter = Add<ForceBandConnectionAdapterBehaviour>(Core, "_namePrefManager", Names, "_proximityProvider", Proximity);
+            Adapter = AddBandCore(Core);
+            Names = Core.GetComponent<MyForceBandNamePrefManagerBehaviour>();
+            Proximity = Core.GetComponent<ProximityProviderBehaviour>();
+            Bluetooth = Core.GetComponent<BluetoothStateDetectionAdapterBehaviour>();
             Adapter.ConnectionStateChanged += (sender, e) => States.Add(e.ConnectionState);
             return Adapter;
         }
@@ -42,9 +42,7 @@ namespace Tests.Connection
         {
             BuildCore();
             Sim.SIM_addToy(2, name, -40);
-            Adapter.Connect();
-            RunUntil(() => Adapter.ConnectionState == ConnectionState.Connected, "the band to connect");
-            return Adapter;
+            return ConnectCore(Adapter);
         }
     }
 }

@@ -14,16 +14,11 @@ namespace Tests.Presentation
     {
         public static ForceBandConnectionAdapterBehaviour Connect()
         {
-            var names = EngineTest.Make<MyForceBandNamePrefManagerBehaviour>();
-            EngineTest.Make<BluetoothStateDetectionAdapterBehaviour>();
-            var proximity = EngineTest.Make<ProximityProviderBehaviour>();
-            var connection = EngineTest.Make<ForceBandConnectionAdapterBehaviour>("_namePrefManager", names, "_proximityProvider", proximity);
+            var connection = EngineTest.AddBandCore(new GameObject("CoreApp"));
             EngineTest.Make<ForceBandStreamingAdapterBehaviour>();
             Sim.SIM_addToy(2, "FB-PRESENT", -40);
             connection.ConnectOnDiscovery = true;
-            connection.Connect();
-            EngineTest.RunUntil(() => connection.ConnectionState == ConnectionState.Connected, "the band's connection");
-            return connection;
+            return EngineTest.ConnectCore(connection);
         }
 
         /// <summary>The gesture adapter a device scene holds, listening to the connected band.</summary>

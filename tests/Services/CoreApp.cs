@@ -21,19 +21,13 @@ namespace Tests.Services
         {
             Sim.SIM_addToy(2, BandName, -40);
             Object = new GameObject("CoreApp");
-            EngineTest.Add<BluetoothStateDetectionAdapterBehaviour>(Object);
-            var names = EngineTest.Add<MyForceBandNamePrefManagerBehaviour>(Object);
-            var proximity = EngineTest.Add<ProximityProviderBehaviour>(Object);
-            return EngineTest.Add<ForceBandConnectionAdapterBehaviour>(Object, "_namePrefManager", names, "_proximityProvider", proximity);
+            return EngineTest.AddBandCore(Object);
         }
 
         /// <summary>A CoreApp whose adapter has connected to the band.</summary>
         public static ForceBandConnectionAdapterBehaviour ConnectedBand()
         {
-            var adapter = Adapter();
-            adapter.Connect();
-            EngineTest.RunUntil(() => adapter.ConnectionState == ConnectionState.Connected, "the band to connect");
-            return adapter;
+            return EngineTest.ConnectCore(Adapter());
         }
 
         /// <summary>Adds one of the band's adapter singletons to the CoreApp.</summary>
