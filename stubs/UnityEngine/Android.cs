@@ -3,7 +3,8 @@
 // null), and a returned Java object is an empty object, so call chains go on. Every call is recorded
 // for the tests (EngineHost.AndroidCalls, and with its arguments in EngineHost.AndroidCallDetails).
 // The one path a device gives without asking, Environment.getExternalStorageDirectory().getPath(),
-// is a folder "external" under the persistent data path.
+// is a folder "external" under the persistent data path. The expansion-file download's licence check
+// always refuses.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,6 +87,13 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject))
             {
                 return (T)(object)new AndroidJavaObject(member);
+            }
+
+            // The expansion-file downloader answers that its licence check must run (1); the
+            // licence server always refuses, so the download never starts nor finishes.
+            if (member == "StartOBBDownloaderService" && typeof(T) == typeof(int))
+            {
+                return (T)(object)1;
             }
 
             return default(T);

@@ -168,7 +168,7 @@ namespace UnityEngine
         internal static string Version;
         internal static int ScreenWidth;
         internal static int SystemMemory;
-        internal static bool DebugBuild;
+        internal static bool? DebugBuild;
         internal static int ScreenHeight;
 
         /// <summary>The URLs the app asked to open, in order.</summary>
@@ -257,7 +257,7 @@ namespace UnityEngine
             ScreenWidth = 1080;
             ScreenHeight = 1920;
             SystemMemory = 4096;
-            DebugBuild = true;
+            DebugBuild = null;
             QuitRequested = false;
             PlayerPrefs.Clear();
             Input.ResetInput();

@@ -14,10 +14,10 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>True in the editor and in development builds; the host may set it.</summary>
+        /// <summary>True in the editor; on a device only when the host says it is a development build.</summary>
         public static bool isDebugBuild
         {
-            get { return EngineHost.DebugBuild; }
+            get { return EngineHost.DebugBuild ?? Application.isEditor; }
         }
 
         public static void LogFormat(string format, params object[] args)

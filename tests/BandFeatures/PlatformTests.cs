@@ -52,13 +52,10 @@ namespace Tests.BandFeatures
             Assert.False(new StoragePermissionGrantedConditionTask().CheckCondition(null, null));
         }
 
-        [Theory]
-        [InlineData(false, true)]
-        [InlineData(true, false)]
-        public void TheExpansionDownloadAsksTheServiceThenGoesOnToTheEntryScene(bool debugBuild, bool serviceAsked)
+        [Fact]
+        public void TheExpansionDownloadStopsAtTheRefusedLicenceCheck()
         {
             EngineHost.SetPlatform(RuntimePlatform.Android);
-            EngineHost.SetDebugBuild(debugBuild);
             RegisterBootScenes();
             var bridge = Make<AndroidOBBDownloaderBridgeBehaviour>("_base64PublicKey", "KEY", "_salt", new byte[] { 1, 2 });
             var camera = Make<Camera>();
@@ -66,13 +63,13 @@ namespace Tests.BandFeatures
             Make<OBBDownloaderPresentationBehaviour>("_progressBar", Make<Slider>(), "_obbDownloaderBridge", bridge);
 
             bridge.InitiateObbDownloading();
-            EngineHost.RunFrame();
+            EngineHost.RunFrames(10);
             var calls = EngineHost.AndroidCalls;
             Assert.Contains("com.ixdenodev.obbdownloader.ObbDownloaderService.setBase64PublicKey", calls);
             Assert.Contains("com.ixdenodev.obbdownloader.ObbDownloaderService.expansionFilesDelivered", calls);
-            Assert.Equal(serviceAsked, calls.Contains("com.ixdenodev.obbdownloader.OBBInitializer.StartOBBDownloaderService"));
-            Assert.Equal("NewEntryPoint", SceneManager.GetActiveScene().name);
-            Assert.Equal(CameraClearFlags.Skybox, camera.clearFlags);
+            Assert.Contains("com.ixdenodev.obbdownloader.OBBInitializer.StartOBBDownloaderService", calls);
+            Assert.Equal(CameraClearFlags.SolidColor, camera.clearFlags);
+            Assert.NotEqual("NewEntryPoint", SceneManager.GetActiveScene().name);
         }
 
         [Theory]
