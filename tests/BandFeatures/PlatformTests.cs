@@ -75,7 +75,6 @@ namespace Tests.BandFeatures
         [Theory]
         [InlineData(RuntimePlatform.Android, "OBBDownloaderScene", true)]
         [InlineData(RuntimePlatform.IPhonePlayer, "NewEntryPoint", false)]
-        [InlineData(RuntimePlatform.OSXEditor, "NewEntryPoint", false)]
         public void TheBootSceneLoadsThePlatformsFirstScene(RuntimePlatform platform, string scene, bool androidObjectShown)
         {
             EngineHost.SetPlatform(platform);

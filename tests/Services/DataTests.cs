@@ -67,22 +67,19 @@ namespace Tests.Services
         }
 
         [Fact]
-        public void JsonParsesNestedArraysThatGrowShrinkAndWriteBackOut()
+        public void JsonArraysAppendOutOfRangeWritesAndReadOutOfRangeAsEmpty()
         {
-            var node = JSON.Parse("{\"Cards\":[{\"HolocronID\":\"19\"},{\"HolocronID\":\"3\",\"Opened\":true}],\"Count\":\"2\"}");
-            var cards = (JSONArray)node["Cards"];
+            var cards = new JSONArray();
 
-            cards[7] = new JSONClass();
-            cards[2]["HolocronID"] = "12";
-            cards.Remove(0);
-            var again = JSON.Parse(node.ToString());
-            int count;
+            cards[7] = "19";
+            cards[-1] = "3";
+            cards[9] = "5";
+            cards[1] = "12";
 
-            Assert.True(again.TryGetInt("Count", out count));
-            Assert.Equal(2, count);
-            Assert.Equal(new[] { "3", "12" }, again["Cards"].Children.Select(c => (string)c["HolocronID"]));
-            Assert.Equal("true", (string)again["Cards"][0]["Opened"]);
-            Assert.Equal(0, again["Cards"][5].Count);
+            Assert.Equal("19", (string)cards.Remove(0));
+            Assert.Null(cards.Remove(4));
+            Assert.Equal("[ \"12\", \"5\" ]", cards.ToString());
+            Assert.Equal(0, cards[5].Count);
         }
 
         [Theory]

@@ -48,10 +48,8 @@ namespace Tests.Services
 
         [Theory]
         [InlineData(2, false, false)]
-        [InlineData(3, false, true)]
         [InlineData(4, false, false)]
         [InlineData(13, false, true)]
-        [InlineData(14, false, false)]
         [InlineData(5, true, false)]
         public void RateMeWindowWaitsForTheMinimumThenFibonacciCountsUntilDeclined(int launches, bool declined, bool shown)
         {

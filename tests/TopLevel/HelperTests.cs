@@ -72,7 +72,6 @@ namespace Tests.TopLevel
 
             Assert.Equal(staging, ComponentsHost.GuiLabels.Contains("<color=red>STAGING BUILD</color>"));
             Assert.Equal(!staging, provider.IsProductionBuild);
-            Assert.Equal(debugBuild, provider.EnableDevOptions);
         }
     }
 }

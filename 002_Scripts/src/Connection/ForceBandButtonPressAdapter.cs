@@ -46,7 +46,7 @@ namespace Connection
 
         private ButtonEventType GetButtonEventTypeFromString(string buttonEventString)
         {
-            // Parsed case-insensitively, with None as the fallback value.
+            // Parsed case-insensitively, with Cleared as the fallback value.
             return buttonEventString.ToEnum<ButtonEventType>(ButtonEventType.Cleared, true);
         }
 

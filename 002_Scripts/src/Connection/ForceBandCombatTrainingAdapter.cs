@@ -75,8 +75,7 @@ namespace Connection
         }
 
         /// <summary>
-        /// Unknown or null names map to Weapon.None rather than throwing. Note that "baton" maps to
-        /// Magpulse and "raysstaff" to RayStaff.
+        /// Unknown or null names map to Weapon.None rather than throwing.
         /// </summary>
         private ForceBandToy.Weapon GetWeaponFromString(string weaponName)
         {

@@ -285,7 +285,7 @@ namespace Connection
             }
             else
             {
-                // A deliberate put-away rescans only from the Closed state while a connection is
+                // A deliberate put-away rescans only from the Disconnecting state while a connection is
                 // wanted; otherwise the toy events are released.
                 if (ShouldReconnect(e.Toy.State))
                 {
