@@ -107,7 +107,7 @@ namespace Tests.AppFlow
             MyForceBandNamePrefManagerBehaviour.Instance.MyForceBandNickName = "Lightning";
 
             Assert.Equal("Band: Lightning", current.text);
-            Assert.Equal("DEVICE ID: FB-TEST", deviceId.text);
+            Assert.Equal("Device ID: FB-TEST", deviceId.text);
             Assert.Equal("Saved: FB-TEST", saved.text);
             Assert.Equal("Name: FB-TEST", textMesh.text);
             Assert.Equal("Version 1.0 (246)", version.text);

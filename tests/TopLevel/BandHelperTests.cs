@@ -39,11 +39,11 @@ namespace Tests.TopLevel
             Names.MyForceBandName = savedName;
             Names.MyForceBandNickName = nickname;
             var label = new GameObject("label").AddComponent<Text>();
-            Make<SetTextLabelWithForceBandNameBehaviour>("_label", label, "_namedLocalizationKey", "CONNECTED TO {0}");
+            Make<SetTextLabelWithForceBandNameBehaviour>("_label", label);
 
             EngineHost.RunFrame();
 
-            Assert.Equal(shown == null ? LocalizationUtility.GetLocalizedString("CONNECTED") : "CONNECTED TO " + shown, label.text);
+            Assert.Equal(shown == null ? "Connected" : "Connected to " + shown, label.text);
         }
 
         [Theory]

@@ -18,39 +18,47 @@ namespace Tests.TopLevel
         private const string Ingress = "https://ifttt-staging.api.example/";
 
         [Fact]
-        public void ForceControlPostsAreLoggedAndThreeFailuresInARowLeaveOnlyTheTroubleShootHint()
+        public void ForceControlPostsAndSuccessesAreLoggedAndThreeFailuresInARowLeaveOnlyTheTroubleShootHint()
         {
             using (var account = new AccountServer { Username = "Rey" })
             using (var ifttt = new IftttServer())
             {
-                EngineHost.MapUrl(Ingress, ifttt.Url);
                 var auth = Make<SytavanAuth>("_authenticationUrl", account.Url);
                 auth.Authenticate();
                 RunUntil(() => auth.IsAuthenticated, "the sign-in");
                 var gesture = Make<AbstractMonitorBehaviour>();
                 var post = Make<PostIFTTTOnMonitorReportedBehaviour>("_monitor", gesture, "_eventName", "push");
                 var failed = Make<ReportOnIFTTTEventFailedBehaviour>("_ifttEvent", post);
-                var succeeded = Make<AbstractMonitorBehaviour>();
+                var succeeded = Make<ReportOnIFTTTEventSucceededBehaviour>("_ifttEvent", post);
                 var text = new GameObject("log").AddComponent<Text>();
                 var log = Make<ScrollingLogTextBehaviour>("_text", text, "_scrollbar", new GameObject("bar").AddComponent<Scrollbar>());
                 Make<AppendIFTTTMessageLogBehaviour>("_reportOnPost", Make<ReportOnIFTTTEventPostedBehaviour>("_ifttEvent", post),
                     "_reportOnSuccess", succeeded, "_reportOnFail", failed, "_log", log, "_gestureKey", "PUSH");
-                Make<AppendIFTTTTroubleShootLogBehaviour>("_reportOnSuccess", new[] { succeeded }, "_reportOnFail", new AbstractMonitorBehaviour[] { failed },
+                Make<AppendIFTTTTroubleShootLogBehaviour>("_reportOnSuccess", new AbstractMonitorBehaviour[] { succeeded }, "_reportOnFail", new AbstractMonitorBehaviour[] { failed },
                     "_log", log, "_troubleShootMessageKey", "FORCE CONTROL TROUBLESHOOT");
-                var failures = 0;
-                failed.Reported += (sender, e) => failures++;
+                var answers = 0;
+                failed.Reported += (sender, e) => answers++;
+                succeeded.Reported += (sender, e) => answers++;
+                Action<string> postTo = url =>
+                {
+                    var before = answers;
+                    EngineHost.MapUrl(Ingress, url);
+                    gesture.OnReported(EventArgs.Empty);
+                    RunUntil(() => answers == before + 1, "the answer from " + url);
+                };
                 EngineHost.RunFrame();
 
-                gesture.OnReported(EventArgs.Empty);
-                RunUntil(() => ifttt.Events.Count == 1, "the post");
-                Assert.Matches(Line(string.Format(GetLocalizedString("FORCE CONTROL SENT"), GetLocalizedString("PUSH"))) + "$", text.text);
+                postTo(ifttt.Url);
+                Assert.Single(ifttt.Events);
+                Assert.Matches(Line("Force Control sent: PUSH") + Line("Force Control success: PUSH") + "$", text.text);
 
-                EngineHost.MapUrl(Ingress, "http://127.0.0.1:9/");
+                postTo("http://127.0.0.1:9/");
+                postTo("http://127.0.0.1:9/");
+                postTo(ifttt.Url);
                 for (var attempt = 1; attempt <= 3; attempt++)
                 {
-                    gesture.OnReported(EventArgs.Empty);
-                    RunUntil(() => failures == attempt, "failure " + attempt);
-                    Assert.Equal(attempt < 3 ? 1 + 2 * attempt : 1, text.text.Count(c => c == '\n'));
+                    postTo("http://127.0.0.1:9/");
+                    Assert.Equal(attempt < 3 ? 8 + 2 * attempt : 1, text.text.Count(c => c == '\n'));
                 }
 
                 Assert.Matches(Line(GetLocalizedString("FORCE CONTROL TROUBLESHOOT")) + "$", text.text);
