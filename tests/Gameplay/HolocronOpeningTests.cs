@@ -26,5 +26,19 @@ namespace Tests.Gameplay
             rig.Card.CloseButton.Report();
             RunUntil(() => ended, "the screen to end");
         }
+
+        [Fact]
+        public void TheFactoryAsksTheOpeningItShowsForTheNextCube()
+        {
+            var rig = new HolocronRig("rare");
+            SetField(rig.Factory, "_shouldRequestCardAfterCardDismissed", false);
+            RunUntil(() => rig.Source.UnopenedHolocronCount == 1, "the band's holocron count");
+            var first = rig.ShowCube();
+
+            rig.Factory.RequestNextCard();
+            EngineHost.RunFrame();
+            Assert.True(first == null);
+            Assert.NotNull(Object.FindObjectOfType<HolocronCubeBehaviour>());
+        }
     }
 }

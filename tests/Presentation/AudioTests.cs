@@ -154,6 +154,23 @@ namespace Tests.Presentation
         }
 
         [Fact]
+        public void ALocalizedPlayerDestroyedLogsTheClipsItNeverPlayed()
+        {
+            var source = Add<AudioSource>(new GameObject("Voice"));
+            var lines = new List<SerializedLocalAudioClip> { new SerializedLocalAudioClip(), new SerializedLocalAudioClip() };
+            SetField(lines[0], "_key", "briefing");
+            SetField(lines[0], "_fileNameSuffix", "DRIVE_BRIEFING");
+            SetField(lines[1], "_key", "unused");
+            SetField(lines[1], "_fileNameSuffix", "DRIVE_BRIEFING");
+            var voice = Add<LocalizedAudioPlayerBehaviour>(source.gameObject, "_source", source, "_serializedClips", lines);
+
+            voice.Play("briefing");
+            Object.Destroy(voice);
+            EngineHost.RunFrame();
+            Assert.Contains(EngineHost.Log, l => l.Key == LogType.Error && l.Value == "LocalizedAudioPlayer never played the following clips:\nKey: unused Clip Name: EN_DRIVE_BRIEFING");
+        }
+
+        [Fact]
         public void VolumeLevelsMapOntoTheMixerBetweenSilenceAndTheAssetLevelAndAMonitorMutesThemAll()
         {
             var mixer = ComponentsHost.CreateAudioMixer("Main", new[] { "Music", "Fx", "Voice" }, new[] { "Normal", "Ducked" });

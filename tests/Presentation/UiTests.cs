@@ -76,6 +76,25 @@ namespace Tests.Presentation
         }
 
         [Fact]
+        public void AListWhoseSnapCannotBeInterruptedScrollsAgainOnceEachSnapEnds()
+        {
+            var view = Rect("View", null, new Vector2(100f, 100f), new Vector2(0.5f, 0.5f));
+            var content = Rect("Content", view, new Vector2(500f, 100f), new Vector2(0f, 0.5f));
+            var items = Enumerable.Range(0, 5).Select(i => Rect("Item" + i, content, new Vector2(100f, 100f), new Vector2(0f, 0.5f))).ToList();
+            var scroll = Add<ScrollRect>(view.gameObject, "m_Content", content, "m_Vertical", false, "m_MovementType", ScrollRect.MovementType.Clamped);
+            var strategy = Make<VelocitySnapToStrategyBehaviour>("_velocityThreshold", 2f, "_animationCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            var snap = Add<ScrollViewSnapToBehaviour>(view.gameObject, "_scrollRect", scroll, "_snapToStrategy", strategy, "_isVertical", false, "_canInterruptSnapWithDrag", false);
+            Add<PassDragToScrollViewSnapToBehaviour>(items[2].gameObject, "_snapTo", snap);
+            EngineHost.RunFrames(30);
+
+            Drag(items[2].gameObject, -10f, -20f, -30f);
+            EngineHost.RunFrames(30);
+
+            Assert.Equal(1, snap.CurrentIndex);
+            Assert.True(scroll.enabled);
+        }
+
+        [Fact]
         public void TheBackKeyRunsTheNewestBackStackEntryThenTheDefaultThatSendsTheAppHome()
         {
             EngineHost.SetPlatform(RuntimePlatform.Android);
@@ -237,6 +256,18 @@ namespace Tests.Presentation
             factory.Hide();
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(Status.Success, task.ExecuteAction(null, null));
+        }
+
+        [Fact]
+        public void TheOkDialogTaskLeavesTimeRunningWhenItShouldNotPause()
+        {
+            var prefab = EngineHost.CreatePrefab("Ok");
+            Add<PortraitDialogModuleBehaviour>(prefab, "_messageTextField", Add<Text>(new GameObject("Message")), "_endConditions", new ConditionsV2.AbstractActiveConditionBehaviour[0]);
+            var factory = Make<PortraitDialogModuleFactoryBehaviour>("_viewPrefab", prefab.GetComponent<PortraitDialogModuleBehaviour>());
+            var task = new Scripts.OkDialogActionTask { _okDialogFactory = new BBParameter<PortraitDialogModuleFactoryBehaviour>(factory), _message = "Band found", _shouldPause = false };
+
+            Assert.Equal(Status.Running, task.ExecuteAction(null, null));
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]

@@ -96,5 +96,25 @@ namespace Tests.Presentation
             Assert.Equal("Guidez-le avec votre bracelet.", text.text);
             Assert.True(text.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void AReplayedMovieTimesItsSubtitlesFromItsOwnStart()
+        {
+            VideoPlayerManagerBehaviour manager;
+            var factory = MovieFactory("temp.mov", out manager);
+            var text = Add<Text>(new GameObject("Subtitles"));
+            Add<CinematicSubtitleControllerBehaviour>(text.gameObject, "_videoPlayerManager", manager, "_subtitleTextField", text,
+                "_localizedAudio", Make<LocalizedAudioPlayerBehaviour>("_source", Make<AudioSource>()), "_languageTimings",
+                new List<LanguageTimings> { Timings(Line("SUBTITLE_DRIVE_1", 0f, 0.25f)) });
+            factory.Show();
+            RunUntil(() => manager.IsPlaying(), "the movie");
+            EngineHost.RunFrames(20);
+            factory.Hide();
+
+            factory.Show();
+            RunUntil(() => manager.IsPlaying(), "the replay");
+            EngineHost.RunFrames(10);
+            Assert.Equal("The droid is ready.", text.text);
+        }
     }
 }

@@ -23,9 +23,12 @@ namespace Scripts
 			_okDialogFactory.value.Ended += OkDialogFactory_value_Ended;
 			_okDialogFactory.value.Show ();
 
-			// Time scale is set to zero whatever _shouldPause holds, and the Ended handler
-			// restores it to one.
-			Time.timeScale = 0.0f;
+			// Time scale is set to zero only when _shouldPause holds, and the Ended handler
+			// sets it to one.
+			if (_shouldPause)
+			{
+				Time.timeScale = 0.0f;
+			}
 
 			base.OnExecute ();
 		}

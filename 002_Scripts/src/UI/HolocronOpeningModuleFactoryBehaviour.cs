@@ -29,8 +29,8 @@ namespace UI
         private HolocronOpeningModuleBehaviour _thisViewInstance;
 
         /// <summary>
-        /// Does nothing until OnShow has run. _thisViewInstance is never assigned in this class, so
-        /// as shown the guard always skips.
+        /// Does nothing unless a view shown by this factory is up: OnShow keeps it and OnDismissed
+        /// lets it go.
         /// </summary>
         public void RequestNextCard()
         {
@@ -42,6 +42,7 @@ namespace UI
 
         protected override void OnShow(HolocronOpeningModuleBehaviour viewInstance)
         {           
+            _thisViewInstance = viewInstance;
             _instantiator = viewInstance.HolocronInstantiator;
 
             // With back buttons, the transitions lead back to the main menu. Otherwise no flow
@@ -63,6 +64,11 @@ namespace UI
             viewInstance.HolocronInstantiator.shouldRequestCardAfterCardDismissed =
                 _shouldRequestCardAfterCardDismissed;
             viewInstance.HolocronInstantiator.SetCardInfoModalDialogPrefab(_cardInfoModalDialog);
+        }
+
+        protected override void OnDismissed(HolocronOpeningModuleBehaviour viewInstance)
+        {
+            _thisViewInstance = null;
         }
     }
 }

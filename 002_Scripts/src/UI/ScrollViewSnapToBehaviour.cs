@@ -296,18 +296,20 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Resets the strategy's lerp time, which SetToPositionAtIndexWithLerp may have changed.
+		/// Resets the strategy's lerp time, which SetToPositionAtIndexWithLerp may have changed, and
+		/// enables the ScrollRect again.
 		/// </summary>
 		private void EndSnap()
 		{
 			_snapToStrategy.LerpTime = _lerpTime;
 
+			EnableScrollRect();
+
 			SendSnapEndedEvent();
 		}
 
 		/// <summary>
-		/// With interruption off the ScrollRect is disabled during the snap and nothing here
-		/// enables it again.
+		/// With interruption off the ScrollRect is disabled during the snap, until EndSnap.
 		/// </summary>
 		private void DisableScrollRect()
 		{

@@ -12,8 +12,7 @@ namespace Scripts.SoundEffects
     public class LocalizedAudioPlayerBehaviour : MonoBehaviour
     {
         /// <summary>
-        /// A struct, so TimesPlayed changes made on a copy taken from the dictionary are not stored
-        /// back.
+        /// A struct, so Play stores the copy with its new TimesPlayed back in the dictionary.
         /// </summary>
         struct LocalizedAudioClip
         {
@@ -110,6 +109,7 @@ namespace Scripts.SoundEffects
                     AudioClip clip = localizedAudioClip.Clip;
                     _source.clip = clip;
                     localizedAudioClip.TimesPlayed += 1;
+                    _clips[key] = localizedAudioClip;
 
                     clipLength = clip.length;
 
@@ -159,7 +159,7 @@ namespace Scripts.SoundEffects
                 // Clips came from Resources.Load, so they are unloaded when this player goes away.
                 Resources.UnloadAsset(localizedAudio.Value.Clip);
 
-                if (localizedAudio.Value.TimesPlayed < 0)
+                if (localizedAudio.Value.TimesPlayed == 0)
                 {
                     shouldLogClipNotPlayedError = true;
                     clipNotPlayedError += string.Format("\nKey: {0} Clip Name: {1}", localizedAudio.Key, localizedAudio.Value.Clip.name);

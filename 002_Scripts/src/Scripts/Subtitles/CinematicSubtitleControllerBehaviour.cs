@@ -39,6 +39,7 @@ namespace Scripts.Subtitles
     private void _videoPlayerManager_Started(object sender, VideoProgressChangedEventArgs e)
     {
       _startTimer = true;
+      _currentTime = 0f;
     }
 
     private void Update()
