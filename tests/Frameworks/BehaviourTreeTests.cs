@@ -160,15 +160,38 @@ namespace Tests.Frameworks
             var renderer = Add<MeshRenderer>(collectible.gameObject, "_sharedMaterials", new[] { new Material((Shader)null) });
             var node = new CollectibleBTNode();
             SetField(node, "_collectibleGeometryName", "Holocron");
+            var droid = new GameObject("Droid").transform;
+            droid.position = new Vector3(5f, 0f, 0f);
 
-            Assert.Equal(Status.Failure, node.Execute(null, Blackboard()));
-            Assert.Equal(Status.Running, node.Execute(null, Blackboard("Holocron", collectible.gameObject)));
+            Assert.Equal(Status.Failure, node.Execute(droid, Blackboard()));
+            Assert.Equal(Status.Running, node.Execute(droid, Blackboard("Holocron", collectible.gameObject)));
             Assert.True(collectible.gameObject.activeSelf && collectible.enabled);
             Assert.Equal(Color.yellow, renderer.material.color);
 
             node.Reset();
             Assert.False(collectible.gameObject.activeSelf || collectible.enabled);
             Assert.Equal(Color.gray, renderer.material.color);
+        }
+
+        [Fact]
+        public void ASelectorOverTheCollectibleNodeSucceedsOnceItsAgentPicksTheCollectibleUp()
+        {
+            var collectible = Make<BoxCollider>();
+            Add<MeshRenderer>(collectible.gameObject, "_sharedMaterials", new[] { new Material((Shader)null) });
+            var node = new CollectibleBTNode();
+            SetField(node, "_collectibleGeometryName", "Holocron");
+            var selector = new SelectorBTNode();
+            selector.AddChild(node);
+            var droid = new GameObject("Droid").transform;
+            droid.position = new Vector3(5f, 0f, 0f);
+            var blackboard = Blackboard("Holocron", collectible.gameObject);
+
+            Assert.Equal(Status.Running, node.Execute(droid, blackboard));
+            Assert.Equal(Status.Running, selector.Execute(droid, blackboard));
+            droid.position = Vector3.zero;
+            Assert.Equal(Status.Success, node.Execute(droid, blackboard));
+            Assert.Equal(Status.Success, selector.status);
+            Assert.False(collectible.gameObject.activeSelf || collectible.enabled);
         }
 
         [Fact]

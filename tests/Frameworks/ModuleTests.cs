@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BehaviorTreeTasks;
 using ConditionsV2;
 using ModulePresentationV2;
 using Runnables;
@@ -71,6 +72,22 @@ namespace Tests.Frameworks
             Assert.False(flag.activeSelf);
             Assert.Empty(Object.FindObjectsOfType<ModuleBehaviour>());
             Assert.Equal(new[] { (int)ConditionResolution.ClickedOption1 }, ended);
+        }
+
+        [Fact]
+        public void APresentationEndedByItsEndConditionEndsItsFactoryWithTheConditionsCode()
+        {
+            var start = Make<StartManuallyConditionBehaviour>();
+            var end = Make<StartManuallyConditionBehaviour>("_resolution", ConditionResolution.BackClicked);
+            var factory = Factory();
+            Make<ModulePresentationBehaviour>("_moduleFactoryBehaviour", factory, "_startConditions", new AbstractActiveConditionBehaviour[] { start }, "_endConditions", new AbstractActiveConditionBehaviour[] { end });
+            var dismissed = new OnAnyFactoryDismissedConditionTask { _expectedResolution = ConditionResolution.BackClicked };
+            var blackboard = Blackboard("_factories", new List<AbstractModuleFactoryBehaviour> { factory });
+            Assert.False(dismissed.CheckCondition(null, blackboard));
+
+            start.StartCondition();
+            end.StartCondition();
+            Assert.True(dismissed.CheckCondition(null, blackboard));
         }
 
         [Fact]

@@ -51,13 +51,11 @@ namespace Tests.Presentation
             crate.useGravity = false;
             Add<BoxCollider>(crate.gameObject).size = new Vector3(1f, 2f, 1f);
 
-            new PushObjectActionTask { _forceVector = new BBParameter<Vector3>(new Vector3(1f, 0f, 0f)) }.ExecuteAction(crate, null);
-            Assert.Equal(2f * Time.fixedDeltaTime, crate.velocity.x, 4);
+            new PushObjectActionTask { _forceVector = new BBParameter<Vector3>(new Vector3(1f, 0f, 0f)), _force = 5f }.ExecuteAction(crate, null);
+            Assert.Equal(5f * Time.fixedDeltaTime, crate.velocity.x, 4);
             new KnockOverObjectActionTask { _force = new BBParameter<Vector3>(new Vector3(0f, 0f, 50f)) }.ExecuteAction(crate, null);
             Assert.True(crate.angularVelocity.x > 0f, "the push at the top tips it forward: " + crate.angularVelocity);
-            var spin = new RotateObjectActionTask();
-            SetField(spin, "_rotationalForce", new BBParameter<Vector3>(new Vector3(0f, 100f, 0f)));
-            spin.ExecuteAction(crate, null);
+            new RotateObjectActionTask { _rotationalForce = new Vector3(0f, 100f, 0f) }.ExecuteAction(crate, null);
             Assert.True(crate.angularVelocity.y > 0f);
         }
 

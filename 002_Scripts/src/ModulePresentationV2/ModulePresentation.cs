@@ -155,8 +155,8 @@ namespace ModulePresentationV2
             if (IsShowing)
             {
                 IsShowing = false;
-                // The factory always gets None; the real code goes only to Ended listeners.
-                _moduleFactory.Hide(ConditionResolution.None);
+                // The factory gets the same code as the Ended listeners.
+                _moduleFactory.Hide((ConditionResolution)resolutionCode);
                 RunRunnables(_endRunnables);
                 if (Ended != null)
                 {

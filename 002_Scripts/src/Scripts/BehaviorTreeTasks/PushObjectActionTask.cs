@@ -16,9 +16,7 @@ namespace Scripts.BehaviorTreeTasks
         protected override void OnExecute()
         {
             var rb = agent;
-            // The vector is doubled; the _force value is not applied. Example: (1,0,0) gives a
-            // force of (2,0,0).
-            rb.AddForce(_forceVector.value * 2f);
+            rb.AddForce(_forceVector.value * _force.value);
 
             EndAction(true);
         }

@@ -11,7 +11,7 @@ namespace Scripts.BehaviorTreeTasks
     public class RotateObjectActionTask : ActionTask<Rigidbody>
     {
         [RequiredField]
-        BBParameter<Vector3> _rotationalForce;
+        public BBParameter<Vector3> _rotationalForce;
 
         protected override void OnExecute()
         {

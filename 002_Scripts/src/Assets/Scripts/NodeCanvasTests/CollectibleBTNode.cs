@@ -69,7 +69,8 @@ namespace Assets.Scripts.NodeCanvasTests
 
         /// <summary>
         /// The blackboard variable is looked up by name on every execution. A missing value fails
-        /// the node without touching visuals.
+        /// the node without touching visuals. An agent inside the trigger volume collects it, and
+        /// the node reports true and succeeds.
         /// </summary>
         protected override Status OnExecute(Component agent, IBlackboard blackboard)
         {
@@ -83,6 +84,15 @@ namespace Assets.Scripts.NodeCanvasTests
             // The geometry must carry a Renderer and a BoxCollider.
             _collectibleMaterial = _collectibleGeometry.GetComponent<Renderer>().material;
             Activate();
+            if (_triggerVolume.ClosestPointOnBounds(agent.transform.position) == agent.transform.position)
+            {
+                SetState(CollectibleState.Collected);
+                if (Evaluated != null)
+                {
+                    Evaluated(this, new BehaviorTree.EvaluatedEventArgs { Evaluation = true });
+                }
+                return Status.Success;
+            }
 
             return base.OnExecute(agent, blackboard);
         }
