@@ -150,6 +150,20 @@ namespace Tests.Connection
         }
 
         [Fact]
+        public void ABandThatComesBackCorruptIsSentTheFirmwareAgain()
+        {
+            ConnectedCore();
+            var updater = Make<ForceBandFirmwareUpdaterBehaviour>();
+            updater.CachedFirmwareFilepath = Bundled;
+            Make<FirmwareUpdateConnectionMarshallerBehaviour>();
+
+            Sim.SIM_setConnectResult("FB-TEST", 5);
+            Sim.SIM_dropConnection();
+            RunUntil(() => Sim.SIM_receivedCount("firmwareupdate") == 1, "the restarted update");
+            Assert.Equal("f:firmwareupdate(filepath=" + Bundled + ";robotname=FB-TEST;)", Sim.LastReceived("firmwareupdate"));
+        }
+
+        [Fact]
         public void TheBandsFirmwareVersionIsShownInTheLabel()
         {
             Sim.SIM_set("vers", "2.4.1");

@@ -29,7 +29,7 @@ namespace Connection
 
             _connectionAdapter = connectionAdapter;
             _connectionAdapter.AccidentalDisconnect += ConnectionAdapter_AccidentalDisconnect;
-            _connectionAdapter.ConnectionStateChanged += ConnectionAdapter_ConnectionStateChanged;
+            _connectionAdapter.ToyCorrupted += ConnectionAdapter_ToyCorrupted;
         }
 
         public event EventHandler<EventArgs> DisconnectOccurred;
@@ -49,15 +49,12 @@ namespace Connection
             SendDisconnectOccurredEvent();
         }
 
-        private void ConnectionAdapter_ConnectionStateChanged(object sender, ConnectionEventArgs e)
+        private void ConnectionAdapter_ToyCorrupted(object sender, EventArgs e)
         {
-        	// A reconnect that reports MainAppCorrupted restarts the whole firmware update. Every
-        	// such state change calls StartFirmwareUpdate again.
-        	if(e.ConnectionState == ConnectionState.MainAppCorrupted)
-        	{
-        		Debug.Log("FirmwareUpdateConnectionMarshaller + Reconnected on dc during update, restarting firmware update");
-        		_firmwareUpdater.StartFirmwareUpdate();
-        	}
+        	// A band that connects with a corrupted main app is reported through ToyCorrupted, and
+        	// every such report restarts the whole firmware update.
+        	Debug.Log("FirmwareUpdateConnectionMarshaller + Reconnected on dc during update, restarting firmware update");
+        	_firmwareUpdater.StartFirmwareUpdate();
         }
 
         private void SendDisconnectOccurredEvent()
@@ -79,7 +76,7 @@ namespace Connection
             if(_connectionAdapter != null)
             {
                 _connectionAdapter.AccidentalDisconnect -= ConnectionAdapter_AccidentalDisconnect;
-                _connectionAdapter.ConnectionStateChanged -= ConnectionAdapter_ConnectionStateChanged;
+                _connectionAdapter.ToyCorrupted -= ConnectionAdapter_ToyCorrupted;
             }
         }
     }
