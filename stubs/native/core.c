@@ -36,7 +36,8 @@
  *   common uncommon rare epic legendary   holocron counts (getholocounts)
  *   dist            angle to the holocron (getangletoholo dist=); findholonow sets it from x
  *   holocat namevals   last findholonow category / setholocatrarity list
- *   locked lang rev complete   audio pack (auinfodone); an upload sets them
+ *   locked lang rev complete   audio pack (auinfodone); an upload sets them, lang as the
+ *                   language's name (English, French, Japanese, ...)
  *   speed aimmode rgb haptic sec   last setmaxspeed/setaimmode/setled/playhapticpat/playaudiofile
  *   headlights taillights idle drift flipdrive steer drivespeed   LMQ car state
  *   scanning        read-only (SIM_get): 1 while a scan runs
@@ -123,7 +124,7 @@ static struct kv kvs[] = {
     { "item", "combattraining", F_MENU, "" }, { "peer", "disconnected", F_PEER, "" }, { "event", "", F_FORCEAWARE, "" },
     { "common", "3", 0, "" }, { "uncommon", "2", 0, "" }, { "rare", "1", 0, "" }, { "epic", "0", 0, "" },
     { "legendary", "0", 0, "" }, { "dist", "0", 0, "" }, { "holocat", "", 0, "" }, { "namevals", "", 0, "" },
-    { "locked", "0", 0, "" }, { "lang", "1", 0, "" }, { "rev", "10", 0, "" }, { "complete", "1", 0, "" },
+    { "locked", "0", 0, "" }, { "lang", "English", 0, "" }, { "rev", "10", 0, "" }, { "complete", "1", 0, "" },
     { "speed", "255", 0, "" }, { "aimmode", "normal", 0, "" }, { "rgb", "off", 0, "" }, { "haptic", "", 0, "" },
     { "sec", "", 0, "" }, { "headlights", "0", 0, "" }, { "taillights", "0", 0, "" }, { "idle", "False", 0, "" },
     { "drift", "0", 0, "" }, { "flipdrive", "0", 0, "" }, { "steer", "0", 0, "" }, { "drivespeed", "0", 0, "" },
@@ -734,7 +735,9 @@ static int do_firmware(const struct msg *m) {
 
 static int do_audio(struct handle *h, const struct msg *m) {
     const char *n = m->name;
-    int auid = arg_int(m, "auid", 0), fail = au_fail, code = au_fail_code, k;
+    static const char *langs[] = { "Unknown", "English", "French", "Italian", "German", "Spanish", "Japanese",
+                                   "ChineseSimplified", "Korean" };   /* AudioLanguage's numbers */
+    int auid = arg_int(m, "auid", 0), fail = au_fail, code = au_fail_code, k, lang = arg_int(m, "lang", 0);
     char p1[32], p2[32], buf[MSG_LEN];
 
     if (!strcmp(n, "destroyupman")) return 0;
@@ -756,8 +759,8 @@ static int do_audio(struct handle *h, const struct msg *m) {
         if (fail) {
             q_msg(10 * k, h->id, NULL, "x:aufail(auid=%d;code=%d;)", auid, code);
         } else {
-            snprintf(buf, sizeof buf, "locked=0;lang=%d;rev=%d;complete=%d",
-                     arg_int(m, "lang", 0), arg_int(m, "rev", 0), truthy(arg(m, "complete")));
+            snprintf(buf, sizeof buf, "locked=0;lang=%s;rev=%d;complete=%d", langs[lang > 0 && lang < (int)N(langs) ? lang : 0],
+                     arg_int(m, "rev", 0), truthy(arg(m, "complete")));
             q_msg(10 * k, h->id, buf, "x:audone(auid=%d;)", auid);
         }
     } else if (!strcmp(n, "au")) {                 /* one file: half, full, done */

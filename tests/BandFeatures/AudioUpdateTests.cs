@@ -90,7 +90,7 @@ namespace Tests.BandFeatures
             Assert.Equal(2, Sim.SIM_receivedCount("austartupload"));
             Assert.Contains("ForceBandAudio/French/manifest.csv;", Sim.LastReceived("austartupload"));
             Assert.Contains("filter=Required;", Sim.LastReceived("austartupload"));
-            Assert.Equal(new[] { "0", "2", "12", "1" }, new[] { "locked", "lang", "rev", "complete" }.Select(Sim.Get));
+            Assert.Equal(new[] { "0", "French", "12", "1" }, new[] { "locked", "lang", "rev", "complete" }.Select(Sim.Get));
 
             EngineHost.RunUntil(() => Sim.SIM_receivedCount("austartupload") > 2, 1f);
             Assert.Equal(2, Sim.SIM_receivedCount("austartupload"));

@@ -30,7 +30,7 @@ namespace Tests.Sdk
 
                 Assert.True(manager.getInfo() >= 0);
                 RunUntil(() => info != null, "the audio info");
-                Assert.Equal("2", info.Language);
+                Assert.Equal("French", info.Language);
                 Assert.Equal(7, info.Revision);
                 Assert.True(info.Complete);
             }
