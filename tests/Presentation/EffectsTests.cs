@@ -106,6 +106,19 @@ namespace Tests.Presentation
         }
 
         [Fact]
+        public void AnInterruptedLockTurnsBackToZero()
+        {
+            var turner = Add<LockTurner>(Add<AudioSource>(new GameObject("Lock")).gameObject);
+            turner.StartUnlocking();
+            EngineHost.RunFrames(50);
+            Assert.InRange(turner.transform.eulerAngles.z, 20f, 25f);
+
+            turner._interrupt = true;
+            EngineHost.RunFrames(110);
+            Assert.Equal(0f, turner.transform.eulerAngles.z);
+        }
+
+        [Fact]
         public void GraphicHelpersFaceTheCameraScrollTextureRevealTickerTextAndFadeImages()
         {
             var camera = Make<Camera>();

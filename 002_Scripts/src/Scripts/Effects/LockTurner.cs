@@ -49,10 +49,6 @@ namespace Scripts.Effects
         // sound run on until four.
         Quaternion target =Quaternion.Euler(Vector3.Lerp(current, new Vector3(0,0,0) , elapsedTime * 0.5f));
         transform.rotation = target;
-        if(_interrupt) {
-          StartCoroutine("Reset");
-          break;
-        }
         yield return null;
       }
       gameObject.GetComponent<AudioSource>().Stop();
