@@ -36,16 +36,21 @@ namespace Tests.Connection
             Make<ExpectedConnectionStateTrackerBehaviour>();
             Make<ForceBandSystemModeChangeAdapterBehaviour>();
             Make<ForceBandPeerConnectionAdapterBehaviour>();
-            Sim.SIM_addToy(2, "FB-MINE", -80);
+            Sim.SIM_addToy(2, "FB-OTHER", -40);
             var anyFound = new OnToyDiscoveredActionTask();
             var mineFound = new OnDiscoveredToyIsMyForceBandActionTask();
+            var mine = new OnDiscoveredToyIsMyForceBandConditionTask();
             Assert.Equal(Status.Running, anyFound.ExecuteAction(null, null));
             Assert.Equal(Status.Running, mineFound.ExecuteAction(null, null));
+            Assert.False(Check(mine));
 
             Run(new SetConnectionOnDiscoveryActionTask { _connectOnDiscovery = false });
             Run(new ConnectForceBandActionTask());
+            RunUntil(() => anyFound.ExecuteAction(null, null) == Status.Success, "a band to be found");
+            Assert.False(Check(mine));
+            Sim.SIM_addToy(2, "FB-MINE", -80);
             RunUntil(() => mineFound.ExecuteAction(null, null) == Status.Success, "my band to be found");
-            Assert.Equal(Status.Success, anyFound.ExecuteAction(null, null));
+            RunUntil(() => Check(mine), "the condition on my band");
             Run(new StopScanningActionTask());
             Assert.True(Check(new HasMyForceBandConditionTask()) && Check(new ForceBandConnectionStateConditionTask { _expectedState = Disconnected }));
 

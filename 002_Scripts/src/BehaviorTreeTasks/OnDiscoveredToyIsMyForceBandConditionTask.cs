@@ -9,8 +9,8 @@ using Settings;
 namespace BehaviorTreeTasks
 {
     /// <summary>
-    /// Condition with the same cached lookups as the action variant, but OnCheck is not overridden
-    /// here.
+    /// Condition with the same cached lookups as the action variant: true while the most recently
+    /// discovered toy's name equals the stored band name.
     /// </summary>
     [Category("Sytavan Tasks")]
     public class OnDiscoveredToyIsMyForceBandConditionTask : ConditionTask
@@ -52,11 +52,22 @@ namespace BehaviorTreeTasks
         }
 
         /// <summary>
-        /// Subscribes to nothing; it only defers to the base.
+        /// Subscribes once, so every later discovery replaces the last name.
         /// </summary>
         protected override string OnInit()
         {
+            ConnectionAdapter.ToyDiscovered += ConnectionAdapter_ToyDiscovered;
             return base.OnInit();
+        }
+
+        private void ConnectionAdapter_ToyDiscovered(object sender, ToyDiscoveredEventArgs e)
+        {
+            _latestDiscoveredToyName = e.ToyName;
+        }
+
+        protected override bool OnCheck()
+        {
+            return _latestDiscoveredToyName == NamePrefManager.MyForceBandName;
         }
     }
 }
