@@ -135,6 +135,18 @@ namespace Tests.Connection
         }
 
         [Fact]
+        public void OnTheAppsStartTheSearchRadiusGrowsOneStepAnIntervalThoughBluetoothOnScansAgain()
+        {
+            BuildCore();
+            Add<RequestBluetoothStateOnStartBehaviour>(Core);
+            Make<ConnectOnStartBehaviour>();
+            Sim.SIM_addToy(2, "FB-FAR", -70);
+
+            RunUntil(() => Adapter.ConnectionState == Connected, "the far band");
+            Assert.True(Time.time >= 15f, "the band was taken after " + Time.time + " s");
+        }
+
+        [Fact]
         public void TheScannerLooksForTheSavedBandUntilAProximityScanIsForced()
         {
             BuildCore("FB-MINE");

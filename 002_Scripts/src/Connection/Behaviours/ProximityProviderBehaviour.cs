@@ -34,8 +34,9 @@ namespace Connection.Behaviours {
         }
 
         public void StartProximityUpdate() {
-            // Resets to the starting value on every start. A previous coroutine is not stopped
-            // here, so starting twice runs two loops.
+            // Resets to the starting value on every start. A previous coroutine is stopped first,
+            // so starting twice still runs one loop.
+            StopProximityUpdate();
             _currentRSSI = _minRSSI;
             _proximityCoroutine = StartCoroutine(ProximityUpdate());
         }
