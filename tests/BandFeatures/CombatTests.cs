@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using CombatTraining;
+using ConditionsV2;
 using Connection.Behaviours;
 using UnityEngine;
 using Xunit;
@@ -50,6 +52,20 @@ namespace Tests.BandFeatures
             mask.SetCurrentWeapon(Weapon.Baton);
             Assert.Equal("baton", Sim.Get("weap"));
             Assert.Contains("setenabledweapm(mask=;weap=baton;)", Sim.LastReceived("setenabledweapm"));
+        }
+
+        [Fact]
+        public void InASceneOpenedAfterTheBandConnectedTheInitializedConditionAsksForTheMask()
+        {
+            ConnectedCore();
+            WeaponMask();
+            Make<ForceBandWeaponMaskAdapterBehaviour>();
+            var initialized = Make<WeaponMaskAdapterInitializedActiveConditionBehaviour>();
+            Make<RequestWeaponMaskOnConditionBehaviour>("_conditions", new AbstractActiveConditionBehaviour[] { initialized });
+
+            EngineHost.RunFrame();
+            Assert.True(initialized.IsMet);
+            Assert.Equal(1, Sim.SIM_receivedCount("getenabledweapm"));
         }
     }
 }

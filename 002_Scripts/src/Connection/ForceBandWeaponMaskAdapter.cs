@@ -29,7 +29,8 @@ namespace Connection
             _weaponMask.WeaponsUpdated += WeaponMaskOnWeaponsUpdated;
 
             // If the band is already there, initialization runs at once, which raises Initialized
-            // during construction before any outside handler can subscribe.
+            // during construction before any outside handler can subscribe;
+            // ForceBandWeaponMaskAdapterBehaviour raises its own Initialized again on Start.
             if(connectionAdapter.ForceBandToy != null)
                 Initialize();
         }

@@ -4,8 +4,8 @@ using ConditionsV2;
 namespace Connection
 {
     /// <summary>
-    /// Evaluates when the weapon mask adapter raises Initialized. An adapter that initialized in
-    /// its constructor has already fired, so this will not trigger for it.
+    /// Evaluates when the weapon mask adapter raises Initialized. For a band connected before the
+    /// scene opened, ForceBandWeaponMaskAdapterBehaviour raises it on Start.
     /// </summary>
     public class WeaponMaskAdapterInitializedActiveCondition : AbstractActiveCondition
     {

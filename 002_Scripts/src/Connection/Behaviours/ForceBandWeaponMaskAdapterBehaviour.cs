@@ -39,9 +39,13 @@ namespace Connection.Behaviours {
 
         /// <summary>
         /// Listening starts in Start rather than Awake, so other objects' Awake runs first and can
-        /// subscribe to the events.
+        /// subscribe to the events. For the same reason a band connected before this scene opened
+        /// is reported as Initialized here: the adapter's own event ran in its constructor.
         /// </summary>
         private void Start() {
+            if(AbstractConnectionAdapterBehaviour.Instance.ForceBandToy != null) {
+                WeaponMaskAdapterOnInitialized(this, EventArgs.Empty);
+            }
             if(_startListeningOnStart) {
                 StartListening();
             }
