@@ -1,8 +1,12 @@
 using System.Collections.Generic;
+using AppFlow;
+using AppFlow.Behaviours;
 using ButtonClickedMonitor;
 using OBBDownloader;
 using Permissions;
+using Scripts.AppFlow.Behaviours;
 using Scripts.Connection.Behaviours;
+using Signalphire;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -50,6 +54,29 @@ namespace Tests.BandFeatures
             Assert.Equal(0, reports);
             Assert.False(new LocationPermissionGrantedConditionTask().CheckCondition(null, null));
             Assert.False(new StoragePermissionGrantedConditionTask().CheckCondition(null, null));
+        }
+
+        [Fact]
+        public void OffAndroidEveryPermissionIsGrantedAndOnAndroidAGrantedRequestStaysGranted()
+        {
+            EngineHost.SetPlatform(RuntimePlatform.IPhonePlayer);
+            var core = Core();
+            Make<ExpectedConnectionStateTrackerBehaviour>();
+            Make<SetExpectedConnectionStateOnStartBehaviour>("_expectedConnectionState", ExpectedConnectionState.Connected);
+            RunUntil(() => core.ForceBandToy != null, "the band to connect on Start");
+
+            EngineHost.SetPlatform(RuntimePlatform.Android);
+            var requester = Make<AndroidPermissionRequesterBehaviour>("_permissions", new List<AndroidPermissions> { AndroidPermissions.AccessCoarseLocation });
+            var location = Make<ReportLocationPermissionGrantedOnUnbackgroundedBehaviour>();
+            var reports = 0;
+            location.Reported += (sender, e) => reports++;
+            AndroidBuddy.Instance.GrantsRequests = true;
+            requester.RequestPermissions();
+            EngineHost.RunFrame();
+            AndroidBuddy.Instance.GrantsRequests = false;
+            EngineHost.SetFocus(true);
+            Assert.Equal(1, reports);
+            Assert.True(new LocationPermissionGrantedConditionTask().CheckCondition(null, null));
         }
 
         [Fact]

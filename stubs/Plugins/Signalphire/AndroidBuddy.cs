@@ -1,6 +1,12 @@
-// Stand-in for the Signalphire Android Buddy plug-in (runtime permissions). It answers as a
-// device that denies every permission: each status query says denied, and each request is
-// answered on the next frame with every permission denied (not marked "never ask again").
+// Stand-in for the Signalphire Android Buddy plug-in (runtime permissions). It answers as the
+// device would. Off Android there are no runtime permissions: every status query and every request
+// says granted. On Android it keeps each permission's state: a status query says denied until a
+// request for that permission was answered granted, and stays granted after. A request is answered
+// on the next frame, as the system dialog would be, with what the person holding the phone chooses:
+// GrantsRequests (not part of the real plug-in; a test or a host sets it), denied unless set,
+// never marked "never ask again". The state and the setting live on the instance, which
+// EngineHost.Reset destroys with every other object, so each run starts from a phone that has
+// granted nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,6 +19,13 @@ namespace Signalphire
 
         private readonly List<List<AndroidPermissionRequestResult>> _pendingAnswers = new List<List<AndroidPermissionRequestResult>>();
         private int _pendingNullAnswers;
+        private readonly HashSet<string> _granted = new HashSet<string>();
+
+        /// <summary>
+        /// Not part of the real plug-in: whether the person holding the phone grants what a request
+        /// asks on Android. False (denied) unless set.
+        /// </summary>
+        public bool GrantsRequests { get; set; }
 
         /// <summary>Raised with one result per requested permission.</summary>
         public static event Action<List<AndroidPermissionRequestResult>> OnAndroidPermissionCallback;
@@ -40,7 +53,9 @@ namespace Signalphire
 
         public AndroidBuddyPermissions.StatusResponse GetAndroidPermissionStatus(string permission)
         {
-            return AndroidBuddyPermissions.StatusResponse.PERMISSION_RESPONSE_DENIED;
+            return Application.platform != RuntimePlatform.Android || _granted.Contains(permission)
+                ? AndroidBuddyPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED
+                : AndroidBuddyPermissions.StatusResponse.PERMISSION_RESPONSE_DENIED;
         }
 
         /// <summary>
@@ -57,7 +72,10 @@ namespace Signalphire
             var results = new List<AndroidPermissionRequestResult>();
             foreach (var permission in permissions)
             {
-                results.Add(new AndroidPermissionRequestResult(permission, AndroidBuddyPermissions.NativeAndroidPermissionStatus.PERMISSION_DENIED, false));
+                var granted = GrantsRequests || GetAndroidPermissionStatus(permission) == AndroidBuddyPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED;
+                results.Add(new AndroidPermissionRequestResult(permission, granted
+                    ? AndroidBuddyPermissions.NativeAndroidPermissionStatus.PERMISSION_GRANTED
+                    : AndroidBuddyPermissions.NativeAndroidPermissionStatus.PERMISSION_DENIED, false));
             }
 
             _pendingAnswers.Add(results);
@@ -80,6 +98,14 @@ namespace Signalphire
 
             foreach (var results in answers)
             {
+                foreach (var result in results)
+                {
+                    if (result.Status == AndroidBuddyPermissions.NativeAndroidPermissionStatus.PERMISSION_GRANTED)
+                    {
+                        _granted.Add(result.Permission);
+                    }
+                }
+
                 var handler = OnAndroidPermissionCallback;
                 if (handler != null)
                 {
