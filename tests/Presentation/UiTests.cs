@@ -47,16 +47,27 @@ namespace Tests.Presentation
             ExecuteEvents.Execute(item, data, ExecuteEvents.endDragHandler);
         }
 
-        [Fact]
-        public void ADragOnAnItemSnapsTheListToTheNextItemAndReportsIt()
+        /// <summary>
+        /// A horizontal list of five items; a drag on the third is passed to the snap.
+        /// </summary>
+        private static ScrollViewSnapToBehaviour SnapList(bool canInterrupt, out List<RectTransform> items, out ScrollRect scroll)
         {
             var view = Rect("View", null, new Vector2(100f, 100f), new Vector2(0.5f, 0.5f));
             var content = Rect("Content", view, new Vector2(500f, 100f), new Vector2(0f, 0.5f));
-            var items = Enumerable.Range(0, 5).Select(i => Rect("Item" + i, content, new Vector2(100f, 100f), new Vector2(0f, 0.5f))).ToList();
-            var scroll = Add<ScrollRect>(view.gameObject, "m_Content", content, "m_Vertical", false, "m_MovementType", ScrollRect.MovementType.Clamped);
+            items = Enumerable.Range(0, 5).Select(i => Rect("Item" + i, content, new Vector2(100f, 100f), new Vector2(0f, 0.5f))).ToList();
+            scroll = Add<ScrollRect>(view.gameObject, "m_Content", content, "m_Vertical", false, "m_MovementType", ScrollRect.MovementType.Clamped);
             var strategy = Make<VelocitySnapToStrategyBehaviour>("_velocityThreshold", 2f, "_animationCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-            var snap = Add<ScrollViewSnapToBehaviour>(view.gameObject, "_scrollRect", scroll, "_snapToStrategy", strategy, "_isVertical", false);
+            var snap = Add<ScrollViewSnapToBehaviour>(view.gameObject, "_scrollRect", scroll, "_snapToStrategy", strategy, "_isVertical", false, "_canInterruptSnapWithDrag", canInterrupt);
             Add<PassDragToScrollViewSnapToBehaviour>(items[2].gameObject, "_snapTo", snap);
+            return snap;
+        }
+
+        [Fact]
+        public void ADragOnAnItemSnapsTheListToTheNextItemAndReportsIt()
+        {
+            List<RectTransform> items;
+            ScrollRect scroll;
+            var snap = SnapList(true, out items, out scroll);
             Make<ScaleRectTransformByFalloffBehaviour>("_rectTransforms", items, "_scrollViewSnapTo", snap);
             var snaps = new List<string>();
             snap.SnapEnded += (s, e) => snaps.Add(e.LastSnapIndex + ">" + e.CurrentSnapIndex);
@@ -78,13 +89,9 @@ namespace Tests.Presentation
         [Fact]
         public void AListWhoseSnapCannotBeInterruptedScrollsAgainOnceEachSnapEnds()
         {
-            var view = Rect("View", null, new Vector2(100f, 100f), new Vector2(0.5f, 0.5f));
-            var content = Rect("Content", view, new Vector2(500f, 100f), new Vector2(0f, 0.5f));
-            var items = Enumerable.Range(0, 5).Select(i => Rect("Item" + i, content, new Vector2(100f, 100f), new Vector2(0f, 0.5f))).ToList();
-            var scroll = Add<ScrollRect>(view.gameObject, "m_Content", content, "m_Vertical", false, "m_MovementType", ScrollRect.MovementType.Clamped);
-            var strategy = Make<VelocitySnapToStrategyBehaviour>("_velocityThreshold", 2f, "_animationCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-            var snap = Add<ScrollViewSnapToBehaviour>(view.gameObject, "_scrollRect", scroll, "_snapToStrategy", strategy, "_isVertical", false, "_canInterruptSnapWithDrag", false);
-            Add<PassDragToScrollViewSnapToBehaviour>(items[2].gameObject, "_snapTo", snap);
+            List<RectTransform> items;
+            ScrollRect scroll;
+            var snap = SnapList(false, out items, out scroll);
             EngineHost.RunFrames(30);
 
             Drag(items[2].gameObject, -10f, -20f, -30f);
