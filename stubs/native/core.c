@@ -8,6 +8,7 @@
  * Messages ("sistrs") look like T:name(k=v;k=v;) in UTF-8. Every callback comes
  * from one worker thread that runs a list of timed events; the mutex is never
  * held while the callback runs, so C# may call back into SCB_sendSistr from it.
+ * Once SCB_unregisterReceivedSistrCallback returns, no callback is running or comes.
  * Answers come from the simulated toy's stored state, never canned.
  *
  * Delays: connect and disconnect state changes at +10 and +20 ms; query replies
@@ -146,6 +147,8 @@ static pthread_mutex_t mu = PTHREAD_MUTEX_INITIALIZER;
 static pthread_cond_t cv;
 static pthread_once_t once = PTHREAD_ONCE_INIT;
 static sistr_cb g_cb;
+static int in_cb;                   /* callbacks running now */
+static __thread int on_cb;          /* 1 while this thread runs one */
 static int worker_running;
 static unsigned worker_gen, epoch;  /* epoch changes when pending events are cancelled */
 static struct ev *evq;
@@ -513,8 +516,14 @@ static void *worker(void *arg) {
                 sistr_cb cb;
                 lock();     /* read the callback under the lock, call it unlocked */
                 cb = (epoch == ep && worker_gen == me) ? g_cb : NULL;
+                in_cb += cb != NULL;
                 unlock();
-                if (cb) cb((void *)(intptr_t)o.v[i].obj, o.v[i].text);
+                if (cb) {
+                    on_cb = 1, cb((void *)(intptr_t)o.v[i].obj, o.v[i].text), on_cb = 0;
+                    lock();
+                    if (--in_cb == 0) pthread_cond_broadcast(&cv);
+                    unlock();
+                }
                 free(o.v[i].text);
             }
             free(o.v);
@@ -794,7 +803,14 @@ void SCB_SDKFinal(void) {
 }
 
 void SCB_registerReceivedSistrCallback(sistr_cb cb) { lock(); g_cb = cb; unlock(); }
-void SCB_unregisterReceivedSistrCallback(sistr_cb cb) { (void)cb; lock(); g_cb = NULL; unlock(); }
+/* Waits for a callback under way on another thread, so none runs after this returns. */
+void SCB_unregisterReceivedSistrCallback(sistr_cb cb) {
+    (void)cb;
+    lock();
+    g_cb = NULL;
+    while (in_cb > on_cb) pthread_cond_wait(&cv, &mu);
+    unlock();
+}
 
 int SCB_createToy(void **outToy) {
     int i, rc = -1;
