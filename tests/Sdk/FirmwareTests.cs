@@ -31,8 +31,9 @@ namespace Tests.Sdk
             updater.FirmwareUpdateComplete += (sender, e) => complete = true;
             updater.StartFirmwareUpdate();
 
-            Assert.Equal("f:firmwareupdate(filepath=/tmp/firmware.bin;robotname=FB-UPDATE;)", Sim.LastReceived("firmwareupdate"));
+            Assert.Null(Sim.LastReceived("firmwareupdate"));
             RunUntil(() => complete, "the update");
+            Assert.Equal("f:firmwareupdate(filepath=/tmp/firmware.bin;robotname=FB-UPDATE;)", Sim.LastReceived("firmwareupdate"));
             Assert.Equal(100, progress[progress.Count - 1]);
             Assert.Empty(ToyBox.Instance.Toys);
         }

@@ -148,16 +148,17 @@ namespace Firmware
 
 		public void StartFirmwareUpdate()
 		{
-			if (_toy == null)
+			if (_toy == null || !ToyBox.Instance.Toys.Contains(_toy as Toy))
 			{
-				// With no toy object the cached name is used directly.
+				// With no toy object, or one already put away, the cached name is used directly.
 				RequestFirmwareUpdate(_toyName, CachedFirmwareFilepath);
 			}
 			else
 			{
 				// Put the toy away so we can get its name!
+				ToyBox.Instance.ToyPutAway -= ToyBox_ToyPutAway;
+				ToyBox.Instance.ToyPutAway += ToyBox_ToyPutAway;
 				ToyBox.Instance.PutAway(_toy);
-				RequestFirmwareUpdate(_toyName, CachedFirmwareFilepath);
 			}
 		}
 		
