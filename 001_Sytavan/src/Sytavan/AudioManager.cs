@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Sytavan.Bridge;
 
 namespace Sytavan
@@ -80,20 +81,20 @@ namespace Sytavan
         case "auprog":
           if (AudioProgressUpdated != null)
           {
-            AudioProgressUpdated(this, new AudioProgressUpdatedEventArgs(float.Parse(e.Sistr.DataDictionary["progress"])));
+            AudioProgressUpdated(this, new AudioProgressUpdatedEventArgs(float.Parse(e.Sistr.DataDictionary["progress"], CultureInfo.InvariantCulture)));
           }
           break;
 
         case "auadvancedprog":
           if (AudioAdvancedProgressUpdated != null)
           {
-            var progress = float.Parse(e.Sistr.DataDictionary["progress"]);
+            var progress = float.Parse(e.Sistr.DataDictionary["progress"], CultureInfo.InvariantCulture);
             var totalFiles = int.Parse(e.Sistr.DataDictionary["files"]);
             var currentFile = int.Parse(e.Sistr.DataDictionary["currentfile"]);
             float currentProgress;
             // A missing or unparsable per-file value becomes 0 instead of throwing, unlike the
             // other fields, which throw on bad input.
-            if (!float.TryParse(e.Sistr.DataDictionary["currentfileprogress"], out currentProgress))
+            if (!float.TryParse(e.Sistr.DataDictionary["currentfileprogress"], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out currentProgress))
             {
               currentProgress = 0f;
             }
