@@ -75,16 +75,17 @@ namespace Tests.Sdk
         }
 
         [Fact]
-        public void APatchManifestWithoutItsTitlesFails()
+        public void APatchManifestThatIsMissingOrLacksItsTitlesFails()
         {
             var manifest = Path.GetTempFileName();
             File.WriteAllText(manifest, "Name,Sector\nhello.wav,10\n");
             var band = ConnectBand();
             var uploader = new ForceBandAudioUploader(band);
-            ForceBandAudioUploader.ErrorCode? error = null;
-            uploader.AudioUploadError += (sender, e) => error = e.ErrorCode;
+            var errors = new List<ForceBandAudioUploader.ErrorCode>();
+            uploader.AudioUploadError += (sender, e) => errors.Add(e.ErrorCode);
+            uploader.UploadManifestPatch(manifest + ".missing", Path.GetTempPath());
             uploader.UploadManifestPatch(manifest, Path.GetTempPath());
-            Assert.Equal(ForceBandAudioUploader.ErrorCode.ManifestFormatError, error);
+            Assert.Equal(new[] { ForceBandAudioUploader.ErrorCode.ManifestFormatError, ForceBandAudioUploader.ErrorCode.ManifestFormatError }, errors);
         }
     }
 }

@@ -3,6 +3,7 @@ using Sytavan.Bridge;
 using Sytavan.Debug;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Sytavan
@@ -47,12 +48,25 @@ namespace Sytavan
       NativeBridge.ReceivedSistr -= NativeBridge_ReceivedSistr;
       NativeBridge.ReceivedSistr += NativeBridge_ReceivedSistr;
 
-      // A failed create raises the failure event but execution continues with parsing and sending.
+      // A failed create raises the failure event and stops the upload.
       CreateUploader();
-      var manifestText = File.ReadAllText(manifestPath);
-      _entries = ParseManifest(manifestText, binFolderPath);
+      if (_audioUploaderId <= 0)
+      {
+        return;
+      }
+
+      try
+      {
+        var manifestText = File.ReadAllText(manifestPath);
+        _entries = ParseManifest(manifestText, binFolderPath);
+      }
+      catch (Exception e)
+      {
+        DLog.Error("Could not read audio upload manifest: " + e.Message);
+        _entries = null;
+      }
       
-      if (_entries == null)
+      if (_entries == null || _entries.Count == 0)
       {
         UploadFail(ErrorCode.ManifestFormatError);
         return;
@@ -89,9 +103,9 @@ namespace Sytavan
       var titles = firstLine.Split(',');
       for (int i = 0; i < titles.Length; i++)
       {
-        var title = titles[i];
-          // Titles must match exactly; trailing spaces or a "\r" from CRLF line endings make a
-          // title fail to match.
+        var title = titles[i].Trim();
+          // Titles are compared after trimming surrounding whitespace, including a "\r" from CRLF
+          // line endings.
           if (title == ManifestHeaderFilename)
           {
             filenameIndex = i;
@@ -177,7 +191,7 @@ namespace Sytavan
       {
         case "audone": HandleFileComplete(); break;
         case "aufail": UploadFail(ErrorCode.InternalError, int.Parse(data["code"])); break;
-        case "auprog": UploadProgress(float.Parse(data["progress"])); break;
+        case "auprog": UploadProgress(float.Parse(data["progress"], CultureInfo.InvariantCulture)); break;
       }
     }
     
@@ -198,6 +212,7 @@ namespace Sytavan
     void UploadFail(ErrorCode code, int internalErrorCode = 0)
     {
       _busy = false;
+      DestroyUploader();
       
       if (AudioUploadError == null)
       {
