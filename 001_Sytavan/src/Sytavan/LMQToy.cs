@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Sytavan
 {
@@ -90,8 +91,8 @@ namespace Sytavan
 			{
 				{ "lmode", leftMode.ToString().ToLowerInvariant() },
 				{ "rmode", rightMode.ToString().ToLowerInvariant() },
-				{ "lpower", leftPower.ToString() },
-				{ "rpower", rightPower.ToString() }
+				{ "lpower", leftPower.ToString(CultureInfo.InvariantCulture) },
+				{ "rpower", rightPower.ToString(CultureInfo.InvariantCulture) }
 			};
 			SendSistr(SistrFactory.MakeCommandSistr("rawmotor", paramList));
 		}
@@ -124,8 +125,8 @@ namespace Sytavan
 			{
 				{ "lmode", leftMode.ToString().ToLowerInvariant() },
 				{ "rmode", rightMode.ToString().ToLowerInvariant() },
-				{ "langle", leftAngle.ToString() },
-				{ "rangle", rightAngle.ToString() },
+				{ "langle", leftAngle.ToString(CultureInfo.InvariantCulture) },
+				{ "rangle", rightAngle.ToString(CultureInfo.InvariantCulture) },
 				{ "duration", duration.ToString() }
 			};
 			SendSistr(SistrFactory.MakeCommandSistr("animatesuspension", paramList));
@@ -136,7 +137,7 @@ namespace Sytavan
 			var paramList = new Dictionary<string, string>
 			{
 				{ "mode", motorMode.ToString().ToLowerInvariant() },
-				{ "angle", angle.ToString() },
+				{ "angle", angle.ToString(CultureInfo.InvariantCulture) },
 				{ "duration", duration.ToString() }
 			};
 			SendSistr(SistrFactory.MakeCommandSistr("animatemouth", paramList));
@@ -146,7 +147,7 @@ namespace Sytavan
 		#region Driving
 
 		public void DriveAckermann(float steeringAngle, float speed) {
-			var paramList = new Dictionary<string, string> { { "angle", steeringAngle.ToString() }, { "speed", speed.ToString() } };
+			var paramList = new Dictionary<string, string> { { "angle", steeringAngle.ToString(CultureInfo.InvariantCulture) }, { "speed", speed.ToString(CultureInfo.InvariantCulture) } };
 			SendSistr(SistrFactory.MakeCommandSistr("setackermannsteeringparameters", paramList));
 		}
 
@@ -156,7 +157,7 @@ namespace Sytavan
 		}
 
 		public void SteerAbsolute(float angle, float speed) {
-			var paramList = new Dictionary<string, string> { { "angle", angle.ToString() }, { "speed", speed.ToString() } };
+			var paramList = new Dictionary<string, string> { { "angle", angle.ToString(CultureInfo.InvariantCulture) }, { "speed", speed.ToString(CultureInfo.InvariantCulture) } };
 			SendSistr(SistrFactory.MakeCommandSistr("absyawsteer", paramList));
 		}
 
