@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 namespace Sytavan
 {
@@ -219,9 +220,9 @@ namespace Sytavan
                 var floatValues = new float[floatStrings.Length];
                 for (var i = 0; i < floatValues.Length; i++)
                 {
-                    // float.Parse uses the current culture. Under a culture that uses a comma as
-                    // the decimal separator, a value such as "1.5" parses differently or fails.
-                    floatValues[i] = float.Parse(floatStrings[i]);
+                    // float.Parse uses the invariant culture, so a value such as "1.5" is read
+                    // with a dot as the decimal separator whatever the machine's culture is.
+                    floatValues[i] = float.Parse(floatStrings[i], CultureInfo.InvariantCulture);
                 }
 
                 AbstractSensorData sensorData = MakeSensorData(type, floatValues);
