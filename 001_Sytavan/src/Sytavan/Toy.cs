@@ -47,9 +47,9 @@ namespace Sytavan
             _name = NativeBridge.NameFromDiscoveryString(discoveryString);
             _identifier = NativeBridge.IdentifierFromDiscoveryString(discoveryString);
 
-            // This handler is never removed in this class, so a cleaned-up toy stays subscribed.
-            // Because CleanUp sets NativeToy to Zero, the instance can then match sistrs that
-            // carry a zero object.
+            // This handler is removed in CleanUp, so a cleaned-up toy no longer stays subscribed.
+            // It is removed before NativeToy is set to Zero, so the instance does not match sistrs
+            // that carry a zero object.
             NativeBridge.ReceivedSistr += NativeBridge_BridgeReceivedSistr;
         }
 
@@ -80,6 +80,7 @@ namespace Sytavan
         /// </summary>
         internal virtual void CleanUp()
         {
+            NativeBridge.ReceivedSistr -= NativeBridge_BridgeReceivedSistr;
             NativeToy = System.IntPtr.Zero;
         }
 
