@@ -60,7 +60,7 @@ public class AnimateMaterialColorBehaviour : MonoBehaviour
             StopCoroutine(_animationCoroutine);
         }
 
-        _material.SetFloat(_propertyId, 0);
+        _material.SetColor(_propertyId, Color.clear);
     }
 
     IEnumerator AnimateCoroutine()
