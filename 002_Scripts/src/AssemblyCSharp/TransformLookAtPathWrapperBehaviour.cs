@@ -11,8 +11,8 @@ namespace AssemblyCSharp
 
         public override Quaternion GetRotation(float sampleValue, Vector3 position)
         {
-            // Looks toward this component's own transform.
-            Quaternion rotation = Quaternion.LookRotation(transform.position - position, Vector3.up);
+            // Looks toward the assigned target transform.
+            Quaternion rotation = Quaternion.LookRotation(_transform.position - position, Vector3.up);
             return rotation;
         }
     }
