@@ -51,6 +51,7 @@ namespace Assets.Scripts.BehaviorTreeTasks
 
 		protected override void OnExecute()
 		{
+			_stoppedInTrigger = false;
 			RegisterForTriggerEvents();
 			base.OnExecute();
 		}
