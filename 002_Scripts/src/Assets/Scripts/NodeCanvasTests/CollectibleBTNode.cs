@@ -48,6 +48,10 @@ namespace Assets.Scripts.NodeCanvasTests
         /// </summary>
         void SetState(CollectibleState state)
         {
+            if (_collectibleGeometry == null)
+            {
+                return;
+            }
             switch (state)
             {
                 case CollectibleState.Inactive:
