@@ -42,6 +42,7 @@ namespace BehaviorTree
 
         public void Deactivate()
         {
+            _activated = false;
             if (_childNodes.Count > 0)
             {
                 foreach (INode childNode in _childNodes)
@@ -68,6 +69,10 @@ namespace BehaviorTree
         /// </summary>
         private void ChildNodeEvaluated(object sender, EvaluatedEventArgs args)
         {
+            if (!_activated)
+            {
+                return;
+            }
             _currentChildIndex++;
 
             // On failure tries the next child; on success, or when all have failed, reports that
