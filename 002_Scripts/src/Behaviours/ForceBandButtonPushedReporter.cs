@@ -31,9 +31,17 @@ namespace Behaviours
         private void Awake()
         {
            
-            // Subscribes in Awake, and no OnDestroy detaches it, so the singleton keeps a
+            // Subscribes in Awake, and OnDestroy detaches it, so the singleton keeps no
             // reference to this object after it is destroyed.
             this.ForceBandButton.ForceBandButtonPressed += ForceBandButton_ForceBandButtonPressed;
+        }
+
+        private void OnDestroy()
+        {
+            if (_forceBandButton != null)
+            {
+                _forceBandButton.ForceBandButtonPressed -= ForceBandButton_ForceBandButtonPressed;
+            }
         }
 
         private void ForceBandButton_ForceBandButtonPressed(object sender, System.EventArgs e)
