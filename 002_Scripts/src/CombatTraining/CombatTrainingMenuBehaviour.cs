@@ -208,6 +208,7 @@ namespace CombatTraining
 				{
 					_setSelectedItemOnBand = false;
 					SetSelectedItem(itemBehaviour);
+					_setSelectedItemOnBand = true;
 
 					// Weapon was set internally
 					if (_isInitialWeaponSelection || _isSettingWeapon)
