@@ -51,6 +51,8 @@ namespace Connection.Behaviours
 		/// </summary>
 		void FirmwareInternetProvider_FirmwareProviderFailed (object sender, EventArgs e)
 		{
+			_firmwareInternetProvider.LatestFirmwareVersionReceived -= FirmwareInternetProvider_LatestFirmwareVersionReceived;
+			_firmwareInternetProvider.LatestFirmwareFilepathReceived -= FirmwareInternetProvider_LatestFirmwareFilepathReceived;
 			CheckBundledFirmwareVersion(_toyFirmwareVersion);
 		}
 
