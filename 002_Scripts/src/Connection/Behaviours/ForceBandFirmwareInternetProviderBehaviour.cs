@@ -54,6 +54,8 @@ namespace Connection.Behaviours
             _timeoutCoroutine = StartCoroutine(RequestTimeout());
             WWW www = new WWW(_url);
             yield return www;
+            if (_timeoutCoroutine == null)
+                yield break;
             if (www.error == null)
             {
                 I2.Loc.SimpleJSON.JSONNode json = I2.Loc.SimpleJSON.JSON.Parse(www.text);
@@ -79,6 +81,7 @@ namespace Connection.Behaviours
         private IEnumerator RequestTimeout()
         {
             yield return new WaitForSeconds(_timeoutForSeconds);
+            _timeoutCoroutine = null;
             SendFirmwareFailed();
         }
 
@@ -119,7 +122,9 @@ namespace Connection.Behaviours
             _timeoutCoroutine = StartCoroutine(RequestTimeout());
 			WWW www = new WWW(url);
 			yield return www;
-            StopCoroutine(_timeoutCoroutine);
+			if (_timeoutCoroutine == null)
+				yield break;
+			StopCoroutine(_timeoutCoroutine);
 			if (www.error == null)
 			{
 				if (!String.IsNullOrEmpty(www.text) && www.text.Contains("Error"))
