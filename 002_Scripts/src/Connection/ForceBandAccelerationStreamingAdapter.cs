@@ -4,6 +4,7 @@ using static Sytavan.AsyncMessage;
 using Sytavan.Bridge;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Utilities;
 
@@ -69,12 +70,12 @@ namespace Connection
 
         private static Vector3 ParseUnityAcceleration(string[] accelerationValues)
         {
-            // float.Parse uses the current culture, so the decimal separator depends on the device
-            // locale.
-            float x = float.Parse(accelerationValues[0]);
+            // float.Parse uses the invariant culture, so the decimal separator does not depend on
+            // the device locale.
+            float x = float.Parse(accelerationValues[0], CultureInfo.InvariantCulture);
             // Band axes are remapped into Unity space: "1,2,3" becomes (1, -3, 2).
-            float y = -float.Parse(accelerationValues[2]);
-            float z = float.Parse(accelerationValues[1]);
+            float y = -float.Parse(accelerationValues[2], CultureInfo.InvariantCulture);
+            float z = float.Parse(accelerationValues[1], CultureInfo.InvariantCulture);
             return new Vector3(x, y, z);
         }
     }
