@@ -101,6 +101,7 @@ namespace Tests.Connection
 
         [Theory]
         [InlineData("FB-MINE", "FB-OTHER", -30, "FB-MINE", -90, "FB-MINE")]
+        [InlineData("MY-BAND", "FB-OTHER", -30, "MY-BAND", -90, "MY-BAND")]
         [InlineData(null, "FB-FAR", -90, "FB-NEAR", -45, "FB-NEAR")]
         [InlineData(null, "XB-NEAR", -30, "FB-FAR", -70, "FB-FAR")]
         public void TheSavedBandConnectsWhateverItsSignalOtherwiseTheNearestBand(string saved, string first, int firstRssi, string second, int secondRssi, string expected)

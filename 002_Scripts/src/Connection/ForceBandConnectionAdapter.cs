@@ -188,9 +188,10 @@ namespace Connection
 
         private bool IsForceBand(string name)
         {
-            // Throws when the name is shorter than two characters; only the "FB" prefix is
-            // checked.
-            return ((name.ElementAt(0) == 'F') && (name.ElementAt(1) == 'B'));
+            // Accepts the saved band name; otherwise throws when the name is shorter than two
+            // characters, and only the "FB" prefix is checked.
+            return (_namePrefManager.HasName && name == _namePrefManager.MyForceBandName)
+                || ((name.ElementAt(0) == 'F') && (name.ElementAt(1) == 'B'));
         }
 
         private void UnregisterForToyEvents()
@@ -458,6 +459,7 @@ namespace Connection
             if (_toyBox != null)
             {
                 Disconnect();
+                UnregisterForToyEvents();
             }
 
             if (this._bluetoothStateDetector != null)
