@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Scripts.Connection;
 using Sytavan;
@@ -240,8 +241,12 @@ namespace Connection
             Dictionary<StaticData.Rarity, int> counts = new Dictionary<StaticData.Rarity, int>();
             foreach (var item in map)
             {
-                // A non-numeric value throws FormatException, and so does the "msrp" value,
-                // because parsing happens before the key is checked.
+                // The "msrp" entry is not a count and is skipped before parsing. Any other
+                // non-numeric value throws FormatException.
+                if (item.Key.Equals("msrp"))
+                {
+                    continue;
+                }
                 var count = int.Parse(item.Value);
                 // Unrecognized keys fall back to Common. Epic and legendary are folded into
                 // Superior and Ultimate.
@@ -296,7 +301,7 @@ namespace Connection
                 // and the last match is used if there are several.
                 if(keyValuePair.Key.Equals("dist"))
                 {
-                    angle = float.Parse(keyValuePair.Value);
+                    angle = float.Parse(keyValuePair.Value, CultureInfo.InvariantCulture);
                 }
             }
             return angle;
