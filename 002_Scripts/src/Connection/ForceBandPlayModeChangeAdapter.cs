@@ -76,6 +76,7 @@ namespace Connection {
         
         public void StartPlayModeChangeListening() {
             if (_forceBandToy != null) {
+                _forceBandToy.ReceivedAsyncMessage -= ForceBandToy_ReceivedAsyncMessage;
                 _forceBandToy.ReceivedAsyncMessage += ForceBandToy_ReceivedAsyncMessage;
                 _forceBandToy.MenuItemChangedEventsEnabled = true;
             }
