@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Scripts.Connection;
 using Sytavan;
 using UnityEngine;
@@ -46,13 +47,19 @@ namespace Connection {
 		protected override void OnAsyncMessageReceived(object sender, ToyReceivedAsyncMessageEventArgs e) {
 		    if (e.AsyncMessage.Type == AsyncMessage.AsyncMessageType.Sensor) {
                 var eventData = e.AsyncMessage.Data;
-                // Messages without both values are skipped; double.Parse follows the current
-                // culture and throws on bad text.
+                // Messages without both values, or with values that do not parse, are skipped;
+                // values are read with the invariant culture.
                 if (!(eventData.ContainsKey("rollYaw") && eventData.ContainsKey("rollSpeed"))) {
                     return;
                 }
 
-                this.SendRollCommandReceivedEvent(double.Parse(eventData["rollYaw"]), double.Parse(eventData["rollSpeed"]));
+                double rollYaw, rollSpeed;
+                if (!double.TryParse(eventData["rollYaw"], NumberStyles.Float, CultureInfo.InvariantCulture, out rollYaw)
+                    || !double.TryParse(eventData["rollSpeed"], NumberStyles.Float, CultureInfo.InvariantCulture, out rollSpeed)) {
+                    return;
+                }
+
+                this.SendRollCommandReceivedEvent(rollYaw, rollSpeed);
             }
 		}
 	}
