@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Connection;
 using Connection.Behaviours;
@@ -22,7 +23,7 @@ namespace Tests.BandFeatures
                 string value;
                 if (e.AsyncMessage.Data.TryGetValue(key, out value))
                 {
-                    samples.Add(value.Split(',').Select(float.Parse).ToArray());
+                    samples.Add(value.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray());
                 }
             };
             return samples;
@@ -68,19 +69,28 @@ namespace Tests.BandFeatures
         }
 
         [Fact]
-        public void RotationSamplesArriveInUnityAxes()
+        public void RotationSamplesArriveInUnityAxesOnAPhoneWhoseDecimalSeparatorIsAComma()
         {
-            var core = ConnectedCore();
-            Make<ForceBandStreamingAdapterBehaviour>();
-            var rotation = Make<ForceBandRotationStreamingAdapterBehaviour>();
-            Make<StartRotationStreamingAdapterListeningOnStartBehaviour>("_rotationStreamingAdapter", rotation);
-            var raw = RawSamples(core, "orientQuat");
-            var received = new List<Quaternion>();
-            rotation.RotationDataUpdated += (sender, e) => received.Add(e.Rotation);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var core = ConnectedCore();
+                Make<ForceBandStreamingAdapterBehaviour>();
+                var rotation = Make<ForceBandRotationStreamingAdapterBehaviour>();
+                Make<StartRotationStreamingAdapterListeningOnStartBehaviour>("_rotationStreamingAdapter", rotation);
+                var raw = RawSamples(core, "orientQuat");
+                var received = new List<Quaternion>();
+                rotation.RotationDataUpdated += (sender, e) => received.Add(e.Rotation);
 
-            RunUntil(() => received.Count > 0 && raw.Count > 0, "a rotation sample");
-            var q = raw[0];
-            Assert.Equal(new Quaternion(q[0], -q[2], q[1], q[3]), received[0]);
+                RunUntil(() => received.Count > 0 && raw.Count > 0, "a rotation sample");
+                var q = raw[0];
+                Assert.Equal(new Quaternion(q[0], -q[2], q[1], q[3]), received[0]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Scripts.Connection;
 using Sytavan;
 using UnityEngine;
@@ -64,11 +65,11 @@ namespace Connection {
             Quaternion returnVal = _lastRotationReported;
             try
             {
-                float x = float.Parse(quaternionValues[0]);
+                float x = float.Parse(quaternionValues[0], CultureInfo.InvariantCulture);
                 // For example "0.1,0.2,0.3,0.9" becomes (0.1, -0.3, 0.2, 0.9).
-                float y = -(float.Parse(quaternionValues[2]));
-                float z = float.Parse(quaternionValues[1]);
-                float w = float.Parse(quaternionValues[3]);
+                float y = -(float.Parse(quaternionValues[2], CultureInfo.InvariantCulture));
+                float z = float.Parse(quaternionValues[1], CultureInfo.InvariantCulture);
+                float w = float.Parse(quaternionValues[3], CultureInfo.InvariantCulture);
                 returnVal = new Quaternion(x, y, z, w);
                 _lastRotationReported = returnVal;
             }
