@@ -201,8 +201,12 @@ namespace DralaLin
 			ac.SetCurve(string.Empty, typeof(Transform), "localPosition.y", translateCurveY);
 			ac.SetCurve(string.Empty, typeof(Transform), "localPosition.z", translateCurveZ);
 			
-			// The take number is used only in the clip name; this method writes nothing to disk.
+			// The take number is used in the clip name and in the asset file name.
 			ac.name = animationFileName + GetNextClipID ();
+#if UNITY_EDITOR
+			UnityEditor.AssetDatabase.CreateAsset (ac, assetsPath + ac.name + ".anim");
+			UnityEditor.AssetDatabase.SaveAssets ();
+#endif
 
 			Debug.Log ("Animation clip saved as " + ac.name);
 			
