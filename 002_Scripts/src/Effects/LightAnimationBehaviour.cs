@@ -68,6 +68,10 @@ namespace Effects
 				_timeElapsed += Time.deltaTime;
 			}
 			SetPropertyValue(1f);
+			if (_animationDuration <= 0f)
+			{
+				yield return null;
+			}
 			AnimateAgainIfLoop();
 		}
 
