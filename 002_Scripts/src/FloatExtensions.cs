@@ -5,7 +5,8 @@ public static class FloatExtensions
     public static bool NearlyEqual(this float f, float value)
     {
         float difference = Math.Abs(f - value);
-        // The tolerance is absolute and inclusive.
-        return difference <= 1e-15;
+        float scale = Math.Max(1f, Math.Max(Math.Abs(f), Math.Abs(value)));
+        // The tolerance scales with the larger magnitude (absolute below 1) and is inclusive.
+        return difference <= scale * 1e-6f;
     }
 }
