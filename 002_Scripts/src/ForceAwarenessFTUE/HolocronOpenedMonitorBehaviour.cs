@@ -21,6 +21,11 @@ namespace ForceAwarenessFTUE
             HolocronCubeBehaviour.HolocronCubeOpened += HolocronCubeBehaviour_HolocronCubeOpened;
         }
 
+        void OnDestroy()
+        {
+            HolocronCubeBehaviour.HolocronCubeOpened -= HolocronCubeBehaviour_HolocronCubeOpened;
+        }
+
         /// <summary>
         /// Clears the bool so the next opening can be detected again.
         /// </summary>
