@@ -217,6 +217,7 @@ namespace InputUtilities {
 
             _normalizedPosition = GetNormalizedTouchPosition(_screenPosition);
             _initialPosition = _normalizedPosition;
+            _lastPosition = _normalizedPosition;
 
             if (TouchStarted != null) {
                 TouchStarted(this, new PositionEventArgs()
