@@ -41,7 +41,13 @@ public class MeshMaterialHiAndLowMaterialSwitcherBehaviour : MonoBehaviour
                 Destroy(_renderer.materials[i]);
             }
 
-            _renderer.material = _lowMaterial;
+            Material[] lowMaterials = new Material[length];
+            for(int i = 0; i < length; i++)
+            {
+                lowMaterials[i] = _lowMaterial;
+            }
+
+            _renderer.materials = lowMaterials;
         }
     }
 
