@@ -93,6 +93,8 @@ namespace ModulePresentationV2
                 ModuleFactory = _moduleFactoryBehaviour;
             }
             
+            // Make sure the presentation exists even when nothing is assigned in the inspector.
+            _modulePresenter = ModulePresentation;
             AddConditions();
             AddRunnables();
         }
