@@ -84,6 +84,7 @@ public class PanningCameraBehaviour : MonoBehaviour
         if (_movingWorldInsteadOfCamera) {
             localPosition = -localPosition;
         }
+        localPosition.z = Position.z;
         // Compares against the scaled, and if needed negated, target, using the same transform as
         // MoveToPosition.
         return (localPosition - Position).magnitude <= _nearDistance;
