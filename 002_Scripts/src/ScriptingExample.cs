@@ -35,7 +35,7 @@ public class ScriptingExample : MonoBehaviour
         // Reapplied every frame once both a result texture and a renderer exist.
         if (_texture != null && _renderer != null)
         {
-             _renderer.material.SetTexture (0, _texture);
+             _renderer.material.mainTexture = _texture;
         }
     }
 
