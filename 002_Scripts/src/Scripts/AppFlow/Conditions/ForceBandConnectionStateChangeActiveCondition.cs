@@ -43,10 +43,11 @@ namespace Scripts.AppFlow.Conditions
         }
 
         /// <summary>
-        /// The peer-state handler is never removed here, so the adapter keeps this condition alive.
+        /// Removes the peer-state handler so the adapter no longer keeps this condition alive.
         /// </summary>
         protected override void CleanupConditions()
         {
+            _fbAdapter.PeerConnectionStateChanged -= FbAdapter_PeerConnectionStateChanged;
         }
     }
 }
