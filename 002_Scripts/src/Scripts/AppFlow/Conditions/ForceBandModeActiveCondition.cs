@@ -34,10 +34,11 @@ namespace Scripts.AppFlow.Conditions
         }
 
         /// <summary>
-        /// Nothing is unsubscribed here, so the mode handler stays attached to the adapter.
+        /// Detaches the mode handler from the adapter.
         /// </summary>
         protected override void CleanupConditions()
         {
+            _forceBandSystemModeChangeAdapter.SystemModeChanged -= ForceBandSystemModeChangeAdapter_SystemModeChanged;
         }
     }
 }
