@@ -13,6 +13,8 @@ namespace Scripts.Connection.Behaviours
         /// </summary>
 		public event System.EventHandler<System.EventArgs> ForceBandButtonPressed;
 
+		private int _lastJumpFrame = -1;
+
         /// <summary>
         /// Raises the awake event.
         /// </summary>
@@ -26,8 +28,9 @@ namespace Scripts.Connection.Behaviours
         /// </summary>
 		private void OnGUI()
 		{
-			if(Input.GetButtonDown("Jump"))
+			if(Input.GetButtonDown("Jump") && Time.frameCount != _lastJumpFrame)
 			{
+				_lastJumpFrame = Time.frameCount;
 				Debug.Log("Jump pressed");
 				if(ForceBandButtonPressed != null)
 					ForceBandButtonPressed(this, EventArgs.Empty);
