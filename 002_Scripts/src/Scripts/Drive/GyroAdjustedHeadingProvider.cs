@@ -55,19 +55,19 @@ namespace Scripts.Drive
         #endregion
 
         /// <summary>
-        /// Locks the forward heading to the average of every cached raw heading and blocks further
+        /// Locks the forward heading to the average of every cached adjusted heading and blocks further
         /// calibration. An empty cache divides by zero, giving NaN.
         /// </summary>
         public void ApplyCachedAverageForwardCalibration()
         {
             float averageHeading = 0;
-            foreach (float heading in _cachedCalibrationForwardHeadings)
+            foreach (float heading in _cachedAdjustedCalibrationForwardHeadings)
             {
                 // Headings at or above 180 are shifted down by 360 so values around 0 average
                 // correctly: 350 and 10 give 0, not 180.
                 averageHeading += (heading < 180) ? heading : heading - 360;
             }
-            averageHeading /= _cachedCalibrationForwardHeadings.Count;
+            averageHeading /= _cachedAdjustedCalibrationForwardHeadings.Count;
             _forceBandCalibratedForwardHeading = averageHeading;
             _allowCalibration = false;
             Debug.Log(string.Format("Disallowing calibration and switching to use {0} (an average of the previous cached headings).", averageHeading));
@@ -99,8 +99,8 @@ namespace Scripts.Drive
                         _forceBandCalibratedForwardHeading = heading + 90;
                         break;
                 }
-                // Raw headings are cached whatever the direction, so the average later mixes
-                // non-forward calibrations too.
+                // Raw headings are cached whatever the direction; the average later uses the
+                // adjusted forward headings.
                 _cachedCalibrationForwardHeadings.Add(heading);
                 _cachedAdjustedCalibrationForwardHeadings.Add(_forceBandCalibratedForwardHeading);
             }
