@@ -56,8 +56,8 @@ namespace Scripts.Drive
 
         public void Start()
         {
-            // Subscribing in Start forces the inner provider to be created here, so the
-            // calibration methods below work only after Start has run.
+            // Subscribing in Start forces the inner provider to be created here if the
+            // calibration methods below have not already created it.
             GyroHeadingProvider.AdjustedHeadingUpdated += GyroHeadingProvider_AdjustedHeadingUpdated;
         }
 
@@ -90,12 +90,12 @@ namespace Scripts.Drive
 
         public void ApplyCachedAverageForwardCalibration()
         {
-            _gyroHeadingProvider.ApplyCachedAverageForwardCalibration();
+            GyroHeadingProvider.ApplyCachedAverageForwardCalibration();
         }
 
         public void SetNeedsCalibration(AdjustedHeadingCalibrationDirection calibrationDirection)
         {
-            _gyroHeadingProvider.SetNeedsCalibration(calibrationDirection);
+            GyroHeadingProvider.SetNeedsCalibration(calibrationDirection);
         }
 
         public event EventHandler<MovementDataUpdatedEventArgs> AdjustedHeadingUpdated;
