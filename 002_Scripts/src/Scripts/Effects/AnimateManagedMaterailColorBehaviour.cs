@@ -70,7 +70,7 @@ namespace Scripts.Effects
                 StopCoroutine(_animationCoroutine);
             }
 
-            _material.SetFloat(_propertyId, 0);
+            _material.SetColor(_propertyId, Color.clear);
         }
 
         IEnumerator AnimateCoroutine()
@@ -91,6 +91,11 @@ namespace Scripts.Effects
 
             // _endValue is used as a gradient position, not a colour.
             SetPropertyValue(_endValue);
+
+            if (_animationDuration <= 0)
+            {
+                yield return null;
+            }
 
             // With _loop set, the next cycle starts immediately.
             Loop();
