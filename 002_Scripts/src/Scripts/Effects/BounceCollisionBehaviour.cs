@@ -52,9 +52,8 @@ namespace Scripts.Effects
 
             if (reverse)
             {
-                // Negates the whole position, not the offset, so the result depends on world
-                // origin.
-                explosionOrigin = -explosionOrigin;
+                // Mirrors the origin through this object, so the push points the other way.
+                explosionOrigin = transform.position * 2 - explosionOrigin;
             }
 
             // The radius is exaggeration plus one, so the origin, exaggeration units away, always
