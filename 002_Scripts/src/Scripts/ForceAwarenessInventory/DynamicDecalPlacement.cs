@@ -121,7 +121,6 @@ namespace Scripts.ForceAwarenessInventory
 			// Rounding Random.value * 7 gives an index from 0 to 7, which stays inside the 8-entry
 			// array.
 			int randomPlacement = (int)Mathf.Round(Random.value * 7f);
-			randomPlacement = 7;
 			Vector3 finalPosition = placements[randomPlacement] * 2f;
 			transform.position = transform.parent.position + finalPosition;
 			// Facing the parent has to happen before the dot product and CastRay, because both
