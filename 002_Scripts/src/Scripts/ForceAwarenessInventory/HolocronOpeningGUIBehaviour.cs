@@ -22,6 +22,12 @@ namespace Scripts.ForceAwarenessInventory
             HolocronBehaviour.HolocronDismissed += HolocronBehaviour_HolocronDismissed;
         }
 
+        private void OnDestroy()
+        {
+            HolocronCubeBehaviour.HolocronCubeOpened -= HolocronBehaviour_HolocronCubeOpened;
+            HolocronBehaviour.HolocronDismissed -= HolocronBehaviour_HolocronDismissed;
+        }
+
         private void HolocronBehaviour_HolocronDismissed(object sender, HolocronDismissedEventArgs e)
         {
             // Restores the label-only text so a dismissed card's details do not linger.
