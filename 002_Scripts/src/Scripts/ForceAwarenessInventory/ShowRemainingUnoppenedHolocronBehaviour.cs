@@ -39,8 +39,7 @@ namespace Scripts.ForceAwarenessInventory
                 Debug.Log("<color=green>Did NOT find a forceAwareness Adapter </color>");
             }
 
-            // Subscribed even when no adapter was found, and then the handler's call on the null
-            // adapter throws.
+            // Subscribed even when no adapter was found, and then the handler does nothing.
             HolocronCubeBehaviour.HolocronCubeOpened += HolocronCubeBehaviour_HolocronCubeOpened;
         }
 
@@ -49,6 +48,10 @@ namespace Scripts.ForceAwarenessInventory
         /// </summary>
         private void HolocronCubeBehaviour_HolocronCubeOpened(object sender, HolocronCubeOpenEventArgs e)
         {
+            if (_forceAwarenessAdapter == null)
+            {
+                return;
+            }
             _forceAwarenessAdapter.CheckForHoloCounts();
         }
 
