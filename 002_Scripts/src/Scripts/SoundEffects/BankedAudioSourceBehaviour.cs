@@ -54,6 +54,7 @@ namespace Scripts.SoundEffects
         private Coroutine _loopDelayCR;
         private Coroutine _fadeCR;
         private float _volumeAtFadeStart = 1.0f;
+        private bool _paused;
 
         /// <summary>
         /// Set only by FadeTo. It unsubscribes itself after its first call, so it starts at most
@@ -191,6 +192,7 @@ namespace Scripts.SoundEffects
                 {
                     _source.clip = clip;
                     _source.Play();
+                    _paused = false;
 
                     if (Started != null)
                         Started(this, new AudioClipEventArgs(clip));
@@ -261,7 +263,7 @@ namespace Scripts.SoundEffects
 
         IEnumerator ReportFinished(AudioClip clip)
         {
-            while (_source.isPlaying)
+            while (_source.isPlaying || _paused)
             {
                 yield return null;
             }
@@ -278,6 +280,8 @@ namespace Scripts.SoundEffects
             if( StopCR(ref _fadeCR) )
             {
                 _source.volume = _volumeAtFadeStart;
+                if (Stopped != null)
+                    Stopped(this, EventArgs.Empty);
             }
             else if (_loop && _loopDelayCR == null)
             {
@@ -319,6 +323,9 @@ namespace Scripts.SoundEffects
             // A fade cancels any pending loop replay so the faded sound does not restart.
             StopCR(ref _loopDelayCR);
 
+            if (fadeTime <= 0.0f)
+                yield return null;
+
             while (fadeTimeAccumulated < fadeTime)
             {
                 yield return null;
@@ -347,11 +354,13 @@ namespace Scripts.SoundEffects
         public void Pause()
         {
             _source.Pause();
+            _paused = true;
         }
 
         public void UnPause()
         {
             _source.UnPause();
+            _paused = false;
         }
 
         /// <summary>
