@@ -74,7 +74,7 @@ namespace Scripts.SoundEffects
         {
             float lengthResult = 0.0f;
             LocalizedAudioClip localizedAudioClip;
-            if (_clips.TryGetValue(key, out localizedAudioClip))
+            if (_clips.TryGetValue(key, out localizedAudioClip) && localizedAudioClip.Clip != null)
             {
                 lengthResult = localizedAudioClip.Clip.length;
             }
