@@ -67,8 +67,9 @@ namespace Settings
         private void Start()
         {
             // Shows the unlocked look only once the item has been revealed. Unlocked but
-            // unrevealed items stay locked until their animation plays.
-            SetVisualUnlockStatus(IsUnlocked && WasRevealed); 
+            // unrevealed items stay locked until their animation plays, unless no unlocker is
+            // assigned to play it.
+            SetVisualUnlockStatus(IsUnlocked && (WasRevealed || _menuUnlocker == null)); 
 
             // Queues the reveal animation only for unlocked, unrevealed items. WasRevealed is
             // persisted when that animation finishes.
