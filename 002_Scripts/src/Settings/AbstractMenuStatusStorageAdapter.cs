@@ -50,8 +50,9 @@ public abstract class AbstractMenuStatusStorageAdapter<MaskEnum> : IMenuStatusSt
 	#endregion Storage Objects Props
 
 	#region IMenuStatusStorage
-	public int UnlockIntValue { get { return UnlockStatus.IntValue; } }
-	public int RevealIntValue { get { return RevealStatus.IntValue; } }
+	// With no unlock store every item counts as unlocked, so every bit is set.
+	public int UnlockIntValue { get { return UnlockStatus == null ? -1 : UnlockStatus.IntValue; } }
+	public int RevealIntValue { get { return RevealStatus == null ? UnlockIntValue : RevealStatus.IntValue; } }
 
 	public bool IsUnlocked(MaskEnum menuItem) {
 		// With no unlock store, every item counts as unlocked.
