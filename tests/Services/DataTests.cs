@@ -43,6 +43,7 @@ namespace Tests.Services
 
             Assert.Equal(StaticDataProvider.Instance.ForceAwarenessCardDefinitions.Keys.OrderBy(id => id), parsed.Keys.OrderBy(id => id));
             Assert.Equal(3, parsed[5].RarityId);
+            Assert.Equal("Wise Teacher", parsed[1].Name);
             Assert.Equal(1, parsed[3].CombatTrainingId);
             Assert.Null(parsed[4].CombatTrainingId);
             Assert.Equal(3, request["Holocrons"].Count);

@@ -260,6 +260,12 @@ namespace StaticData
                 def.CollectionId = collectionId;
                 def.RarityId = rarityId;
 
+                def._nameLocKey = _nameLocKeyPrefix + def.Id;
+                def._firstAppearanceLocKey = _firstAppearanceLocKeyPrefix + def.Id;
+                def._affiliationLocKey = _affiliationsLocKeyPrefix + def.Id;
+                def._connectionLocKey = _connectionsLocKeyPrefix + def.Id;
+                def._funFactLocKey = _funFactLocKeyPrefix + def.Id;
+
                 int categoryId;
                 string thumbnailPath;
                 string imagePath;
