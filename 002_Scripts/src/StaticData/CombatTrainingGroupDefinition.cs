@@ -4,8 +4,7 @@ using UnityEngine;
 namespace StaticData
 {
     /// <summary>
-    /// A group of combat training cards, shown together in the combat training menu. The
-    /// provider reads groups from the rarity rows, so there is one group per rarity id.
+    /// A group of combat training cards, shown together in the combat training menu.
     /// </summary>
     public class CombatTrainingGroupDefinition : IGetId
     {

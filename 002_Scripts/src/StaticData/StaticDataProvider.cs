@@ -18,10 +18,9 @@ namespace StaticData
 
         private const string CARD_DEFS_FILENAME = "ForceAwarenessCardDefinitions";
         /// <summary>
-        /// Points to the same file as the rarity definitions, so group rows are parsed from the
-        /// rarity CSV.
+        /// File holding the combat training group rows.
         /// </summary>
-        private const string COMBAT_GROUP_DEFS_FILENAME = "RarityDefinitions";
+        private const string COMBAT_GROUP_DEFS_FILENAME = "CombatTrainingGroupDefinitions";
         private const string CATEGORY_DEFS_FILENAME = "ForceAwarenessCategoryDefinitions";
         private const string COLLECTION_DEFS_FILENAME = "CollectionDefinitions";
         private const string GESTURE_DEFS_FILENAME = "CombatTrainingGestureDefinitions";
