@@ -57,7 +57,7 @@ public class ThrowBB8OnTriggerEntered : MonoBehaviour
 	{
         // Each entry starts its own timer, so an earlier timer can re-enable the driver during a
         // later stun.
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(_stunTime);
         _velocityDriver.enabled = true;
 	}
 }

@@ -305,7 +305,7 @@ namespace Tests.TopLevel
             board.SetValue("velocityDriver", driver);
             var bumper = new GameObject("bumper");
             bumper.AddComponent<BoxCollider>().isTrigger = true;
-            Add<ThrowBB8OnTriggerEntered>(bumper, "_throwSpeed", 5f, "_throwHeight", 2f);
+            Add<ThrowBB8OnTriggerEntered>(bumper, "_throwSpeed", 5f, "_throwHeight", 2f, "_stunTime", 0.5f);
             var bb8 = new GameObject("BB-8");
             bb8.transform.position = new Vector3(0.8f, 0f, 0f);
             bb8.AddComponent<SphereCollider>();
