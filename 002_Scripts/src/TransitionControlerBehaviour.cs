@@ -208,6 +208,7 @@ public class TransitionControlerBehaviour : MonoBehaviour
     if ( !_initialized )
     { 
       var transiitonStarter = GetComponent<TransitionStarterControlerBehaviour>();
+      UnregisterFromFinalAnimation();
       GetObjectsFromChildren();
       GetSettings();
 
