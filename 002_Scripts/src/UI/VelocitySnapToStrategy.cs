@@ -57,12 +57,11 @@ namespace UI
         private float GetProjectedPosition()
         {
             // Example: NormalizedPosition 0.5, normalized velocity 2, DecelerationRate 0.1,
-            // LerpTime 0.5. That gives normalizedDistance 0.1, distance 0.4 and direction -1, so
-            // the result is 0.1.
+            // LerpTime 0.5. That gives normalizedDistance 0.1, distance 0.1 and direction -1, so
+            // the result is 0.4.
             float normalizedDistance = _normalizedVelocity *
                 DecelerationRate * LerpTime;
-            float distance = Mathf.Abs(NormalizedPosition -
-                normalizedDistance);
+            float distance = Mathf.Abs(normalizedDistance);
             return NormalizedPosition + (_direction * distance);
         }
 
