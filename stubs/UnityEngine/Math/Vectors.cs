@@ -108,7 +108,7 @@ namespace UnityEngine
     [Serializable]
     public struct Vector3
     {
-        private const float kEpsilon = 1e-5f;
+        public const float kEpsilon = 1e-5f;
 
         public float x;
         public float y;
