@@ -59,9 +59,9 @@ namespace Video
             {
                 if (_texture != null)
                 {
-                    // Unloads the texture and drops the reference, so a second Dispose does
+                    // Destroys the texture and drops the reference, so a second Dispose does
                     // nothing.
-                    Resources.UnloadAsset(_texture);
+                    UnityEngine.Object.Destroy(_texture);
                     _texture = null;
                 }
             }
