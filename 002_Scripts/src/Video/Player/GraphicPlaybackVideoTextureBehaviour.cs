@@ -81,8 +81,9 @@ namespace Video.Player {
         IEnumerator PlayVideo () {
             yield return new WaitForEndOfFrame();
             if (_videoPlaybackManagerInstance.IsVideoLoaded()) {
-                // Each call adds the handler again, so repeated plays raise duplicate texture
-                // updates until OnDestroy removes one of them.
+                // The handler is removed before it is added, so repeated plays keep a single
+                // subscription until OnDestroy removes it.
+                _videoPlaybackManagerInstance.OnTextureUpdated -= videoPlayerManager_OnTextureUpdated;
                 _videoPlaybackManagerInstance.OnTextureUpdated += videoPlayerManager_OnTextureUpdated;
                 _videoPlaybackManagerInstance.Play();
             }
