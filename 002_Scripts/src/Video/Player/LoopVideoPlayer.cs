@@ -20,8 +20,8 @@ namespace Video.Player {
         float _loopDelaySeconds = 2.0f;
 
         /// <summary>
-        /// The setter unsubscribes from the old manager but does not subscribe to the new one. Only
-        /// a manager present in Awake gets the handler attached.
+        /// The setter unsubscribes from the old manager and subscribes to the new one. A manager
+        /// present in Awake also gets the handler attached.
         /// </summary>
         public VideoPlayerManagerBehaviour VideoPlayer {
             set {
@@ -29,6 +29,9 @@ namespace Video.Player {
                     _videoPlayerManager.OnPlayingStateChanged -= HandlePlayingStateChanged;
                 }
                 _videoPlayerManager = value;
+                if (_videoPlayerManager != null) {
+                    _videoPlayerManager.OnPlayingStateChanged += HandlePlayingStateChanged;
+                }
             }
         }
 
