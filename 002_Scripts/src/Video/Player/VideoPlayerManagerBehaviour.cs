@@ -63,6 +63,7 @@ namespace Video.Player
 
 			_videoPlayerManager.Started += VideoPlayerManager_Started;
 			_videoPlayerManager.Ended += VideoPlayerManager_Ended;
+			_videoPlayerManager.ProgressChanged += VideoPlayerManager_VideoProgressChanged;
 		}
 
 		void Start() {
