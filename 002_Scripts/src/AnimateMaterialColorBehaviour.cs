@@ -85,6 +85,11 @@ public class AnimateMaterialColorBehaviour : MonoBehaviour
         // _endValue is passed as a gradient position, so it is expected to lie between 0 and 1.
         SetPropertyValue(_endValue);
 
+        if (_animationDuration <= 0)
+        {
+            yield return null;
+        }
+
         Loop();
     }
 

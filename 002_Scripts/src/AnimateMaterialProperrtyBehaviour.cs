@@ -87,6 +87,11 @@ public class AnimateMaterialProperrtyBehaviour : MonoBehaviour
         // _endValue is used as a curve position, not as the final property value.
         SetPropertyValue(_endValue);
 
+        if (_animationDuration <= 0)
+        {
+            yield return null;
+        }
+
         if (_loop)
         {
             // Cleared so Animate does not try to stop the coroutine that is calling it.

@@ -54,6 +54,10 @@ namespace Effects
 			// _endValue is a gradient position; the light ends on the gradient colour at that
 			// point.
 			SetPropertyValue(_endValue);
+			if (_animationDuration <= 0f)
+			{
+				yield return null;
+			}
 			Loop();
 		}
 
