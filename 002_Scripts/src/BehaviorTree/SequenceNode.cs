@@ -11,17 +11,19 @@ namespace BehaviorTree
     public class SequenceNode : ICompositeNode
     {
         private List<INode> _childNodes = new List<INode>();
+        private bool _activated;
         private int _currentChildIndex;
 
 
         public event EventHandler<EvaluatedEventArgs> Evaluated;
 
         /// <summary>
-        /// Unlike SelectorNode, keeps no activated flag, so late child results are never filtered
-        /// out.
+        /// Like SelectorNode, marks itself activated before starting the first child, so child
+        /// results that arrive after a deactivation are filtered out.
         /// </summary>
         public void Activate()
         {
+            _activated = true;
             if (_childNodes.Count > 0)
             {
                 _currentChildIndex = 0;
@@ -35,6 +37,7 @@ namespace BehaviorTree
 
         public void Deactivate()
         {
+            _activated = false;
             foreach (INode childNode in _childNodes)
             {
                 childNode.Deactivate();
@@ -64,6 +67,10 @@ namespace BehaviorTree
         /// </summary>
         private void ChildNodeEvaluated(object sender, EvaluatedEventArgs args)
         {
+            if (!_activated)
+            {
+                return;
+            }
             _currentChildIndex++;
 
             if (args.Evaluation && _currentChildIndex < _childNodes.Count)
