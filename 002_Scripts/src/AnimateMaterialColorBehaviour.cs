@@ -60,7 +60,7 @@ public class AnimateMaterialColorBehaviour : MonoBehaviour
             StopCoroutine(_animationCoroutine);
         }
 
-        _material.SetFloat(_propertyId, 0);
+        _material.SetColor(_propertyId, Color.clear);
     }
 
     IEnumerator AnimateCoroutine()
@@ -84,6 +84,11 @@ public class AnimateMaterialColorBehaviour : MonoBehaviour
 
         // _endValue is passed as a gradient position, so it is expected to lie between 0 and 1.
         SetPropertyValue(_endValue);
+
+        if (_animationDuration <= 0)
+        {
+            yield return null;
+        }
 
         Loop();
     }
