@@ -37,6 +37,28 @@ namespace Tests.AppFlow
             }
         }
 
+        [Fact]
+        public void AnAnswerWithoutTheAgeFailsTheCheck()
+        {
+            using (var server = new AnswerWithoutAgeServer())
+            {
+                EngineHost.MapUrl("https://age-check.example/", server.Url);
+                Make<CheckForAgeOfConsentSingletonBehaviour>();
+                var checker = Make<CheckForAgeOfConsentContainerBehaviour>();
+
+                RunUntil(() => checker.AgeOfConsentCheckStatus != AgeOfConsentCheckStatus.Undetermined, "the age-of-consent answer");
+                Assert.Equal(AgeOfConsentCheckStatus.Failed, checker.AgeOfConsentCheckStatus);
+            }
+        }
+
+        private sealed class AnswerWithoutAgeServer : LocalServer
+        {
+            protected override Response Handle(Request request)
+            {
+                return new Response(200, "{\"Region\":\"EU\"}");
+            }
+        }
+
         /// <summary>The age-entry module: a number pad, the age shown, Continue; it ends once an age is entered.</summary>
         private static AgeInputModuleBehaviour AgeInputPrefab()
         {

@@ -46,6 +46,7 @@ namespace Tests.Connection
             Make<SetForceBandModeOnConditionBehaviour>("_conditions", new AbstractActiveConditionBehaviour[] { trigger }, "_modeToSet", SystemMode.CombatTraining);
             Make<SetForceBandModeOnAppBackgroundStatusChangedBehaviour>("_setToMode", SystemMode.Sleep);
             EngineHost.RunFrame();
+            modes.SetIdle();
             Sim.SIM_addToy(2, "FB-TEST", -40);
             Adapter.Connect();
             RunUntil(() => modes.CurrentSystemMode == SystemMode.AppControl, "app control on connect");

@@ -59,6 +59,7 @@ namespace Tests.Connection
             Run(new SetConnectionOnDiscoveryActionTask { _connectOnDiscovery = true });
             Run(new SetExpectedConnectionStateActionTask { _expectedConnectionState = ExpectedConnectionState.Connected });
             RunUntil(() => connected.ExecuteAction(null, null) == Status.Success, "the connection");
+            Assert.Equal(Status.Success, new ForceBandConnectedActionTask().ExecuteAction(null, null));
             Assert.True(Check(new IsMyForceBandConnectedConditionTask { _expectedState = Connected }) && Check(new IsForceBandConnectedConditionTask { _expectedState = Connected }));
 
             Run(new SetForceBandModeActionTask { _systemMode = SystemMode.CombatTraining });

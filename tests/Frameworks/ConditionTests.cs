@@ -24,6 +24,7 @@ namespace Tests.Frameworks
 
             Assert.False(onIPhone.IsMet);
             Assert.True(notOnIPhone.IsMet);
+            Assert.False(notOnIPhone.Condition.IsMet);
             Assert.True(OnPlatform(RuntimePlatform.Android, false, onIPhone, notOnIPhone).IsMet);
             Assert.False(OnPlatform(RuntimePlatform.Android, false, onIPhone).IsMet);
         }

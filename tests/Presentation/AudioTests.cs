@@ -108,9 +108,10 @@ namespace Tests.Presentation
             ball.velocity = new Vector3(0.5f, 0f, 0f);
             RunUntil(() => ball.velocity.x == 0f, "the soft touch");
             ball.transform.position = new Vector3(-3f, 0f, 0f);
-            ball.velocity = new Vector3(5f, 0f, 0f);
-            EngineHost.RunFrames(40);
+            ball.velocity = new Vector3(2f, 0f, 0f);
+            RunUntil(() => log.Count == 3, "the crash");
             Assert.Equal(new[] { "start chime", "finish chime", "start crash" }, log);
+            Assert.Equal(0.5f, speaker.Source.volume, 2);
         }
 
         [Fact]

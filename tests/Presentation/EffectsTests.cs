@@ -63,7 +63,7 @@ namespace Tests.Presentation
             var tint = Make<LightColorAnimatorBehaviour>("_lights", new List<Light>(others), "_curve", AnimationCurve.Linear(0f, 0f, 1f, 1f), "_fadeStartColor", Color.black, "_fadeEndColor", new Color(0f, 0f, 1f, 1f));
             EngineHost.RunFrame();
 
-            new LightAnimatorControlTask { _light = pulse, _start = true }.ExecuteAction(null, null);
+            Assert.Equal(Status.Success, new LightAnimatorControlTask { _light = pulse, _start = true }.ExecuteAction(null, null));
             new LightAnimationPlayerTask { _light = new BBParameter<LightColorAnimaitonBehaviour>(colour) }.ExecuteAction(null, null);
             new FadeInEffectActionTask { _effectInterpolators = new BBParameter<List<AbstractClampedInterpolatorBehaviour>>(new List<AbstractClampedInterpolatorBehaviour> { tint }), _duration = 0.5f }.ExecuteAction(null, null);
             new PlayInterpolatorsForDurationActionTask { _interpolators = new BBParameter<List<AbstractClampedInterpolatorBehaviour>>(new List<AbstractClampedInterpolatorBehaviour> { intensity }), _duration = 0.5f, _playForward = true, _resetTime = true }.ExecuteAction(null, null);

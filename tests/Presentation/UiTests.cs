@@ -263,6 +263,10 @@ namespace Tests.Presentation
             factory.Hide();
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(Status.Success, task.ExecuteAction(null, null));
+
+            Assert.Equal(Status.Running, task.ExecuteAction(null, null));
+            task.Stop();
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]

@@ -27,6 +27,11 @@ namespace BehaviorTreeTasks
             // Subscribes on each execute, and OnStop unsubscribes, so handlers do not pile up
             // between runs.
             ConnectionAdapter.ConnectionStateChanged += ConnectionAdapter_value_ConnectionStateChanged;
+            // A band that is connected already ends the task at once.
+            if (ConnectionAdapter.ConnectionState == ConnectionState.Connected)
+            {
+                EndAction(true);
+            }
             
             base.OnExecute();
         }

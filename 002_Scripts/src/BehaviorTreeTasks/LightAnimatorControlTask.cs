@@ -14,7 +14,7 @@ namespace BehaviorTreeTasks
 		public bool _start;
 
 		/// <summary>
-		/// This never calls EndAction, so the task keeps running until something stops it.
+		/// Starts or stops the light's animation and ends at once.
 		/// </summary>
 		protected override void OnExecute()
 		{
@@ -23,6 +23,7 @@ namespace BehaviorTreeTasks
 			} else {
 					_light.Stop ();
 			}
+			EndAction (true);
 		}
 	}
 }

@@ -4,7 +4,8 @@ using ConditionsV2;
 namespace ConditionsV2
 {
     /// <summary>
-    /// Typed view of the condition; the cast fails if GetCondition returns a different type.
+    /// Typed view of the condition GetCondition built, also when it is reversed; the cast fails if
+    /// GetCondition returns a different type.
     /// </summary>
     public abstract class AbstractPassiveConditionBehaviour<T> : AbstractPassiveConditionBehaviour where T : ICondition
     {
@@ -12,7 +13,8 @@ namespace ConditionsV2
         {
             get
             {
-                return (T)base.Condition;
+                var reversed = base.Condition as ReversePassiveCondition;
+                return (T)(reversed != null ? reversed.ReversedCondition : base.Condition);
             }
         }
     }
@@ -89,8 +91,8 @@ namespace ConditionsV2
         protected abstract ICondition GetCondition();
 
         /// <summary>
-        /// Reversal wraps the subclass condition, so the typed Condition property fails its cast
-        /// when _reverse is set.
+        /// Reversal wraps the subclass condition; the typed Condition property gives the wrapped
+        /// one.
         /// </summary>
         public ICondition GetNewCondition()
         {

@@ -15,6 +15,11 @@ namespace ConditionsV2
             _condition = condition;
         }
 
+        public ICondition ReversedCondition
+        {
+            get { return _condition; }
+        }
+
         /// <summary>
         /// Preconditions stored here are not consulted; the result is only the inverse.
         /// </summary>

@@ -28,9 +28,11 @@ namespace Connection {
         }
         
 		public void SetIdle() {
-			// Throws if no band has been connected yet, since the band reference stays null until
+			// Does nothing while no band is connected, since the band reference stays null until
 			// then.
-			_forceBandToy.Mode = ForceBandToy.SystemMode.Idle;
+			if (_forceBandToy != null) {
+				_forceBandToy.Mode = ForceBandToy.SystemMode.Idle;
+			}
 		}
         
         private void ConnectionAdapter_ConnectionStateChanged(object sender, ConnectionEventArgs e) {

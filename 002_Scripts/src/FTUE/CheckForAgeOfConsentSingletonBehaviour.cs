@@ -43,16 +43,20 @@ namespace FTUE
                 
             if (!timedOut && string.IsNullOrEmpty(ageOfConsentRequest.error))
             {
-                // Assumes the response is a JSON object with an AgeGate field.
-                var responseObject = JSON.Parse(ageOfConsentRequest.text).AsObject;
+                // The response should be a JSON object with an AgeGate field.
+                var responseObject = JSON.Parse(ageOfConsentRequest.text) as JSONClass;
                 int ageOfConsent;
-                // If AgeGate is missing or not an integer, the status stays Undetermined, not
-                // Failed.
-                if (int.TryParse(responseObject["AgeGate"], out ageOfConsent))
+                // If the body is not an object, or AgeGate is missing or not an integer, the
+                // check has failed.
+                if (responseObject != null && int.TryParse(responseObject["AgeGate"], out ageOfConsent))
                 {
                     AgeOfConsent = ageOfConsent;
                     Debug.LogFormat("Age of consent received: {0}", AgeOfConsent);
                     AgeOfConsentCheckStatus = AgeOfConsentCheckStatus.Succeeded;
+                }
+                else
+                {
+                    AgeOfConsentCheckStatus = AgeOfConsentCheckStatus.Failed;
                 }
             }
             else

@@ -40,13 +40,18 @@ namespace Scripts
 		}
 
 		/// <summary>
-		/// If the task stops before the dialog ends, the time scale stays at zero.
+		/// If the task stops before the dialog ends, the time scale it paused is set back to one.
 		/// </summary>
 		protected override void OnStop ()
 		{
 			if (!_okDialogFactory.isNull) 
 			{
 				_okDialogFactory.value.Ended -= OkDialogFactory_value_Ended;
+			}
+
+			if (_shouldPause)
+			{
+				Time.timeScale = 1;
 			}
 
 			base.OnStop ();

@@ -355,7 +355,8 @@ namespace StaticData
 
             // Grab a random index and return the card at that index
             int randomIdx = (int)Mathf.Round(UnityEngine.Random.Range(0, cardsOfRarity.Count));
-            return cardsOfRarity[randomIdx];
+            // Null when no card of this rarity is defined.
+            return cardsOfRarity.Count > 0 ? cardsOfRarity[randomIdx] : null;
         }
 
         public ForceAwarenessCardDefinition GetRandomUnownedCardOfACertainRarity(Rarity rarity, Dictionary<int, ICard> inventory)

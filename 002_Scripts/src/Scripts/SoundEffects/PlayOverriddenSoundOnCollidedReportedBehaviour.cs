@@ -46,13 +46,13 @@ namespace Scripts.SoundEffects
                 relativeVelocity -= _minVelocity;
                 relativeVelocity = Mathf.Clamp(relativeVelocity, 0.0f, usableRange);
 
-                // Dividing by _maxVelocity rather than the usable range caps the value below 1.
-                // With min 1 and max 3, a speed of 5 gives 2 / 3, about 0.67.
-                float normalizedVelocity = relativeVelocity/_maxVelocity;
+                // With min 1 and max 3, a speed of 2 gives 1 / 2, and 3 or more gives 1.
+                float normalizedVelocity = relativeVelocity/usableRange;
                 float finalResult = _velocityVolumeCurve.Evaluate(normalizedVelocity);
 
                 if (_source != null)
                 {
+                    _source.Source.volume = finalResult;
                     // The bank replaces the source's own bank for this play only.
                     _source.Play(_audioBank);
                 }

@@ -121,9 +121,10 @@ namespace Video.Player {
 
         [MonoPInvokeCallback(typeof(PlayingStateChangedCallback))]
         static void HandlePlayingStateChanged (IntPtr pVideoPlayer, bool isPlaying, IntPtr pUserData) {
-            // The indexer throws KeyNotFoundException when the key is missing, for example after
-            // Dispose has removed it.
-            NativeVideoPlayer myInstance = Instances[pUserData] as NativeVideoPlayer;
+            // The key is missing after Dispose has removed it; that is logged as an error below.
+            object obj;
+            Instances.TryGetValue(pUserData, out obj);
+            NativeVideoPlayer myInstance = obj as NativeVideoPlayer;
             if (myInstance != null) {
                 myInstance.OnPlayingStateChanged(myInstance, new PlayingStateChangedEvent(isPlaying));
             } else {
